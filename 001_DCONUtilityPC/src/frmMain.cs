@@ -117,9 +117,9 @@ namespace DCON_Utility_PC
         private void OnUpdateAddress(byte aa)
         {
             // configIndex is set only in lstV_SelectedIndexChanged, so this updates the row
-            // selected most recently. Column 1 is Address. For aa = 10 it writes "10[0Ah]", padded
-            // to two hex digits, whereas search rows use "10[Ah]".
-            this.lstV.Items[configIndex].SubItems[1].Text = aa.ToString() + String.Format("[{0:X2}h]", aa); ;
+            // selected most recently. Column 1 is Address. For aa = 10 it writes "10[Ah]", as the
+            // search rows do.
+            this.lstV.Items[configIndex].SubItems[1].Text = aa.ToString() + String.Format("[{0:X}h]", aa); ;
         }
 
         /// <summary>
@@ -138,8 +138,8 @@ namespace DCON_Utility_PC
                 // Example result: "COM:3|| [DCON] || [N81] || Address:10[0Ah] || Baud Rate:9600 ||
                 // Checksum:Disable", with the bracketed texts taken from the Var tables.
                 string msg = "COM:" + LANNOTRA.Utility.sOption.portNumber.ToString() + "|| [" + LANNOTRA.Var.protocolStr[(int)io.useProtocol] + "] || [" + LANNOTRA.Var.parityS[(int)io.parityIndex] + "]";
-                // A slot search scales the bar to 8 and an address search to 255. The value is the
-                // position plus one, so slot 3 shows 4 of 8 and address 10 shows 11 of 255.
+                // A slot search scales the bar to 8 and an address search to 256. The value is the
+                // position plus one, so slot 3 shows 4 of 8 and address 255 shows 256 of 256.
                 if (io.slotLocate >= 0)
                 {
                     this.pBar.Maximum = 8;
@@ -148,7 +148,7 @@ namespace DCON_Utility_PC
                 }
                 else
                 {
-                    this.pBar.Maximum = 255;
+                    this.pBar.Maximum = 256;
                     this.pBar.Value = (io.netAddress + 1);
                     msg = msg + " || Address:" + io.netAddress.ToString() + String.Format("[{0:X2}h]", io.netAddress);
                 }
@@ -217,7 +217,7 @@ namespace DCON_Utility_PC
 						liSub = new System.Windows.Forms.ListViewItem.ListViewSubItem();
                         // On this branch the format cell depends on the parity and stop bits. N81
                         // with sb1 maps to parityS[0], N81 with any other stop bit to parityS[1],
-                        // Even to parityS[3] and Odd to parityS[2]. The other branch indexes
+                        // Even to parityS[2] and Odd to parityS[3]. The other branch indexes
                         // parityS by io.parityIndex instead.
                         if (io.useParity == (int)LANNOTRA.Var._eParity.N81)
                         {
@@ -239,12 +239,12 @@ namespace DCON_Utility_PC
                         }
                         else if (io.useParity == (int)LANNOTRA.Var._eParity.Even)
                         {
-                            liSub.Text = LANNOTRA.Var.parityS[3];
+                            liSub.Text = LANNOTRA.Var.parityS[2];
                             this.lstV.Items[count].SubItems.Add(liSub);
                         }
                         else if (io.useParity == (int)LANNOTRA.Var._eParity.Odd)
                         {
-                            liSub.Text = LANNOTRA.Var.parityS[2];
+                            liSub.Text = LANNOTRA.Var.parityS[3];
                             this.lstV.Items[count].SubItems.Add(liSub);
                         }
                     }

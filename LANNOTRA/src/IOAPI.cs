@@ -135,6 +135,9 @@ namespace LANNOTRA
         {
             if (Utility.LogProtocol)
                 io.serviceCmd.Add(dbg.cmdName + "," + dbg.cmd + "," + dbg.rec);
+            // The terminal lists every command it sends with its reply.
+            if (io.useTerminal)
+                EventCenter.ConfigEvent(0, dbg.cmd, dbg.rec);
         }
 
         public static short doDCONCmd(CIO io, CmdDebug dbg, ref short readCnt, string cmd, ref string rec, ref short wT)

@@ -1,0 +1,366 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using DCON_Utility_PC;
+using Xunit;
+
+namespace LANNOTRA.Tests
+{
+    // The main window and the terminal as the program joins them; buttons run as a click runs them.
+    [Collection("bus")]
+    public class ProgramTests : IClassFixture<Bus>, IDisposable
+    {
+        private const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+        private Exception failure;
+        private List<Timer> timers = new List<Timer>();
+
+        private static object Call(object target, string method, params object[] args)
+        {
+            return target.GetType().GetMethod(method, Any).Invoke(target, args);
+        }
+
+        private static T Field<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, Any).GetValue(target);
+        }
+
+        private static void Click(frmMain main, string button)
+        {
+            Call(main, "searchBar_ButtonClick", Field<ToolBar>(main, "searchBar"), new ToolBarButtonClickEventArgs(Field<ToolBarButton>(main, button)));
+        }
+
+        private static string MessageText(Form f)
+        {
+            return f.GetType().Name == "MessageBoxForm" ? Field<string>(f, "msgbox_text") : null;
+        }
+
+        // Runs act on the modal form that match accepts once its loop shows it; act closes it.
+        // Whatever modal form is still open after ten seconds is closed, so no test can hang.
+        private void WhenShown(Predicate<Form> match, Action<Form> act)
+        {
+            Timer timer = new Timer();
+            timers.Add(timer);
+            timer.Interval = 50;
+            DateTime end = DateTime.Now.AddSeconds(10);
+            timer.Tick += delegate
+            {
+                Form shown = null;
+                foreach (Form f in Application.OpenForms)
+                    if (f.Modal && (match(f) || DateTime.Now > end))
+                        shown = f;
+                if (shown == null)
+                    return;
+                timer.Dispose();
+                try
+                {
+                    if (!match(shown))
+                        throw new TimeoutException(shown.Text);
+                    act(shown);
+                }
+                catch (Exception ex)
+                {
+                    failure = ex;
+                    shown.Close();
+                }
+            };
+            timer.Start();
+        }
+
+        private static void SaveOptions(short start, short end)
+        {
+            SearchComportOption op = new SearchComportOption();
+            op.portNumber = Bus.Port;
+            op.startAddress = start;
+            op.endAddress = end;
+            op.useTimeout = 40;
+            op.useBaudrate[10] = false;
+            Utility.sOption = op;
+            Document.SaveSearchOption();
+        }
+
+        // The main window as Program shows it.
+        private static frmMain Shown()
+        {
+            frmMain main = new frmMain();
+            main.Show();
+            return main;
+        }
+
+        private static List<string> Cells(ListView lstV, int row)
+        {
+            List<string> cells = new List<string>();
+            foreach (ListViewItem.ListViewSubItem sub in lstV.Items[row].SubItems)
+                cells.Add(sub.Text);
+            return cells;
+        }
+
+        // The windows stay on EventCenter's static events and a timer may wait still: end both
+        // for the tests after.
+        public void Dispose()
+        {
+            foreach (Timer timer in timers)
+                timer.Dispose();
+            foreach (FieldInfo f in typeof(EventCenter).GetFields(BindingFlags.Static | BindingFlags.NonPublic))
+            {
+                Delegate d = f.GetValue(null) as Delegate;
+                if (d == null)
+                    continue;
+                foreach (Delegate h in d.GetInvocationList())
+                    if (h.Target is Form)
+                        d = Delegate.Remove(d, h);
+                f.SetValue(null, d);
+            }
+        }
+
+        [Fact]
+        public void StartShowsTitleIconsDisabledBackplaneRangeAndPort()
+        {
+            SaveOptions(2, 40);
+            using (frmMain main = Shown())
+            {
+                Call(main, "frmMain_Activated", main, EventArgs.Empty);
+                Assert.Equal("DCON Utility Pro V 1.0.0.0", main.Text);
+                ToolBar bar = Field<ToolBar>(main, "searchBar");
+                Assert.Equal(9, bar.ImageList.Images.Count);
+                Assert.Equal(16, bar.ImageList.Images[8].Width);
+                Assert.Equal(16, main.Icon.Width);
+                Assert.False(bar.Buttons[5].Enabled);
+                Assert.Equal("2", Field<TextBox>(main, "txtStart").Text);
+                Assert.Equal("40", Field<TextBox>(main, "txtEnd").Text);
+                Assert.Equal("COM:3", Field<StatusBar>(main, "statusBar").Text);
+            }
+        }
+
+        [Fact]
+        public void ComPortOkSavesTheOptionsAndCancelChangesNothing()
+        {
+            SaveOptions(0, 255);
+            using (frmMain main = Shown())
+            {
+                List<object> ports = new List<object>();
+                WhenShown(f => f is frmComportOption, f =>
+                {
+                    foreach (object port in Field<ComboBox>(f, "cboComport").Items)
+                        ports.Add(port);
+                    Field<TextBox>(f, "txtStart").Text = "5";
+                    Field<TextBox>(f, "txtEnd").Text = "9";
+                    Field<CheckedListBox>(f, "lstBaudrate").SetItemChecked(4, true);
+                    Field<Button>(f, "btnOK").PerformClick();
+                });
+                Click(main, "tlComport");
+                Assert.Null(failure);
+                Assert.Contains("COM3", ports);
+                Assert.Equal("5", Field<TextBox>(main, "txtStart").Text);
+                Assert.Equal("9", Field<TextBox>(main, "txtEnd").Text);
+                Utility.Init();
+                Assert.Equal(5, Utility.sOption.startAddress);
+                Assert.True(Utility.sOption.useBaudrate[7]);
+
+                WhenShown(f => f is frmComportOption, f =>
+                {
+                    Field<TextBox>(f, "txtStart").Text = "7";
+                    Field<Button>(f, "btnCancel").PerformClick();
+                });
+                Click(main, "tlComport");
+                Assert.Null(failure);
+                Assert.Equal(5, Utility.sOption.startAddress);
+                Assert.Equal("5", Field<TextBox>(main, "txtStart").Text);
+            }
+        }
+
+        [Fact]
+        public void StartSearchListsTheBusTo255AndStopSearchStopsIt()
+        {
+            SaveOptions(0, 255);
+            using (frmMain main = Shown())
+            {
+                ListView lstV = Field<ListView>(main, "lstV");
+                StatusBar status = Field<StatusBar>(main, "statusBar");
+                Click(main, "tlStartSearch");
+                Assert.Equal(6, lstV.Items.Count);
+                Assert.Equal(new List<string> { "CL-212", "1[1h]", "9600", "Disable", "N81", "Remote I/O", "[DCON]PM2.5, CO2, humidity and temperature meter" }, Cells(lstV, 0));
+                Assert.Equal(new List<string> { "RU-87P4", "16[10h]", "9600", "Disable", "N81", "Auto Config. Enable[O,O,X,X]", "[DCON]Remote I/O unit, 4 slots" }, Cells(lstV, 3));
+                Assert.Equal(new List<string> { " -I-87024", "18[12h]", "9600", "Disable", "N81", "87PN Slot 1", "[DCON]4-ch analog output" }, Cells(lstV, 5));
+                Assert.Contains("Address:255[FFh]", status.Text);
+
+                EventCenter.SearchingProgressHandler stop = delegate(CIO io)
+                {
+                    if (io.netAddress == 2)
+                        Click(main, "tlStopSearch");
+                };
+                EventCenter.SearchingEvent += stop;
+                try
+                {
+                    Click(main, "tlStartSearch");
+                }
+                finally
+                {
+                    EventCenter.SearchingEvent -= stop;
+                }
+                Assert.Equal(1, lstV.Items.Count);
+                Assert.Contains("Address:2[02h]", status.Text);
+            }
+        }
+
+        [Fact]
+        public void SelectingAUnitWithoutScreenOrWithAutoConfigOffTellsSo()
+        {
+            SaveOptions(16, 16);
+            using (frmMain main = Shown())
+            {
+                Click(main, "tlStartSearch");
+                ListView lstV = Field<ListView>(main, "lstV");
+                List<string> shown = new List<string>();
+                for (int i = 0; i < 2; i++)
+                {
+                    WhenShown(f => MessageText(f) != null, f =>
+                    {
+                        shown.Add(MessageText(f));
+                        f.Close();
+                    });
+                    lstV.SelectedIndices.Clear();
+                    lstV.Items[0].Selected = true;
+                    ((CIO)Field<ArrayList>(main, "IOList")[0]).module.autoConfig = false;
+                }
+                Assert.Null(failure);
+                Assert.Equal(new List<string> { "Does not support RU-87P4 Configuration function", "RU-87P4 is Auto Config. Disable !Please Enable Auto Config. first." }, shown);
+            }
+        }
+
+        [Fact]
+        public void CommandLineSendsDconRtuAsciiSavesAndClearsTheEvents()
+        {
+            SaveOptions(0, 255);
+            string log = Path.Combine(Document.logPath, "Command_Line_Result.txt");
+            File.Delete(log);
+            List<string> seen = new List<string>();
+            using (frmMain main = Shown())
+            {
+                WhenShown(f => f is frmTerminal, f =>
+                {
+                    Call(f, "frmTerminal_Activated", f, EventArgs.Empty);
+                    ComboBox protocol = Field<ComboBox>(f, "cboProtocol");
+                    ComboBox baudrate = Field<ComboBox>(f, "cboBaudrate");
+                    TextBox cmd = Field<TextBox>(f, "txtCmd");
+                    TextBox rec = Field<TextBox>(f, "txtRec");
+                    ListBox events = Field<ListBox>(f, "lstEvent");
+                    Button send = Field<Button>(f, "btnSendCmd");
+                    seen.Add(Field<ComboBox>(f, "cboComport").Text);
+                    Field<ComboBox>(f, "cboIOList").SelectedIndex = 0;
+                    Field<ListBox>(f, "lstCmd").SelectedIndex = 1;
+                    seen.Add(cmd.Text);
+                    baudrate.SelectedIndex = 4;
+                    cmd.Text = "$01M";
+                    send.PerformClick();
+                    seen.Add(rec.Text);
+                    cmd.Text = "$02M";
+                    Call(f, "txtCmd_KeyPress", cmd, new KeyPressEventArgs('\r'));
+                    seen.Add(rec.Text);
+                    cmd.Text = "$09M";
+                    send.PerformClick();
+                    seen.Add(rec.Text);
+                    baudrate.SelectedIndex = 0;
+                    protocol.SelectedIndex = 1;
+                    send.PerformClick();
+                    seen.Add(rec.Text);
+                    protocol.SelectedIndex = 2;
+                    send.PerformClick();
+                    seen.Add(rec.Text);
+                    protocol.SelectedIndex = 1;
+                    cmd.Text = ":014600";
+                    WhenShown(m => MessageText(m) != null, m =>
+                    {
+                        seen.Add(MessageText(m));
+                        m.Close();
+                    });
+                    Call(f, "txtCmd_KeyPress", cmd, new KeyPressEventArgs('\r'));
+                    Field<Button>(f, "btnSaveEvent").PerformClick();
+                    Field<Button>(f, "btnClrRec").PerformClick();
+                    seen.Add(events.Items.Count.ToString());
+                    f.Close();
+                });
+                Click(main, "tlTool");
+            }
+            Assert.Null(failure);
+            Assert.Equal(new List<string> { "COM3", "$01F", "!01CL212 [21 30 31 43 4C 32 31 32 0D]", "!02DL110 [21 30 32 44 4C 31 31 30 0D]", Var.ErrorCodeStr[15] + " []", "01 46 00 44 4C 33 30 32", "01 46 00 37 30 31 37", ":014600 is not valid command", "0" }, seen);
+            string[] saved = File.ReadAllLines(log);
+            Assert.Equal(5, saved.Length);
+            Assert.EndsWith(" $01M==>!01CL212", saved[0]);
+        }
+
+        [Fact]
+        public void AboutWritesTheVersionListsAndShowsTheDllVersions()
+        {
+            string path = IOModule.ModulePath();
+            File.Delete(Path.Combine(path, "v2004.txt"));
+            string text = null;
+            using (frmMain main = Shown())
+            {
+                WhenShown(f => MessageText(f) != null, f =>
+                {
+                    text = MessageText(f);
+                    f.Close();
+                });
+                Click(main, "tlAbout");
+            }
+            Assert.Null(failure);
+            Assert.StartsWith("DCON_Utility_PC.dll Version :1.0.0.0\nLANNOTRA.dll Version :1.0.0.0\n", text);
+            Assert.Equal(string.Empty, File.ReadAllText(Path.Combine(path, "v2004.txt")));
+            Assert.Equal(new[] { "[V2007]", "7017", "7024", "7060", "87017", "87024", "CL212", "DL10", "DL110", "DL302", "RU-87P4" }, File.ReadAllLines(Path.Combine(path, "v2007.txt")));
+        }
+
+        private static CIO Found(string id, short moduleType, params byte[] slotStatus)
+        {
+            CIO io = new CIO();
+            io.usePort = Bus.Port;
+            io.module.ID = id;
+            io.module.Aliases = id;
+            io.module.ioDescr = "d";
+            io.module.moduleType = moduleType;
+            io.module.slotStatus = slotStatus;
+            io.module.slotCount = (short)slotStatus.Length;
+            return io;
+        }
+
+        [Fact]
+        public void RowCellsFollowTheModuleKind()
+        {
+            using (frmMain main = Shown())
+            {
+                ListView lstV = Field<ListView>(main, "lstV");
+                main.GetType().GetField("searchFlag", Any).SetValue(main, true);
+                CIO ru = Found("RU-87P4", 1, 0, 0x80, 5);
+                EventCenter.FindIO(ru);
+                ru.module.autoConfig = true;
+                EventCenter.FindIO(ru);
+                EventCenter.FindIO(Found("ET-87P8", 1, 0xFF, 0));
+                CIO slot = Found("87017", 1);
+                slot.module.ru87K = true;
+                slot.slotLocate = 2;
+                slot.netAddress = 19;
+                EventCenter.FindIO(slot);
+                EventCenter.FindIO(Found("8017", 0));
+                EventCenter.FindIO(Found("9017", 1));
+                CIO backplane = Found("87024", 1);
+                backplane.usePort = 0;
+                backplane.useParity = 2;
+                EventCenter.FindIO(backplane);
+                backplane.useParity = 1;
+                EventCenter.FindIO(backplane);
+                EventCenter.UpdateAddress(10);
+
+                Assert.Equal(new List<string> { "RU-87P4", "10[Ah]", "9600", "Disable", "N81", "Auto Config. Disable[O,O,X]", "[DCON]d" }, Cells(lstV, 0));
+                Assert.Equal("Auto Config. Enable[O,O,X]", Cells(lstV, 1)[5]);
+                Assert.Equal("Auto Config. Enable[X,O]", Cells(lstV, 2)[5]);
+                Assert.Equal(new List<string> { " -87017", "19[13h]", "9600", "Disable", "N81", "87PN Slot 2", "[DCON]d" }, Cells(lstV, 3));
+                Assert.Equal(new List<string> { "8017", "1[1h]", "-", "-", "-", "Remote I/O", "[8KIO]d" }, Cells(lstV, 4));
+                Assert.Equal("[9KIO]d", Cells(lstV, 5)[6]);
+                Assert.Equal(new List<string> { "87024", "1[1h]", "9600", "Disable", "E81", "Remote I/O", "[DCON]d" }, Cells(lstV, 6));
+                Assert.Equal("O81", Cells(lstV, 7)[4]);
+            }
+        }
+    }
+}
