@@ -109,10 +109,9 @@ namespace LANNOTRA
             string[] strsBuf;
             string strData;
             strData = txtComment.Text;
-            // Splitting on '\n' alone leaves the '\r' of each "\r\n" pair on every line but the
-            // last. Split always yields at least one element, so an empty box still adds one empty
-            // entry.
-            strsBuf = strData.Split('\n');
+            // The box ends its lines with "\r\n". Split always yields at least one element, so an
+            // empty box still adds one empty entry.
+            strsBuf = strData.Replace("\r", string.Empty).Split('\n');
             if (strsBuf.Length > 0)
             {
                 for (int j = 0; j < strsBuf.Length; j++)
@@ -294,7 +293,7 @@ namespace LANNOTRA
                             // Splits the chosen path into folder and file name, e.g.
                             // "C:\cfg\R0_7.ini" gives configFile "R0_7.ini" and dir2 "C:\cfg\"
                             // with its trailing backslash.
-                            cfg = saveDlg.FileName.Split('\\');
+                            cfg = saveDlg.FileName.Split('\\', '/');
                             configFile = cfg[cfg.Length - 1];
                             dir2 = string.Empty;
                             for (int i = 0; i < cfg.Length - 1; i++)
@@ -330,7 +329,7 @@ namespace LANNOTRA
                             // slotLocate must be non-negative here.
                             if (OffLineIO.AutoConfigCmd[gIO.slotLocate].Count > 0)
                             {
-                                cfg = saveDlg.FileName.Split('\\');
+                                cfg = saveDlg.FileName.Split('\\', '/');
                                 configFile = cfg[cfg.Length - 1];
                                 dir2 = string.Empty;
                                 for (int i = 0; i < cfg.Length - 1; i++)

@@ -139,6 +139,8 @@ namespace LANNOTRA
 
         public static short doDCONCmd(CIO io, CmdDebug dbg, ref short readCnt, string cmd, ref string rec, ref short wT)
         {
+            if (io.isOffline)
+                return Store(io, dbg, cmd, ref rec);
             string send = cmd;
             if (io.useChecksum == 1)
                 send += Checksum(cmd);
@@ -174,6 +176,9 @@ namespace LANNOTRA
 
         public static short doModbusCmd(CIO io, CmdDebug dbg, short len, byte[] cmd, ref short readCnt, byte[] rec, ref short wT)
         {
+            // Offline configurations are kept as DCON commands.
+            if (io.isOffline)
+                return 11;
             byte[] reply = new byte[1024];
             byte[] send;
             readCnt = 0;
@@ -245,6 +250,19 @@ namespace LANNOTRA
                 return err;
             Array.Copy(data, rec, Math.Min(data.Length, rec.Length));
             readCnt = (short)data.Length;
+            return 0;
+        }
+
+        // Offline, a set command is kept for the module's slot and answered as done; a read fails.
+        private static short Store(CIO io, CmdDebug dbg, string cmd, ref string rec)
+        {
+            if (dbg.cmdType == 0 || cmd.Length < 3)
+                return 11;
+            int wait = 0;
+            string header = ((byte)cmd[0]).ToString("X2");
+            dbg.cmd = OffLineIO.SetCmd(io, io.netAddress, (short)(io.isRemote ? 0 : io.slotLocate), ref wait, header, dbg.cmdName, cmd.Substring(3));
+            rec = "!" + cmd.Substring(1, 2);
+            dbg.rec = rec;
             return 0;
         }
 

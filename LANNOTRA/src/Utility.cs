@@ -184,13 +184,19 @@ namespace LANNOTRA
             io.usePort = port;
             io.useProtocol = protocol;
             io.useBaudrate = baud;
-            io.parityIndex = format;
-            io.useParity = formatParity[format];
-            io.useStopBit = formatStop[format];
+            SetFormat(io, format);
             io.useChecksum = checksum;
             io.useTimeout = timeout;
             io.netAddress = aa;
             return io;
+        }
+
+        // Format 0 N81, 1 N82, 2 E81, 3 O81, as parityIndex and the DCON configuration count them.
+        public static void SetFormat(CIO io, short format)
+        {
+            io.parityIndex = format;
+            io.useParity = formatParity[format];
+            io.useStopBit = formatStop[format];
         }
 
         // Reads the name, firmware and configuration of the module at io.netAddress and loads

@@ -1,0 +1,74 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace LANNOTRA.Tests
+{
+    // Answers the modal dialogs that a job opens, one answer a dialog, in order.
+    public class Dialogs : IDisposable
+    {
+        public List<string> Seen = new List<string>();
+        private Queue<Action<Form>> answers;
+        private Timer timer = new Timer();
+
+        public Dialogs(params Action<Form>[] answers)
+        {
+            this.answers = new Queue<Action<Form>>(answers);
+            timer.Interval = 100;
+            timer.Tick += new EventHandler(OnTick);
+            timer.Start();
+        }
+
+        private void OnTick(object sender, EventArgs e)
+        {
+            Form top = null;
+            foreach (Form f in Application.OpenForms)
+                if (f.Modal && f.Visible)
+                    top = f;
+            if (top == null || answers.Count == 0)
+                return;
+            Seen.Add(top.Text);
+            answers.Dequeue()(top);
+        }
+
+        public static void Close(Form f)
+        {
+            f.Close();
+        }
+
+        public static Action<Form> Click(string button)
+        {
+            return delegate(Form f) { Find<Button>(f, button).PerformClick(); };
+        }
+
+        // The file dialog: types the path into the file name box and saves.
+        public static Action<Form> SaveAs(string path)
+        {
+            return delegate(Form f)
+            {
+                foreach (Control c in f.Controls)
+                    if (c is ComboBox && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown)
+                        c.Text = path;
+                Find<Button>(f, "Save").PerformClick();
+            };
+        }
+
+        public static T Find<T>(Control parent, string text) where T : Control
+        {
+            foreach (Control c in parent.Controls)
+            {
+                if (c is T && (c.Text == text || c.Name == text))
+                    return (T)c;
+                T inner = Find<T>(c, text);
+                if (inner != null)
+                    return inner;
+            }
+            return null;
+        }
+
+        public void Dispose()
+        {
+            timer.Dispose();
+        }
+    }
+}
