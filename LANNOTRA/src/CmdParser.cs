@@ -19,15 +19,20 @@ namespace LANNOTRA
             return names.Count > 0;
         }
 
+        // The command with its first "AA" replaced by io's address in hex.
+        public static string FillAddress(string cmd, CIO io)
+        {
+            int pos = cmd.IndexOf("AA");
+            return pos < 0 ? cmd : cmd.Substring(0, pos) + Protocol.AA(io) + cmd.Substring(pos + 2);
+        }
+
         public static void GetCmdByName(CIO io, ref CmdDebug p)
         {
             foreach (KeyValuePair<string, string> kv in Commands(io))
             {
                 if (kv.Key != p.cmdName)
                     continue;
-                string aa = ((byte)io.netAddress).ToString("X2");
-                int pos = kv.Value.IndexOf("AA");
-                string cmd = pos < 0 ? kv.Value : kv.Value.Substring(0, pos) + aa + kv.Value.Substring(pos + 2);
+                string cmd = FillAddress(kv.Value, io);
                 if (io.useProtocol > 1)
                     cmd = ":" + cmd.Replace(" ", string.Empty);
                 p.cmd = cmd;
