@@ -254,13 +254,15 @@ namespace LANNOTRA
         }
 
         // Offline, a set command is kept for the module's slot and answered as done; a read fails.
+        // The configuration command % is the module's MODULE_CONFIG.
         private static short Store(CIO io, CmdDebug dbg, string cmd, ref string rec)
         {
             if (dbg.cmdType == 0 || cmd.Length < 3)
                 return 11;
             int wait = 0;
             string header = ((byte)cmd[0]).ToString("X2");
-            dbg.cmd = OffLineIO.SetCmd(io, io.netAddress, (short)(io.isRemote ? 0 : io.slotLocate), ref wait, header, dbg.cmdName, cmd.Substring(3));
+            string name = cmd[0] == '%' ? "MODULE_CONFIG" : dbg.cmdName;
+            dbg.cmd = OffLineIO.SetCmd(io, io.netAddress, (short)(io.isRemote ? 0 : io.slotLocate), ref wait, header, name, cmd.Substring(3));
             rec = "!" + cmd.Substring(1, 2);
             dbg.rec = rec;
             return 0;
