@@ -3,7 +3,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using LANNOTRA;
-using Utility;
 
 namespace LANNOTRA
 {
@@ -258,7 +257,7 @@ namespace LANNOTRA
                 if (gIO.module.ID == "WDT03")
                     wdtTimeout = (short)(System.Convert.ToUInt16(txtWDTTime.Text));
                 else
-                    wdtTimeout = (short)(Utility.Utility.Str2Float(txtWDTTime.Text) * 10);
+                    wdtTimeout = (short)(Utility.Str2Float(txtWDTTime.Text) * 10);
 
                 CmdDebug cmdStatus = new CmdDebug("SetWDTTimeoutStatus");
                 wRetVal = DIOProtocol.SetWDTTimer(gIO, ref cmdStatus, wdtTimeout, en);
@@ -289,7 +288,7 @@ namespace LANNOTRA
                         txtWDTTime.Text = ((ushort)wValue).ToString();
                     else
                     {
-                        txtWDTTime.Text = Utility.Utility.Float2Str((float)wValue / 10, 1, 2);
+                        txtWDTTime.Text = Utility.Float2Str((float)wValue / 10, 1, 2);
                     }
 
                     wdtEnable = bEn;

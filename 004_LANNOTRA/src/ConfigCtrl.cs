@@ -1,5 +1,4 @@
 using LANNOTRA;
-using IO;
 using System;
 using System.Collections;
 using System.Collections.Generic;
