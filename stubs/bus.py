@@ -5,6 +5,10 @@ Opens a pseudo-terminal, links its slave to the path given (say <temp dir>/bus/C
 answers as the modules of bus.ini would: each at its own address, baud, format, checksum and
 protocol (DCON, Modbus RTU, Modbus ASCII), and only when the port's settings, read from the
 pty with termios, match its own. Set commands change the module's state for later reads.
+Settings live in holding registers (Modbus 03/06/16); the DCON commands of SETTINGS and SENSOR
+read and write the same registers. Sensor modules (ai= in bus.ini) also have readings (DCON #AAc,
+Modbus 04), alarms on their limits, DO (coils) and offsets. The host watchdog times out when it
+is enabled and no Host OK (~**) came within its timer (0.1 s units).
 
     python3 stubs/bus.py <link path> [bus.ini]
 """
@@ -13,6 +17,19 @@ import configparser, os, pty, select, sys, termios, time, tty
 SPEEDS = {getattr(termios, 'B%d' % b): b for b in (1200, 2400, 4800, 9600, 19200, 38400, 57600, 115200)}
 BAUD_CODES = {3: 1200, 4: 2400, 5: 4800, 6: 9600, 7: 19200, 8: 38400, 9: 57600, 10: 115200}
 FORMATS = ['N81', 'N82', 'E81', 'O81']
+PROTOCOLS = {0: 'DCON', 1: 'RTU', 3: 'ASCII'}
+# DCON key (header and the letters after the address): holding register and the hex digits of
+# each number; 'f' a value (+0000.00 in DCON, hundredths in two registers, high word first), 'm'
+# an alarm mode (D, M, L), 'c' a channel digit first. With data after it a key sets, else reads.
+SETTINGS = {'~0': (0x122, '2'), '~2': (0x120, '12'), '~3': (0x120, '12'), '~WO': (0x123, '1'),
+            '~WC': (0x124, '4'), '~RD': (0x106, '2'), '~RP': (0x107, '2'), '~RN': (0x108, '14'),
+            '~MD': (0x105, '1'), '~SW': (0x10A, '1'), '~GT': (0x10B, '1'), '~FT': (0x10C, '2'),
+            '~DR': (0x10D, '1'), '~CB': (0x10E, '1')}
+SENSOR = {'@AL': (0x240, '2212'), '@DI': (0x242, '122'), '@BE': (0x250, '2'), '@BI': (0x251, '2'),
+          '@PS': (0x260, '44'), '~OH': (0x270, 'f'), '~OT': (0x272, 'f'), '~OP': (0x274, 'f'),
+          '~O2': (0x276, 'f'), '~OC': (0x278, 'f'), '~OL': (0x27A, 'f'), '@HI': (0x210, 'fc'),
+          '@RH': (0x210, 'fc'), '@LO': (0x220, 'fc'), '@RL': (0x220, 'fc'), '@EA': (0x200, 'mc'),
+          '@RM': (0x200, 'mc')}
 
 
 def crc16(data):
@@ -48,6 +65,22 @@ class Module:
         self.dataformat = int(cfg.get('dataformat', '0'), 16)
         self.autoconfig = cfg.get('autoconfig', '0') == '1'
         self.slots = []
+        self.pending = None
+        self.hold = {}
+        if 'wdt' in cfg:
+            self.hold[0x120], self.hold[0x121] = (int(v) for v in cfg['wdt'].split(','))
+        self.ok = time.time()
+        self.latched = set()
+        self.do = 0
+        # Readings as given; Modbus has those with a decimal point in hundredths, light in two words.
+        texts = cfg['ai'].split(',') if 'ai' in cfg else []
+        self.ai = [float(t) for t in texts]
+        self.inputs = [round(float(t) * (100 if '.' in t else 1)) & 0xFFFF for t in texts]
+        self.readings = list(self.ai)
+        if 'lux' in cfg:
+            lux = int(cfg['lux'])
+            self.readings.append(lux)
+            self.inputs += [lux & 0xFFFF, lux >> 16]
 
     # A module in a remote unit's slot takes its settings from the unit.
     def settings(self):
@@ -84,8 +117,126 @@ class Module:
             self.address, self.type, self.dataformat = new, tt, ff
             self.baud, self.format = BAUD_CODES[cc & 0x3F], FORMATS[cc >> 6]
             self.checksum = (ff & 0x40) != 0
+            if self.pending is not None:
+                self.protocol, self.pending = PROTOCOLS[self.pending], None
             return '!%02X' % new
-        return '?' + aa
+        try:
+            return self.setting(header, body, aa)
+        except (KeyError, ValueError, IndexError):
+            return '?' + aa
+
+    def setting(self, header, body, aa):
+        if header == '$' and len(body) == 2 and body[0] == 'P':
+            if int(body[1]) not in PROTOCOLS:
+                raise KeyError(body)
+            self.pending = int(body[1])
+            return '!' + aa
+        if header == '~' and body == '1':
+            self.write(0x122, 0)
+            return '!' + aa
+        if self.ai and header == '#':
+            if len(body) == 1:
+                return '>%+07.2f' % self.readings[int(body, 16)]
+            c, value = int(body[1], 16), int(body[2:], 16)
+            self.do = (self.do & ~(1 << c) | (value & 1) << c) if body[0] == '1' else value
+            return '>'
+        if self.ai and header == '@' and body[:2] in ('CH', 'CL'):
+            self.latched.discard((body[1] == 'L', int(body[2], 16)))
+            return '!' + aa
+        if header == '@' and body[:2] == 'DA':
+            body = 'EA' + body[2:] + 'D'
+        table = dict(SETTINGS, **SENSOR) if self.ai else SETTINGS
+        key = header + body[:2] if header + body[:2] in table else header + body[:1]
+        reg, kind = table[key]
+        rest = body[len(key) - 1:]
+        if kind.endswith('c'):
+            c = int(rest[0], 16)
+            if c >= len(self.ai):
+                raise IndexError(c)
+            reg, rest = reg + (2 * c if kind[0] == 'f' else c), rest[1:]
+        if kind[0] == 'f':
+            if rest:
+                self.set_value(reg, float(rest))
+                return '!' + aa
+            return '!%s%+08.2f' % (aa, self.value(reg))
+        if kind[0] == 'm':
+            if rest:
+                self.write(reg, 'DML'.index(rest))
+                return '!' + aa
+            return '!' + aa + 'DML'[self.reg(reg)]
+        if rest:
+            pos = 0
+            for i, w in enumerate(kind):
+                n = int(w) if i < len(kind) - 1 else len(rest) - pos
+                self.write(reg + i, int(rest[pos:pos + n], 16))
+                pos += n
+            return '!' + aa
+        return '!' + aa + ''.join('%0*X' % (int(w), self.reg(reg + i)) for i, w in enumerate(kind))
+
+    def tick(self):
+        """The host watchdog times out once its timer passed without Host OK."""
+        if self.hold.get(0x120) and not self.hold.get(0x122, 0) & 4 and time.time() - self.ok > self.hold.get(0x121, 0) / 10:
+            self.hold[0x122] = self.hold.get(0x122, 0) | 4
+            self.hold[0x124] = self.hold.get(0x124, 0) + 1
+
+    def alarms(self):
+        """High and low alarm channel bits, the highest alarm mode, DO, DI."""
+        on = [0, 0]
+        for c, value in enumerate(self.ai):
+            mode = self.hold.get(0x200 + c, 0)
+            for low, past in enumerate((value > self.value(0x210 + 2 * c), value < self.value(0x220 + 2 * c))):
+                if mode == 2 and past:
+                    self.latched.add((low, c))
+                if mode and past or (low, c) in self.latched:
+                    on[low] |= 1 << c
+        return on + [max([self.hold.get(0x200 + c, 0) for c in range(len(self.ai))] + [0]), self.do, 0]
+
+    def reg(self, r):
+        if r >= 0x200 and not self.ai:
+            raise KeyError(r)
+        if r == 0x122:
+            self.tick()
+            return self.hold.get(r, 0) | (0x80 if self.hold.get(0x120) else 0)
+        if 0x240 <= r <= 0x244:
+            return self.alarms()[r - 0x240]
+        return [self.address, self.cc(), [k for k, p in PROTOCOLS.items() if p == self.protocol][0], self.type,
+                self.dataformat][r - 0x100] if 0x100 <= r <= 0x104 else self.hold.get(r, 0)
+
+    def write(self, r, v):
+        if r >= 0x200 and not self.ai:
+            raise KeyError(r)
+        if r == 0x100:
+            self.address = v
+        elif r == 0x101:
+            self.baud, self.format = BAUD_CODES[v & 0x3F], FORMATS[v >> 6]
+        elif r == 0x102:
+            self.protocol = PROTOCOLS[v]
+        elif r == 0x103:
+            self.type = v
+        elif r == 0x104:
+            self.dataformat, self.checksum = v, (v & 0x40) != 0
+        else:
+            self.hold[r] = 0 if r == 0x122 else v
+        if r in (0x120, 0x121, 0x122, 0x125):
+            self.ok = time.time()
+
+    def value(self, r):
+        v = self.reg(r) << 16 | self.reg(r + 1)
+        return (v - (1 << 32) if v & 0x80000000 else v) / 100
+
+    def set_value(self, r, x):
+        v = round(x * 100) & 0xFFFFFFFF
+        self.write(r, v >> 16)
+        self.write(r + 1, v & 0xFFFF)
+
+    def coil(self, c, on):
+        if not self.ai:
+            raise KeyError(c)
+        if c >= 0x100:
+            if on:
+                self.latched.discard(((c >> 4) & 1, c & 0xF))
+        else:
+            self.do = self.do & ~(1 << c) | on << c
 
     def modbus(self, pdu):
         """The reply to a Modbus request (address first, no CRC), or None."""
@@ -101,6 +252,23 @@ class Module:
                 return head + bytes([1 if self.autoconfig else 0])
             if sub == 0x31 and self.slots:
                 return head + bytes(self.slot_status())
+        try:
+            start, count = word(pdu, 2), word(pdu, 4)
+            if fc in (3, 4):
+                values = [self.reg(start + i) for i in range(count)] if fc == 3 else self.inputs[start:start + count]
+                if len(values) != count:
+                    raise IndexError(start)
+                return bytes(pdu[:2]) + bytes([2 * count]) + b''.join(v.to_bytes(2, 'big') for v in values)
+            if fc in (6, 16):
+                for i, v in enumerate([count] if fc == 6 else [word(pdu, 7 + 2 * i) for i in range(count)]):
+                    self.write(start + i, v)
+                return bytes(pdu[:6])
+            if fc in (5, 15):
+                for i, on in enumerate([pdu[4] == 0xFF] if fc == 5 else [pdu[7 + i // 8] >> i % 8 & 1 for i in range(count)]):
+                    self.coil(start + i, int(on))
+                return bytes(pdu[:6])
+        except (KeyError, ValueError, IndexError):
+            pass
         return bytes([pdu[0], fc | 0x80, 0x01])
 
 
@@ -154,6 +322,9 @@ class Bus:
                     if len(cmd) < 5 or checksum(cmd[:-2]) != cmd[-2:].upper():
                         continue
                     cmd = cmd[:-2]
+                if cmd == '~**':
+                    m.ok = time.time()
+                    continue
                 if cmd[1:3] != '%02X' % address:
                     continue
                 reply = m.dcon(cmd[0], cmd[3:])
@@ -161,6 +332,10 @@ class Bus:
                     return None
                 return ((reply + checksum(reply)) if cs else reply).encode() + b'\r'
         return None
+
+
+def word(data, i):
+    return data[i] << 8 | data[i + 1]
 
 
 def port_settings(fd):

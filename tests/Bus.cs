@@ -1,7 +1,9 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
 using Xunit;
 
 namespace LANNOTRA.Tests
@@ -36,6 +38,48 @@ namespace LANNOTRA.Tests
             io.useTimeout = 300;
             Assert.Equal(0, IOAPI.uart_Open(Port, Var.BaudRateSelection[baudIndex], 8, 0, 1));
             return io;
+        }
+
+        // The module at address as Utility.SearchRU finds it, the port left open at its settings.
+        public static CIO Find(short address, int baudIndex, short protocol, bool even, bool checksum)
+        {
+            SearchComportOption op = new SearchComportOption();
+            op.portNumber = Port;
+            op.startAddress = address;
+            op.endAddress = address;
+            op.useTimeout = 300;
+            op.useBaudrate = new bool[11];
+            op.useBaudrate[baudIndex] = true;
+            op.useDCON = protocol == 0;
+            op.useRTU = protocol == 1;
+            op.useASCII = protocol == 3;
+            op.useN81 = !even;
+            op.useEven = even;
+            op.useChecksumDisable = !checksum;
+            op.useChecksumEnable = checksum;
+            Utility.sOption = op;
+            CIO found = null;
+            EventCenter.IOFoundEventHandler onFound = delegate(CIO io) { found = io; };
+            EventCenter.FindIOEvent += onFound;
+            Utility.OpenCom(Port);
+            Utility.SearchRU();
+            EventCenter.FindIOEvent -= onFound;
+            IOAPI.uart_Open(Port, Var.BaudRateSelection[found.useBaudrate], 8, (byte)found.useParity, (byte)found.useStopBit);
+            return found;
+        }
+
+        // A control on a shown form, as a screen holds it.
+        public static Form Host(Control control)
+        {
+            Form form = new Form();
+            form.Controls.Add(control);
+            form.Show();
+            return form;
+        }
+
+        public static void Click(object target, string handler)
+        {
+            target.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, new object[] { null, EventArgs.Empty });
         }
 
         public void Dispose()
