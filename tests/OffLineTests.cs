@@ -80,8 +80,18 @@ namespace LANNOTRA.Tests
                 Assert.Equal(0x86, cc);
                 Assert.Equal(0x02, ff);
 
+                moved.isRemote = true;
+                moved.module.ID = "DL10";
+                moved.wantSetProtocol = 1;
+                OffLineIO.StartConfig(moved, string.Empty);
+                using (new Dialogs(Dialogs.Close))
+                    new iniComment(moved).ToRemote();
+                string name = string.Empty;
+                Assert.Equal(0, Protocol.GetModuleName(Bus.IO(10, 6, 1), ref name));
+                Assert.Equal("DL10", name);
+
                 new iniComment(RemoteIO("DL10", 40)).ToRemote();
-                Assert.Equal("1:Configure DL10 Failed:Can not find module, ", events[1]);
+                Assert.Equal("1:Configure DL10 Failed:Can not find module, ", events[2]);
             }
             finally
             {
@@ -112,25 +122,33 @@ namespace LANNOTRA.Tests
         }
 
         [Fact]
-        public void ASavedFileStartsTheNextSessionWithItsCommands()
+        public void OfflineSetsAreSavedAsTheSlotFileThatStartsTheNextSession()
         {
-            CIO io = RemoteIO("87017", 17);
-            io.isRemote = false;
-            io.slotLocate = 1;
+            CIO io = new CIO();
+            io.module.ID = "87024";
+            io.module.Firmware = "A106";
+            io.netAddress = 18;
+            io.slotLocate = 2;
+            io.isOffline = true;
+            OffLineIO.AutoConfigCmd[2].Clear();
+            CmdDebug dbg = new CmdDebug("SetModuleConfig");
+            Assert.Equal(0, Protocol.SetModuleConfig(io, ref dbg, 18, 0x33, 0x06, 0x00));
+            dbg = new CmdDebug("SetWDTTimeoutStatus");
+            Assert.Equal(0, DIOProtocol.SetWDTTimer(io, ref dbg, 50, 1));
             OffLineIO.INIComment = new List<string> { "Kept" };
-            int wait = 150;
-            OffLineIO.SetCmd(io, 17, 1, ref wait, "7E", "SetWDT", "3105");
             string dir = Document.autoConfigPath;
             OffLineIO.SaveSlotConfig(io);
-            OffLineIO.AutoConfigCmd[1].Clear();
+            Assert.Equal(new[] { "[Comment]", "Kept", "[Module]", "ID=87024", "Firmware=A106", "[Command]", "MODULE_CONFIG=25,0,12330600", "SetWDTTimeoutStatus=7E,0,3132" }, File.ReadAllLines(Path.Combine(dir, "S2_87024.ini")));
+
+            OffLineIO.AutoConfigCmd[2].Clear();
             OffLineIO.useDefaultINI = false;
-            OffLineIO.oldFile = "S1_87017.ini";
+            OffLineIO.oldFile = "S2_87024.ini";
             OffLineIO.StartConfig(io, dir);
             OffLineIO.useDefaultINI = true;
-            Assert.Equal("7E3105", OffLineIO.GetCmd(1, "SetWDT", ref wait));
-            Assert.Equal(150, wait);
-            Assert.Equal(new List<string> { "Kept" }, OffLineIO.LoadRemoteComment(dir, "S1_87017.ini"));
-            File.Delete(Path.Combine(dir, "S1_87017.ini"));
+            int wait = 0;
+            Assert.Equal("7E3132", OffLineIO.GetCmd(2, "SetWDTTimeoutStatus", ref wait));
+            Assert.Equal(new List<string> { "Kept" }, OffLineIO.LoadRemoteComment(dir, "S2_87024.ini"));
+            File.Delete(Path.Combine(dir, "S2_87024.ini"));
         }
     }
 }

@@ -1,9 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Resources;
-using Utility;
-using IOModule;
-using Protocol;
 
 
 namespace LANNOTRA

@@ -1,15 +1,8 @@
 using System;
-using Utility;
 using System.Drawing;
-using Protocol;
 using System.Threading;
 using System.Windows.Forms;
-using ConfigCtrl;
-using IOModule;
 using System.ComponentModel;
-using wifiCtrl;
-using logCtrl;
-using pirCtrl;
 
 namespace LANNOTRA
 {
@@ -143,10 +136,10 @@ namespace LANNOTRA
         private System.Windows.Forms.TextBox txtHLimitCO;
         private System.Windows.Forms.Timer timer1;
 
-        private ConfigCtrl.ConfigCtrl ioConfig;
-        private WDTCtrl.WDTCtrl wdt;
+        private ConfigCtrl ioConfig;
+        private WDTCtrl wdt;
         private CIO gIO;
-        private logCtrl.logCtrl log;
+        private logCtrl log;
         #region Windows-forms generated code
 
         /// <summary>
@@ -1585,10 +1578,10 @@ namespace LANNOTRA
                 ChDewF = 7;
             }
             supportModuleTypeCode = false;
-            ioConfig = new ConfigCtrl.ConfigCtrl(gIO, OfflineFlag, supportParity, supportDelay, supportModbusEngineer, supportModuleTypeCode);
+            ioConfig = new ConfigCtrl(gIO, OfflineFlag, supportParity, supportDelay, supportModbusEngineer, supportModuleTypeCode);
             tabAI.TabPages[0].Controls.Add(ioConfig);
 
-            wdt = new WDTCtrl.WDTCtrl(gIO, OfflineFlag);
+            wdt = new WDTCtrl(gIO, OfflineFlag);
             int m = 0;
             foreach (TabPage t in tabAI.TabPages)
             {
@@ -1598,7 +1591,7 @@ namespace LANNOTRA
             }
             tabAI.TabPages[m].Controls.Add(wdt);
             wdt.Top = 0;
-            log = new logCtrl.logCtrl(gIO, OfflineFlag);
+            log = new logCtrl(gIO, OfflineFlag);
             this.tbLogger.Controls.Add(log);
 
             if (gIO.ifDebug == 0)

@@ -154,6 +154,13 @@ namespace LANNOTRA
             }
             if (config != null)
                 cmds.Add(config);
+            // A new protocol takes effect with the configuration command that follows it.
+            if (protocol != io.useProtocol)
+            {
+                CmdDebug pdbg = new CmdDebug("SetModuleProtocol");
+                if (Protocol.SetModuleProtocol(io, ref pdbg, protocol) != 0)
+                    return 5;
+            }
             count = 0;
             foreach (AutoConfigStruct cmd in cmds)
             {
@@ -184,6 +191,7 @@ namespace LANNOTRA
                 io.useBaudrate = cc & 0x3F;
                 Utility.SetFormat(io, (short)(cc >> 6));
                 io.useChecksum = (short)((Convert.ToByte(config.data.Substring(6, 2), 16) & 0x40) >> 6);
+                io.useProtocol = protocol;
                 IOAPI.uart_Open(io.usePort, Var.BaudRateSelection[io.useBaudrate], 8, (byte)io.useParity, (byte)io.useStopBit);
             }
             return 0;
