@@ -14,8 +14,6 @@ namespace LANNOTRA.Tests
     public class ProgramTests : IClassFixture<Bus>, IDisposable
     {
         private const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
-        private Exception failure;
-        private List<Timer> timers = new List<Timer>();
 
         private static object Call(object target, string method, params object[] args)
         {
@@ -32,41 +30,19 @@ namespace LANNOTRA.Tests
             Call(main, "searchBar_ButtonClick", Field<ToolBar>(main, "searchBar"), new ToolBarButtonClickEventArgs(Field<ToolBarButton>(main, button)));
         }
 
+        // The text of a message box: Mono keeps it in the box's form.
         private static string MessageText(Form f)
         {
-            return f.GetType().Name == "MessageBoxForm" ? Field<string>(f, "msgbox_text") : null;
+            return Field<string>(f, "msgbox_text");
         }
 
-        // Runs act on the modal form that match accepts once its loop shows it; act closes it.
-        // Whatever modal form is still open after ten seconds is closed, so no test can hang.
-        private void WhenShown(Predicate<Form> match, Action<Form> act)
+        private static Action<Form> Read(List<string> texts)
         {
-            Timer timer = new Timer();
-            timers.Add(timer);
-            timer.Interval = 50;
-            DateTime end = DateTime.Now.AddSeconds(10);
-            timer.Tick += delegate
+            return delegate(Form f)
             {
-                Form shown = null;
-                foreach (Form f in Application.OpenForms)
-                    if (f.Modal && (match(f) || DateTime.Now > end))
-                        shown = f;
-                if (shown == null)
-                    return;
-                timer.Dispose();
-                try
-                {
-                    if (!match(shown))
-                        throw new TimeoutException(shown.Text);
-                    act(shown);
-                }
-                catch (Exception ex)
-                {
-                    failure = ex;
-                    shown.Close();
-                }
+                texts.Add(MessageText(f));
+                f.Close();
             };
-            timer.Start();
         }
 
         private static void SaveOptions(short start, short end)
@@ -97,12 +73,9 @@ namespace LANNOTRA.Tests
             return cells;
         }
 
-        // The windows stay on EventCenter's static events and a timer may wait still: end both
-        // for the tests after.
+        // The windows stay on EventCenter's static events: take them off for the tests after.
         public void Dispose()
         {
-            foreach (Timer timer in timers)
-                timer.Dispose();
             foreach (FieldInfo f in typeof(EventCenter).GetFields(BindingFlags.Static | BindingFlags.NonPublic))
             {
                 Delegate d = f.GetValue(null) as Delegate;
@@ -141,17 +114,18 @@ namespace LANNOTRA.Tests
             using (frmMain main = Shown())
             {
                 List<object> ports = new List<object>();
-                WhenShown(f => f is frmComportOption, f =>
+                using (new Dialogs(delegate(Form f)
                 {
                     foreach (object port in Field<ComboBox>(f, "cboComport").Items)
                         ports.Add(port);
                     Field<TextBox>(f, "txtStart").Text = "5";
                     Field<TextBox>(f, "txtEnd").Text = "9";
                     Field<CheckedListBox>(f, "lstBaudrate").SetItemChecked(4, true);
-                    Field<Button>(f, "btnOK").PerformClick();
-                });
-                Click(main, "tlComport");
-                Assert.Null(failure);
+                    Dialogs.Click("OK")(f);
+                }))
+                {
+                    Click(main, "tlComport");
+                }
                 Assert.Contains("COM3", ports);
                 Assert.Equal("5", Field<TextBox>(main, "txtStart").Text);
                 Assert.Equal("9", Field<TextBox>(main, "txtEnd").Text);
@@ -159,13 +133,14 @@ namespace LANNOTRA.Tests
                 Assert.Equal(5, Utility.sOption.startAddress);
                 Assert.True(Utility.sOption.useBaudrate[7]);
 
-                WhenShown(f => f is frmComportOption, f =>
+                using (new Dialogs(delegate(Form f)
                 {
                     Field<TextBox>(f, "txtStart").Text = "7";
-                    Field<Button>(f, "btnCancel").PerformClick();
-                });
-                Click(main, "tlComport");
-                Assert.Null(failure);
+                    Dialogs.Click("Cancel")(f);
+                }))
+                {
+                    Click(main, "tlComport");
+                }
                 Assert.Equal(5, Utility.sOption.startAddress);
                 Assert.Equal("5", Field<TextBox>(main, "txtStart").Text);
             }
@@ -214,18 +189,13 @@ namespace LANNOTRA.Tests
                 Click(main, "tlStartSearch");
                 ListView lstV = Field<ListView>(main, "lstV");
                 List<string> shown = new List<string>();
-                for (int i = 0; i < 2; i++)
+                using (new Dialogs(Read(shown), Read(shown)))
                 {
-                    WhenShown(f => MessageText(f) != null, f =>
-                    {
-                        shown.Add(MessageText(f));
-                        f.Close();
-                    });
-                    lstV.SelectedIndices.Clear();
                     lstV.Items[0].Selected = true;
+                    lstV.SelectedIndices.Clear();
                     ((CIO)Field<ArrayList>(main, "IOList")[0]).module.autoConfig = false;
+                    lstV.Items[0].Selected = true;
                 }
-                Assert.Null(failure);
                 Assert.Equal(new List<string> { "Does not support RU-87P4 Configuration function", "RU-87P4 is Auto Config. Disable !Please Enable Auto Config. first." }, shown);
             }
         }
@@ -239,7 +209,7 @@ namespace LANNOTRA.Tests
             List<string> seen = new List<string>();
             using (frmMain main = Shown())
             {
-                WhenShown(f => f is frmTerminal, f =>
+                using (new Dialogs(delegate(Form f)
                 {
                     Call(f, "frmTerminal_Activated", f, EventArgs.Empty);
                     ComboBox protocol = Field<ComboBox>(f, "cboProtocol");
@@ -271,20 +241,19 @@ namespace LANNOTRA.Tests
                     seen.Add(rec.Text);
                     protocol.SelectedIndex = 1;
                     cmd.Text = ":014600";
-                    WhenShown(m => MessageText(m) != null, m =>
+                    using (new Dialogs(Read(seen)))
                     {
-                        seen.Add(MessageText(m));
-                        m.Close();
-                    });
-                    Call(f, "txtCmd_KeyPress", cmd, new KeyPressEventArgs('\r'));
+                        Call(f, "txtCmd_KeyPress", cmd, new KeyPressEventArgs('\r'));
+                    }
                     Field<Button>(f, "btnSaveEvent").PerformClick();
                     Field<Button>(f, "btnClrRec").PerformClick();
                     seen.Add(events.Items.Count.ToString());
                     f.Close();
-                });
-                Click(main, "tlTool");
+                }))
+                {
+                    Click(main, "tlTool");
+                }
             }
-            Assert.Null(failure);
             Assert.Equal(new List<string> { "COM3", "$01F", "!01CL212 [21 30 31 43 4C 32 31 32 0D]", "!02DL110 [21 30 32 44 4C 31 31 30 0D]", Var.ErrorCodeStr[15] + " []", "01 46 00 44 4C 33 30 32", "01 46 00 37 30 31 37", ":014600 is not valid command", "0" }, seen);
             string[] saved = File.ReadAllLines(log);
             Assert.Equal(5, saved.Length);
@@ -296,20 +265,58 @@ namespace LANNOTRA.Tests
         {
             string path = IOModule.ModulePath();
             File.Delete(Path.Combine(path, "v2004.txt"));
-            string text = null;
+            List<string> shown = new List<string>();
             using (frmMain main = Shown())
+            using (new Dialogs(Read(shown)))
             {
-                WhenShown(f => MessageText(f) != null, f =>
-                {
-                    text = MessageText(f);
-                    f.Close();
-                });
                 Click(main, "tlAbout");
             }
-            Assert.Null(failure);
-            Assert.StartsWith("DCON_Utility_PC.dll Version :1.0.0.0\nLANNOTRA.dll Version :1.0.0.0\n", text);
+            Assert.StartsWith("DCON_Utility_PC.dll Version :1.0.0.0\nLANNOTRA.dll Version :1.0.0.0\n", shown[0]);
             Assert.Equal(string.Empty, File.ReadAllText(Path.Combine(path, "v2004.txt")));
             Assert.Equal(new[] { "[V2007]", "7017", "7024", "7060", "87017", "87024", "CL212", "DL10", "DL110", "DL302", "RU-87P4" }, File.ReadAllLines(Path.Combine(path, "v2007.txt")));
+        }
+
+        [Fact]
+        public void OfflineFor87PnEditsASlotModuleAndSavesItsSlotFile()
+        {
+            string file = Path.Combine(Platform.GetAppPath(), "AutoConfig", "S1_87024.ini");
+            File.Delete(file);
+            List<string> raised = new List<string>();
+            bool screen = false;
+            EventCenter.ExceptionHandler onRaise = delegate(string source, string msg) { raised.Add(msg); };
+            Action<Form> answer = delegate(Form f)
+            {
+                if (f is InputBox)
+                    Dialogs.Click("Save As")(f);
+                else if (Dialogs.Find<Button>(f, "Save") != null)
+                    Dialogs.SaveAs(file)(f);
+                else
+                {
+                    screen = true;
+                    f.Close();
+                }
+            };
+            EventCenter.ExceptionEvent += onRaise;
+            using (frmMain main = Shown())
+            using (new Dialogs(delegate(Form f)
+            {
+                Field<ComboBox>(f, "cboSlot").SelectedIndex = 1;
+                Field<ComboBox>(f, "cboID").SelectedItem = "87024";
+                using (new Dialogs(answer, answer, answer))
+                {
+                    Dialogs.Click("Edit Configuration")(f);
+                    Dialogs.Click("Save Configurations to the File")(f);
+                }
+                f.Close();
+            }))
+            {
+                Click(main, "tlRUOffline");
+            }
+            EventCenter.ExceptionEvent -= onRaise;
+            Assert.True(screen || raised.Contains("Load 87024 UI Failed "));
+            string[] saved = File.ReadAllLines(file);
+            Assert.Equal("Module ID = 87024", saved[1]);
+            Assert.Equal("MODULE_CONFIG=25,0,01000600", saved[saved.Length - 1]);
         }
 
         private static CIO Found(string id, short moduleType, params byte[] slotStatus)

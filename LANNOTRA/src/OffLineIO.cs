@@ -92,6 +92,26 @@ namespace LANNOTRA
             }
         }
 
+        // Starts editing and opens the module's screen offline. A module without a screen is
+        // told so; a screen that fails to load raises the exception event.
+        public static void Edit(CIO io, string dir)
+        {
+            StartConfig(io, dir);
+            if (io.module.moduleDLL == "0" || io.module.moduleDLL == string.Empty)
+            {
+                System.Windows.Forms.MessageBox.Show("Does not support " + io.module.ID + " Configuration function", "Notication");
+                return;
+            }
+            try
+            {
+                Utility.LoadIO(Path.Combine(Platform.GetAppPath(), "system", "ioLib", io.module.moduleDLL + ".dll"), io, true);
+            }
+            catch (Exception ex)
+            {
+                EventCenter.Raise(ex.Message, "Load " + io.module.ID + " UI Failed ");
+            }
+        }
+
         public static void SaveSlotConfig(CIO io)
         {
             SaveSlotConfig(io, Document.autoConfigPath, "S" + io.slotLocate + "_" + io.module.ID + ".ini");

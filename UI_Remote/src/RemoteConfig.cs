@@ -282,20 +282,7 @@ namespace LANNOTRA
         private void btnEdit_Click(object sender, System.EventArgs e)
         {
             SetIO();
-            OffLineIO.StartConfig(io, Document.remoteConfigPath);
-            if (io.module.moduleDLL == "0" || io.module.moduleDLL == string.Empty)
-            {
-                MessageBox.Show("Does not support " + io.module.ID + " Configuration function", "Notication");
-                return;
-            }
-            try
-            {
-                Utility.LoadIO(Path.Combine(Platform.GetAppPath(), "system", "ioLib", io.module.moduleDLL + ".dll"), io, true);
-            }
-            catch (Exception ex)
-            {
-                EventCenter.Raise(ex.Message, "Load " + io.module.ID + " UI Failed ");
-            }
+            OffLineIO.Edit(io, Document.remoteConfigPath);
         }
 
         private void btnConfigure_Click(object sender, System.EventArgs e)
