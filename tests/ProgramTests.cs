@@ -204,11 +204,12 @@ namespace LANNOTRA.Tests
         public void CommandLineSendsDconRtuAsciiSavesAndClearsTheEvents()
         {
             SaveOptions(0, 255);
-            string log = Path.Combine(Document.logPath, "Command_Line_Result.txt");
-            File.Delete(log);
             List<string> seen = new List<string>();
+            string log;
             using (frmMain main = Shown())
             {
+                log = Path.Combine(Document.logPath, "Command_Line_Result.txt");
+                File.Delete(log);
                 using (new Dialogs(delegate(Form f)
                 {
                     Call(f, "frmTerminal_Activated", f, EventArgs.Empty);
