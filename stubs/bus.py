@@ -7,7 +7,9 @@ protocol (DCON, Modbus RTU, Modbus ASCII), and only when the port's settings, re
 pty with termios, match its own. Set commands change the module's state for later reads.
 Settings live in holding registers (Modbus 03/06/16); the DCON commands of SETTINGS and SENSOR
 read and write the same registers. Sensor modules (ai= in bus.ini) also have readings (DCON #AAc,
-Modbus 04), alarms on their limits, DO (coils) and offsets. The host watchdog times out when it
+Modbus 04), alarms on their limits, DO (coils), offsets and a data logger status. Analog output
+modules (ao= in bus.ini) hold their outputs (DCON #AAN+0000.00, $AA6N; holding registers from
+0300). The host watchdog times out when it
 is enabled and no Host OK (~**) came within its timer (0.1 s units).
 
     python3 stubs/bus.py <link path> [bus.ini]
@@ -29,7 +31,7 @@ SENSOR = {'@AL': (0x240, '2212'), '@DI': (0x242, '122'), '@BE': (0x250, '2'), '@
           '@PS': (0x260, '44'), '~OH': (0x270, 'f'), '~OT': (0x272, 'f'), '~OP': (0x274, 'f'),
           '~O2': (0x276, 'f'), '~OC': (0x278, 'f'), '~OL': (0x27A, 'f'), '@HI': (0x210, 'fc'),
           '@RH': (0x210, 'fc'), '@LO': (0x220, 'fc'), '@RL': (0x220, 'fc'), '@EA': (0x200, 'mc'),
-          '@RM': (0x200, 'mc')}
+          '@RM': (0x200, 'mc'), '@LG': (0x280, '14')}
 
 
 def crc16(data):
@@ -64,9 +66,12 @@ class Module:
         self.type = int(cfg.get('type', '0'), 16)
         self.dataformat = int(cfg.get('dataformat', '0'), 16)
         self.autoconfig = cfg.get('autoconfig', '0') == '1'
+        self.ao = int(cfg.get('ao', '0'))
         self.slots = []
         self.pending = None
         self.hold = {}
+        if 'log' in cfg:
+            self.hold[0x280], self.hold[0x281] = (int(v) for v in cfg['log'].split(','))
         if 'wdt' in cfg:
             self.hold[0x120], self.hold[0x121] = (int(v) for v in cfg['wdt'].split(','))
         self.ok = time.time()
@@ -134,6 +139,14 @@ class Module:
         if header == '~' and body == '1':
             self.write(0x122, 0)
             return '!' + aa
+        if self.ao and (header == '#' or header == '$' and body[0] == '6'):
+            c = int(body[0 if header == '#' else 1], 16)
+            if c >= self.ao:
+                raise IndexError(c)
+            if header == '#':
+                self.set_value(0x300 + 2 * c, float(body[1:]))
+                return '>'
+            return '!%s%+08.2f' % (aa, self.value(0x300 + 2 * c))
         if self.ai and header == '#':
             if len(body) == 1:
                 return '>%+07.2f' % self.readings[int(body, 16)]
@@ -180,7 +193,7 @@ class Module:
             self.hold[0x124] = self.hold.get(0x124, 0) + 1
 
     def alarms(self):
-        """High and low alarm channel bits, the highest alarm mode, DO, DI."""
+        """High and low alarm channel bits, the DO output (on while an alarm is), DO, DI."""
         on = [0, 0]
         for c, value in enumerate(self.ai):
             mode = self.hold.get(0x200 + c, 0)
@@ -189,11 +202,16 @@ class Module:
                     self.latched.add((low, c))
                 if mode and past or (low, c) in self.latched:
                     on[low] |= 1 << c
-        return on + [max([self.hold.get(0x200 + c, 0) for c in range(len(self.ai))] + [0]), self.do, 0]
+        out = self.do | (1 if on[0] | on[1] else 0)
+        return on + [1 if out else 0, out, 0]
+
+    def known(self, r):
+        """Sensor registers from 0200, analog outputs (hundredths, two registers each) from 0300."""
+        if r >= 0x300 and r - 0x300 >= 2 * self.ao or 0x200 <= r < 0x300 and not self.ai:
+            raise KeyError(r)
 
     def reg(self, r):
-        if r >= 0x200 and not self.ai:
-            raise KeyError(r)
+        self.known(r)
         if r == 0x122:
             self.tick()
             return self.hold.get(r, 0) | (0x80 if self.hold.get(0x120) else 0)
@@ -203,8 +221,7 @@ class Module:
                 self.dataformat][r - 0x100] if 0x100 <= r <= 0x104 else self.hold.get(r, 0)
 
     def write(self, r, v):
-        if r >= 0x200 and not self.ai:
-            raise KeyError(r)
+        self.known(r)
         if r == 0x100:
             self.address = v
         elif r == 0x101:

@@ -31,6 +31,12 @@ namespace LANNOTRA.Tests
             answers.Dequeue()(top);
         }
 
+        // What the window manager does when the window gets the focus.
+        public static void Activate(Form f)
+        {
+            typeof(Form).GetMethod("OnActivated", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(f, new object[] { EventArgs.Empty });
+        }
+
         public static void Close(Form f)
         {
             f.Close();
@@ -38,7 +44,20 @@ namespace LANNOTRA.Tests
 
         public static Action<Form> Click(string button)
         {
-            return delegate(Form f) { Find<Button>(f, button).PerformClick(); };
+            return delegate(Form f) { Press(f, button); };
+        }
+
+        // Brings the control's tab page to the front, as the user does, and clicks it.
+        public static void Press(Form f, string name)
+        {
+            Control b = Find<Control>(f, name);
+            for (Control c = b; c != null; c = c.Parent)
+                if (c is TabPage)
+                    ((TabControl)c.Parent).SelectedTab = (TabPage)c;
+            if (b is Button)
+                ((Button)b).PerformClick();
+            else
+                typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(b, new object[] { EventArgs.Empty });
         }
 
         // The file dialog: types the path into the file name box and saves.

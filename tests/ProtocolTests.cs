@@ -43,7 +43,7 @@ namespace LANNOTRA.Tests
             Assert.Equal(0, AIProtocol.ClearAI_AlarmLatch(io, ref dbg, 1, 1));
             AIProtocol.GetAIAlarmON_HiLo(io, ref dbg, 1, ref alarm, ref output, high, low);
             Assert.Equal(0, high[1]);
-            Assert.Equal(2, alarm);
+            Assert.Equal(0, alarm);
             Assert.Equal(0, AIProtocol.DisableAI_ChAlarm(io, ref dbg, 1));
             AIProtocol.GetAI_ChAlarmMode(io, ref dbg, 1, ref mode);
             Assert.Equal(0, mode);

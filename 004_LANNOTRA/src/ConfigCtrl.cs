@@ -778,6 +778,8 @@ catch(Exception error)
                             else
                             {
                                 gIO.netAddress = addr;
+                                if (gIO.isOffline == false)
+                                    EventCenter.UpdateAddress(addr);
                                 GetConfig(ref useTypeCode, ref useFF);
                                 if (gIO.isOffline == false)//re-search from existing  modules
                                 {
@@ -942,6 +944,7 @@ catch(Exception error)
                             if (err == 0)
                             {
                                 gIO.netAddress = addr;
+                                EventCenter.UpdateAddress(addr);
                                 ReLoad = false;
                                 Document.TLog("mustReset", "SetAdd Not tZT and reset false");
                                 //7018Z $GCETTC

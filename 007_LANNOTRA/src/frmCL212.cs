@@ -3036,6 +3036,10 @@ namespace LANNOTRA
             rdo1.Checked = true;
             rdoC.Checked = true;
             btnSetting.Location = new Point(this.tbConfiguration.Width - btnSetting.Width - 30, this.tbConfiguration.Bottom - btnSetting.Height - 30);
+            lstAbout.Items.Add(assemName + ".dll Version :" + assemVer);
+            lstAbout.Items.Add(ioConfig.assemName + ".dll Version :" + ioConfig.assemVer);
+            lstAbout.Items.Add(wdt.assemName + ".dll Version :" + wdt.assemVer);
+            lstAbout.Items.Add("Protocol Version :" + ioConfig.protoVer);
         }
 
         private void rdoC_CheckedChanged(object sender, EventArgs e)
@@ -3089,6 +3093,7 @@ namespace LANNOTRA
                 frmActivated = true;
                 activated = true;
                 timer1.Enabled = true;
+                EventCenter.FormActivated(ID, this.Handle);
             }
         }
 

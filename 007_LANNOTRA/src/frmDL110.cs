@@ -448,7 +448,9 @@ namespace LANNOTRA
             this.rdo1.Checked = true;
             this.rdoC.Checked = true;
             this.btnSetting.Location = new Point(this.tbConfiguration.Width - this.btnSetting.Width - 30, this.tbConfiguration.Bottom - this.btnSetting.Height - 30);
-            
+            this.lstAbout.Items.Add(this.assemName + ".dll Version :" + this.assemVer);
+            this.lstAbout.Items.Add(this.ioConfig.assemName + ".dll Version :" + this.ioConfig.assemVer);
+            this.lstAbout.Items.Add("Protocol Version :" + this.ioConfig.protoVer);
         }
 
 
@@ -459,6 +461,7 @@ namespace LANNOTRA
                 frmActivated = true;
                 activated = true;
                 this.timer1.Enabled = true;
+                EventCenter.FormActivated(this.ID, this.Handle);
             }
         }
 

@@ -10,8 +10,8 @@ namespace LANNOTRA
     //   high, low limit of c   @AARHc, @AARLc -> !AA+0000.00, @AAHIc+0000.00, @AALOc+0000.00
     //                                                     / 0210 + 2c, 0220 + 2c
     //   clear high, low latch  @AACHc, @AACLc             / 05 coil 0100 + c, 0110 + c
-    //   alarms on              @AAAL -> !AAHHLLSOO (channel bits high, low; S; DO) / 0240..0243
-    //   alarm and DIO status   @AADI -> !AASOOII (S highest alarm mode, DO, DI)  / 0242..0244
+    //   alarms on              @AAAL -> !AAHHLLSOO (channel bits high, low; S DO on; DO) / 0240..0243
+    //   alarm and DIO status   @AADI -> !AASOOII (S DO on, by hand or alarm; DO, DI)  / 0242..0244
     //   buzzer channels        @AABE -> !AAVV (bit c)     / 0250
     //   buzzer interval (s)    @AABI -> !AAVV             / 0251
     //   power-on, safe DO      @AAPS -> !AAPPPPSSSS       / 0260, 0261
@@ -19,6 +19,7 @@ namespace LANNOTRA
     //   offsets                ~AAOH humidity, ~AAOT temperature, ~AAOP PM2.5, ~AAO2 CO2, ~AAOC CO,
     //                          ~AAOL light -> !AA+0000.00 / 0270, 0272, 0274, 0276, 0278, 027A
     //   software WDT (7017)    ~AASW -> !AAN              / 010A
+    //   data logger            @AALG -> !AASCCCC (S 1 logging, record count) / 0280, 0281
     public class AIProtocol
     {
         private const string Modes = "DML";
@@ -293,6 +294,18 @@ namespace LANNOTRA
         public static short SetSoftWDT(CIO io, ref CmdDebug dbg, short enable)
         {
             return Protocol.SetSetting(io, ref dbg, "~SW", 0x010A, "1", enable);
+        }
+
+        public static short GetLoggerStatus(CIO io, ref CmdDebug dbg, ref bool logging, ref int count)
+        {
+            int[] v = new int[2];
+            short err = Protocol.GetSetting(io, ref dbg, "@LG", 0x0280, "14", v);
+            if (err == 0)
+            {
+                logging = v[0] == 1;
+                count = v[1];
+            }
+            return err;
         }
     }
 }

@@ -37,6 +37,12 @@ namespace LANNOTRA
                 FindIOEvent(io);
         }
 
+        public static void FormActivated(string id, IntPtr handle)
+        {
+            if (FormActivatedEvent != null)
+                FormActivatedEvent(id, handle);
+        }
+
         public static void UpdateAddress(byte aa)
         {
             if (updateAddressEvent != null)
