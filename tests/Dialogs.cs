@@ -60,15 +60,15 @@ namespace LANNOTRA.Tests
                 typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(b, new object[] { EventArgs.Empty });
         }
 
-        // The file dialog: types the path into the file name box and saves.
-        public static Action<Form> SaveAs(string path)
+        // The file dialog: types the path into the file name box and saves, or opens.
+        public static Action<Form> SaveAs(string path, string button = "Save")
         {
             return delegate(Form f)
             {
                 foreach (Control c in f.Controls)
                     if (c is ComboBox && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown)
                         c.Text = path;
-                Find<Button>(f, "Save").PerformClick();
+                Find<Button>(f, button).PerformClick();
             };
         }
 

@@ -293,7 +293,9 @@ namespace LANNOTRA.Tests
                     Dialogs.SaveAs(file)(f);
                 else
                 {
-                    screen = true;
+                    screen = f.Text == "87024 [Offline Configuration]";
+                    Dialogs.Find<NumericUpDown>(f, "txtAO1").Value = 2.5M;
+                    Dialogs.Press(f, "btnSetAO1");
                     f.Close();
                 }
             };
@@ -314,10 +316,11 @@ namespace LANNOTRA.Tests
                 Click(main, "tlRUOffline");
             }
             EventCenter.ExceptionEvent -= onRaise;
-            Assert.True(screen || raised.Contains("Load 87024 UI Failed "));
+            Assert.True(screen);
+            Assert.Empty(raised);
             string[] saved = File.ReadAllLines(file);
             Assert.Equal("Module ID = 87024", saved[1]);
-            Assert.Equal("MODULE_CONFIG=25,0,01000600", saved[saved.Length - 1]);
+            Assert.Equal(new[] { "MODULE_CONFIG=25,0,01000600", "SetAO1=23,0,1+0002.50" }, new[] { saved[saved.Length - 2], saved[saved.Length - 1] });
         }
 
         private static CIO Found(string id, short moduleType, params byte[] slotStatus)
