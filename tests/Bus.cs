@@ -77,11 +77,6 @@ namespace LANNOTRA.Tests
             return form;
         }
 
-        public static void Click(object target, string handler)
-        {
-            target.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, new object[] { null, EventArgs.Empty });
-        }
-
         public void Dispose()
         {
             IOAPI.uart_Close(Port);

@@ -134,7 +134,7 @@ namespace LANNOTRA.Tests
             WDTCtrl wdt = Watchdog(io);
             Dialogs.Find<TextBox>(wdt, "txtWDTTime").Text = timer;
             Dialogs.Find<CheckBox>(wdt, "ckWDTEnable").Checked = true;
-            Bus.Click(wdt, "btnSetTimer_Click");
+            Dialogs.Call(wdt, "btnSetTimer_Click", null, EventArgs.Empty);
             return wdt;
         }
 
@@ -181,7 +181,7 @@ namespace LANNOTRA.Tests
             Assert.True(timedOut);
             Assert.True(io.wdtTimeout);
             Assert.Contains("Host WDT Timeout", titles[0]);
-            Bus.Click(wdt, "btnResetWDT_Click");
+            Dialogs.Call(wdt, "btnResetWDT_Click", null, EventArgs.Empty);
             Assert.False(wdt.UpdateWDT());
             wdt.FindForm().Dispose();
         }

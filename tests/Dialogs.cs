@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace LANNOTRA.Tests
@@ -10,6 +11,7 @@ namespace LANNOTRA.Tests
         public List<string> Seen = new List<string>();
         private Queue<Action<Form>> answers;
         private Timer timer = new Timer();
+        private Exception failure;
 
         public Dialogs(params Action<Form>[] answers)
         {
@@ -28,13 +30,35 @@ namespace LANNOTRA.Tests
             if (top == null || answers.Count == 0)
                 return;
             Seen.Add(top.Text);
-            answers.Dequeue()(top);
+            try
+            {
+                answers.Dequeue()(top);
+            }
+            catch (Exception ex)
+            {
+                failure = ex;
+                answers.Clear();
+                top.DialogResult = DialogResult.Cancel;
+                top.Close();
+            }
+        }
+
+        private const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+
+        public static object Call(object target, string method, params object[] args)
+        {
+            return target.GetType().GetMethod(method, Any).Invoke(target, args);
+        }
+
+        public static T Field<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, Any).GetValue(target);
         }
 
         // What the window manager does when the window gets the focus.
         public static void Activate(Form f)
         {
-            typeof(Form).GetMethod("OnActivated", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(f, new object[] { EventArgs.Empty });
+            Call(f, "OnActivated", EventArgs.Empty);
         }
 
         public static void Close(Form f)
@@ -57,7 +81,7 @@ namespace LANNOTRA.Tests
             if (b is Button)
                 ((Button)b).PerformClick();
             else
-                typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(b, new object[] { EventArgs.Empty });
+                Call(b, "OnClick", EventArgs.Empty);
         }
 
         // The file dialog: types the path into the file name box and saves, or opens.
@@ -85,9 +109,12 @@ namespace LANNOTRA.Tests
             return null;
         }
 
+        // An answer that failed closed its dialog; the test fails with its exception.
         public void Dispose()
         {
             timer.Dispose();
+            if (failure != null)
+                throw new Exception("A dialog's answer failed", failure);
         }
     }
 }

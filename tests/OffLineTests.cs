@@ -20,18 +20,13 @@ namespace LANNOTRA.Tests
             return io;
         }
 
-        private static void Invoke(object target, string method)
-        {
-            target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, new object[] { null, EventArgs.Empty });
-        }
-
         [Fact]
         public void TheSaveButtonWritesTheCommentedFileAndShowCommentReloadsIt()
         {
             CIO io = RemoteIO("7024", 5);
             int wait = 0;
             OffLineIO.SetCmd(io, 5, 0, ref wait, "25", "MODULE_CONFIG", "05330640");
-            string dir = Path.Combine(Path.GetTempPath(), "remote" + Guid.NewGuid().ToString("N"));
+            string dir = Path.Combine(Platform.GetAppPath(), "RemoteConfig");
             Directory.CreateDirectory(dir);
             string file = Path.Combine(dir, "R0_7024.ini");
             iniComment ini = new iniComment(io);
@@ -42,7 +37,7 @@ namespace LANNOTRA.Tests
                 Dialogs.Click("Save As")(f);
             }, Dialogs.SaveAs(file)))
             {
-                Invoke(ini, "btnSaveAs_Click");
+                Dialogs.Call(ini, "btnSaveAs_Click", null, EventArgs.Empty);
             }
             Assert.Equal(new[] { "[Comment]", "Line one", "Line two", "[Module]", "ID=7024", "Firmware=", "[Command]", "MODULE_CONFIG=25,0,05330640" }, File.ReadAllLines(file));
             Assert.Equal(dir, Path.GetFullPath(Registry.CurrentUser.OpenSubKey(Registry.keyPath).GetValue("Remote").ToString().Replace('\\', '/')).TrimEnd('/'));
@@ -53,7 +48,7 @@ namespace LANNOTRA.Tests
             OffLineIO.useDefaultINI = true;
             ini.ShowComment(true);
             Assert.StartsWith("Date Time=", Dialogs.Find<TextBox>(ini, "txtComment").Text);
-            Directory.Delete(dir, true);
+            File.Delete(file);
         }
 
         [Fact]

@@ -13,27 +13,15 @@ namespace LANNOTRA.Tests
     [Collection("bus")]
     public class ProgramTests : IClassFixture<Bus>, IDisposable
     {
-        private const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
-
-        private static object Call(object target, string method, params object[] args)
-        {
-            return target.GetType().GetMethod(method, Any).Invoke(target, args);
-        }
-
-        private static T Field<T>(object target, string name)
-        {
-            return (T)target.GetType().GetField(name, Any).GetValue(target);
-        }
-
         private static void Click(frmMain main, string button)
         {
-            Call(main, "searchBar_ButtonClick", Field<ToolBar>(main, "searchBar"), new ToolBarButtonClickEventArgs(Field<ToolBarButton>(main, button)));
+            Dialogs.Call(main, "searchBar_ButtonClick", Dialogs.Field<ToolBar>(main, "searchBar"), new ToolBarButtonClickEventArgs(Dialogs.Field<ToolBarButton>(main, button)));
         }
 
         // The text of a message box: Mono keeps it in the box's form.
         private static string MessageText(Form f)
         {
-            return Field<string>(f, "msgbox_text");
+            return Dialogs.Field<string>(f, "msgbox_text");
         }
 
         private static Action<Form> Read(List<string> texts)
@@ -94,16 +82,16 @@ namespace LANNOTRA.Tests
             SaveOptions(2, 40);
             using (frmMain main = Shown())
             {
-                Call(main, "frmMain_Activated", main, EventArgs.Empty);
+                Dialogs.Call(main, "frmMain_Activated", main, EventArgs.Empty);
                 Assert.Equal("DCON Utility Pro V 1.0.0.0", main.Text);
-                ToolBar bar = Field<ToolBar>(main, "searchBar");
+                ToolBar bar = Dialogs.Field<ToolBar>(main, "searchBar");
                 Assert.Equal(9, bar.ImageList.Images.Count);
                 Assert.Equal(16, bar.ImageList.Images[8].Width);
                 Assert.Equal(16, main.Icon.Width);
                 Assert.False(bar.Buttons[5].Enabled);
-                Assert.Equal("2", Field<TextBox>(main, "txtStart").Text);
-                Assert.Equal("40", Field<TextBox>(main, "txtEnd").Text);
-                Assert.Equal("COM:3", Field<StatusBar>(main, "statusBar").Text);
+                Assert.Equal("2", Dialogs.Field<TextBox>(main, "txtStart").Text);
+                Assert.Equal("40", Dialogs.Field<TextBox>(main, "txtEnd").Text);
+                Assert.Equal("COM:3", Dialogs.Field<StatusBar>(main, "statusBar").Text);
             }
         }
 
@@ -116,33 +104,33 @@ namespace LANNOTRA.Tests
                 List<object> ports = new List<object>();
                 using (new Dialogs(delegate(Form f)
                 {
-                    foreach (object port in Field<ComboBox>(f, "cboComport").Items)
+                    foreach (object port in Dialogs.Field<ComboBox>(f, "cboComport").Items)
                         ports.Add(port);
-                    Field<TextBox>(f, "txtStart").Text = "5";
-                    Field<TextBox>(f, "txtEnd").Text = "9";
-                    Field<CheckedListBox>(f, "lstBaudrate").SetItemChecked(4, true);
+                    Dialogs.Field<TextBox>(f, "txtStart").Text = "5";
+                    Dialogs.Field<TextBox>(f, "txtEnd").Text = "9";
+                    Dialogs.Field<CheckedListBox>(f, "lstBaudrate").SetItemChecked(4, true);
                     Dialogs.Click("OK")(f);
                 }))
                 {
                     Click(main, "tlComport");
                 }
                 Assert.Contains("COM3", ports);
-                Assert.Equal("5", Field<TextBox>(main, "txtStart").Text);
-                Assert.Equal("9", Field<TextBox>(main, "txtEnd").Text);
+                Assert.Equal("5", Dialogs.Field<TextBox>(main, "txtStart").Text);
+                Assert.Equal("9", Dialogs.Field<TextBox>(main, "txtEnd").Text);
                 Utility.Init();
                 Assert.Equal(5, Utility.sOption.startAddress);
                 Assert.True(Utility.sOption.useBaudrate[7]);
 
                 using (new Dialogs(delegate(Form f)
                 {
-                    Field<TextBox>(f, "txtStart").Text = "7";
+                    Dialogs.Field<TextBox>(f, "txtStart").Text = "7";
                     Dialogs.Click("Cancel")(f);
                 }))
                 {
                     Click(main, "tlComport");
                 }
                 Assert.Equal(5, Utility.sOption.startAddress);
-                Assert.Equal("5", Field<TextBox>(main, "txtStart").Text);
+                Assert.Equal("5", Dialogs.Field<TextBox>(main, "txtStart").Text);
             }
         }
 
@@ -152,8 +140,8 @@ namespace LANNOTRA.Tests
             SaveOptions(0, 255);
             using (frmMain main = Shown())
             {
-                ListView lstV = Field<ListView>(main, "lstV");
-                StatusBar status = Field<StatusBar>(main, "statusBar");
+                ListView lstV = Dialogs.Field<ListView>(main, "lstV");
+                StatusBar status = Dialogs.Field<StatusBar>(main, "statusBar");
                 Click(main, "tlStartSearch");
                 Assert.Equal(6, lstV.Items.Count);
                 Assert.Equal(new List<string> { "CL-212", "1[1h]", "9600", "Disable", "N81", "Remote I/O", "[DCON]PM2.5, CO2, humidity and temperature meter" }, Cells(lstV, 0));
@@ -187,13 +175,13 @@ namespace LANNOTRA.Tests
             using (frmMain main = Shown())
             {
                 Click(main, "tlStartSearch");
-                ListView lstV = Field<ListView>(main, "lstV");
+                ListView lstV = Dialogs.Field<ListView>(main, "lstV");
                 List<string> shown = new List<string>();
                 using (new Dialogs(Read(shown), Read(shown)))
                 {
                     lstV.Items[0].Selected = true;
                     lstV.SelectedIndices.Clear();
-                    ((CIO)Field<ArrayList>(main, "IOList")[0]).module.autoConfig = false;
+                    ((CIO)Dialogs.Field<ArrayList>(main, "IOList")[0]).module.autoConfig = false;
                     lstV.Items[0].Selected = true;
                 }
                 Assert.Equal(new List<string> { "Does not support RU-87P4 Configuration function", "RU-87P4 is Auto Config. Disable !Please Enable Auto Config. first." }, shown);
@@ -212,23 +200,23 @@ namespace LANNOTRA.Tests
                 File.Delete(log);
                 using (new Dialogs(delegate(Form f)
                 {
-                    Call(f, "frmTerminal_Activated", f, EventArgs.Empty);
-                    ComboBox protocol = Field<ComboBox>(f, "cboProtocol");
-                    ComboBox baudrate = Field<ComboBox>(f, "cboBaudrate");
-                    TextBox cmd = Field<TextBox>(f, "txtCmd");
-                    TextBox rec = Field<TextBox>(f, "txtRec");
-                    ListBox events = Field<ListBox>(f, "lstEvent");
-                    Button send = Field<Button>(f, "btnSendCmd");
-                    seen.Add(Field<ComboBox>(f, "cboComport").Text);
-                    Field<ComboBox>(f, "cboIOList").SelectedIndex = 0;
-                    Field<ListBox>(f, "lstCmd").SelectedIndex = 1;
+                    Dialogs.Call(f, "frmTerminal_Activated", f, EventArgs.Empty);
+                    ComboBox protocol = Dialogs.Field<ComboBox>(f, "cboProtocol");
+                    ComboBox baudrate = Dialogs.Field<ComboBox>(f, "cboBaudrate");
+                    TextBox cmd = Dialogs.Field<TextBox>(f, "txtCmd");
+                    TextBox rec = Dialogs.Field<TextBox>(f, "txtRec");
+                    ListBox events = Dialogs.Field<ListBox>(f, "lstEvent");
+                    Button send = Dialogs.Field<Button>(f, "btnSendCmd");
+                    seen.Add(Dialogs.Field<ComboBox>(f, "cboComport").Text);
+                    Dialogs.Field<ComboBox>(f, "cboIOList").SelectedIndex = 0;
+                    Dialogs.Field<ListBox>(f, "lstCmd").SelectedIndex = 1;
                     seen.Add(cmd.Text);
                     baudrate.SelectedIndex = 4;
                     cmd.Text = "$01M";
                     send.PerformClick();
                     seen.Add(rec.Text);
                     cmd.Text = "$02M";
-                    Call(f, "txtCmd_KeyPress", cmd, new KeyPressEventArgs('\r'));
+                    Dialogs.Call(f, "txtCmd_KeyPress", cmd, new KeyPressEventArgs('\r'));
                     seen.Add(rec.Text);
                     cmd.Text = "$09M";
                     send.PerformClick();
@@ -244,10 +232,10 @@ namespace LANNOTRA.Tests
                     cmd.Text = ":014600";
                     using (new Dialogs(Read(seen)))
                     {
-                        Call(f, "txtCmd_KeyPress", cmd, new KeyPressEventArgs('\r'));
+                        Dialogs.Call(f, "txtCmd_KeyPress", cmd, new KeyPressEventArgs('\r'));
                     }
-                    Field<Button>(f, "btnSaveEvent").PerformClick();
-                    Field<Button>(f, "btnClrRec").PerformClick();
+                    Dialogs.Field<Button>(f, "btnSaveEvent").PerformClick();
+                    Dialogs.Field<Button>(f, "btnClrRec").PerformClick();
                     seen.Add(events.Items.Count.ToString());
                     f.Close();
                 }))
@@ -303,8 +291,8 @@ namespace LANNOTRA.Tests
             using (frmMain main = Shown())
             using (new Dialogs(delegate(Form f)
             {
-                Field<ComboBox>(f, "cboSlot").SelectedIndex = 1;
-                Field<ComboBox>(f, "cboID").SelectedItem = "87024";
+                Dialogs.Field<ComboBox>(f, "cboSlot").SelectedIndex = 1;
+                Dialogs.Field<ComboBox>(f, "cboID").SelectedItem = "87024";
                 using (new Dialogs(answer, answer, answer))
                 {
                     Dialogs.Click("Edit Configuration")(f);
@@ -341,8 +329,8 @@ namespace LANNOTRA.Tests
         {
             using (frmMain main = Shown())
             {
-                ListView lstV = Field<ListView>(main, "lstV");
-                main.GetType().GetField("searchFlag", Any).SetValue(main, true);
+                ListView lstV = Dialogs.Field<ListView>(main, "lstV");
+                main.GetType().GetField("searchFlag", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, true);
                 CIO ru = Found("RU-87P4", 1, 0, 0x80, 5);
                 EventCenter.FindIO(ru);
                 ru.module.autoConfig = true;

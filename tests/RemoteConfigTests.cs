@@ -11,7 +11,7 @@ namespace LANNOTRA.Tests
         [Fact]
         public void AConfigurationEditedOnTheModuleScreenIsSavedReopenedAndSent()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "remote" + Guid.NewGuid().ToString("N"));
+            string dir = Path.Combine(Platform.GetAppPath(), "RemoteConfig");
             Directory.CreateDirectory(dir);
             string file = Path.Combine(dir, "R0_DL10.ini");
             string read = null, comments = null, done = null, failed = null;
@@ -56,7 +56,7 @@ namespace LANNOTRA.Tests
             string name = string.Empty;
             Assert.Equal(0, Protocol.GetModuleName(Bus.IO(12, 6, 0), ref name));
             Assert.Equal("MODULE_CONFIG=25,0,0C000600", File.ReadAllLines(file)[6]);
-            Directory.Delete(dir, true);
+            File.Delete(file);
         }
     }
 }

@@ -21,11 +21,6 @@ namespace LANNOTRA.Tests
                 Utility.LoadIO(Platform.GetAppPath() + "\\system\\ioLib\\" + io.module.moduleDLL + ".dll", io, offline);
         }
 
-        private static T Get<T>(Control form, string name) where T : Control
-        {
-            return Dialogs.Find<T>(form, name);
-        }
-
         [Fact]
         public void TheCL212ScreenShowsAndSetsTheModule()
         {
@@ -41,51 +36,51 @@ namespace LANNOTRA.Tests
             Open(io, false, delegate(Form f)
             {
                 foreach (string box in new[] { "txtAIPM", "txtAICO2", "txtAIHumid", "txtAITemp", "txtAIDew" })
-                    seen.Add(Get<TextBox>(f, box).Text);
-                Get<RadioButton>(f, "rdoF").Checked = true;
+                    seen.Add(Dialogs.Find<TextBox>(f, box).Text);
+                Dialogs.Find<RadioButton>(f, "rdoF").Checked = true;
             }, wait, delegate(Form f)
             {
-                seen.Add(Get<TextBox>(f, "txtAITemp").Text);
-                seen.Add(Get<TextBox>(f, "txtAIDew").Text);
-                Get<RadioButton>(f, "rdoC").Checked = true;
-                Get<RadioButton>(f, "rdo_DO").Checked = true;
+                seen.Add(Dialogs.Find<TextBox>(f, "txtAITemp").Text);
+                seen.Add(Dialogs.Find<TextBox>(f, "txtAIDew").Text);
+                Dialogs.Find<RadioButton>(f, "rdoC").Checked = true;
+                Dialogs.Find<RadioButton>(f, "rdo_DO").Checked = true;
                 Dialogs.Press(f, "cKDO");
                 Dialogs.Press(f, "btnPowerOn");
                 AIProtocol.GetSimpleAI_AlarmStatus_DIO(io, ref dbg, ref status, ref alarm, ref output);
                 AIProtocol.GetPower_Safe_AI(io, ref dbg, ref powerOn, ref safe);
                 Dialogs.Press(f, "cKDO");
-                Get<RadioButton>(f, "rdo1").Checked = true;
+                Dialogs.Find<RadioButton>(f, "rdo1").Checked = true;
                 Dialogs.Press(f, "btnHumidityUp");
-                Get<RadioButton>(f, "rdo1th").Checked = true;
+                Dialogs.Find<RadioButton>(f, "rdo1th").Checked = true;
                 Dialogs.Press(f, "btnHumidityDown");
-                seen.Add(Get<TextBox>(f, "txtHumidityOffset").Text);
-                Get<ComboBox>(f, "cboModeHumid").SelectedIndex = 2;
-                Get<TextBox>(f, "txtHLimitHumid").Text = "50";
+                seen.Add(Dialogs.Find<TextBox>(f, "txtHumidityOffset").Text);
+                Dialogs.Find<ComboBox>(f, "cboModeHumid").SelectedIndex = 2;
+                Dialogs.Find<TextBox>(f, "txtHLimitHumid").Text = "50";
                 Dialogs.Press(f, "btnSetAlarm");
             }, wait, delegate(Form f)
             {
-                seen.Add(Get<Label>(f, "lbHAlarmHumid").BackColor.Name);
-                Get<TextBox>(f, "txtHLimitHumid").Text = "80";
+                seen.Add(Dialogs.Find<Label>(f, "lbHAlarmHumid").BackColor.Name);
+                Dialogs.Find<TextBox>(f, "txtHLimitHumid").Text = "80";
                 Dialogs.Press(f, "btnSetAlarm");
             }, wait, delegate(Form f)
             {
-                seen.Add(Get<Label>(f, "lbHAlarmHumid").BackColor.Name + " " + Get<TextBox>(f, "txtHLimitHumid").Text);
+                seen.Add(Dialogs.Find<Label>(f, "lbHAlarmHumid").BackColor.Name + " " + Dialogs.Find<TextBox>(f, "txtHLimitHumid").Text);
                 Dialogs.Press(f, "btnHClearHumid");
             }, wait, delegate(Form f)
             {
-                seen.Add(Get<Label>(f, "lbHAlarmHumid").BackColor.Name);
+                seen.Add(Dialogs.Find<Label>(f, "lbHAlarmHumid").BackColor.Name);
                 Dialogs.Press(f, "btnEdit");
-                Get<TextBox>(f, "txtBuzzer").Text = "30";
+                Dialogs.Find<TextBox>(f, "txtBuzzer").Text = "30";
                 Dialogs.Press(f, "btnEdit");
-                seen.Add(Get<TextBox>(f, "txtBuzzer").Text);
-                seen.Add(Get<Label>(f, "lbStatus").Text);
-                Get<CheckBox>(f, "ckLogOption").Checked = true;
+                seen.Add(Dialogs.Find<TextBox>(f, "txtBuzzer").Text);
+                seen.Add(Dialogs.Find<Label>(f, "lbStatus").Text);
+                Dialogs.Find<CheckBox>(f, "ckLogOption").Checked = true;
                 EventCenter.ConfigEvent(0, "Event", "Saved");
                 Dialogs.Press(f, "btnSaveEvent");
                 Dialogs.Press(f, "btnClear");
-                seen.Add(Get<ListBox>(f, "lstEvent").Items.Count.ToString());
-                seen.Add(Get<ListBox>(f, "lstAbout").Items[0].ToString());
-                Get<NumericUpDown>(f, "txtAddress").Value = 9;
+                seen.Add(Dialogs.Find<ListBox>(f, "lstEvent").Items.Count.ToString());
+                seen.Add(Dialogs.Find<ListBox>(f, "lstAbout").Items[0].ToString());
+                Dialogs.Find<NumericUpDown>(f, "txtAddress").Value = 9;
                 Dialogs.Press(f, "btnSetting");
             }, wait, delegate(Form f) { Dialogs.Press(f, "btnExit"); });
             EventCenter.updateAddressEvent -= onAddress;
@@ -107,16 +102,16 @@ namespace LANNOTRA.Tests
             List<string> seen = new List<string>();
             Action<Form> read = delegate(Form f)
             {
-                seen.Add(f.GetType().Name + " " + Get<TextBox>(f, "txtAIHumid").Text + " " + Get<TextBox>(f, "txtAITemp").Text + " " + Get<TextBox>(f, "txtAIDew").Text);
+                seen.Add(f.GetType().Name + " " + Dialogs.Find<TextBox>(f, "txtAIHumid").Text + " " + Dialogs.Find<TextBox>(f, "txtAITemp").Text + " " + Dialogs.Find<TextBox>(f, "txtAIDew").Text);
                 Dialogs.Press(f, "btnExit");
             };
             Open(Bus.Find(2, 6, 0, false, false), false, delegate(Form f)
             {
-                seen.Add(Get<TextBox>(f, "txtAIAmbient").Text);
-                Get<RadioButton>(f, "rdoLux10").Checked = true;
+                seen.Add(Dialogs.Find<TextBox>(f, "txtAIAmbient").Text);
+                Dialogs.Find<RadioButton>(f, "rdoLux10").Checked = true;
                 Dialogs.Press(f, "btnLux_Up_Offset");
                 Dialogs.Press(f, "btnTemperatureUp");
-                seen.Add(Get<TextBox>(f, "txtLuxOffset").Text + " " + Get<TextBox>(f, "txtTemperatureOffset").Text);
+                seen.Add(Dialogs.Find<TextBox>(f, "txtLuxOffset").Text + " " + Dialogs.Find<TextBox>(f, "txtTemperatureOffset").Text);
             }, read);
             Open(Bus.Find(3, 6, 0, false, false), false, read);
             Open(Bus.Find(1, 10, 1, false, false), false, read);
@@ -131,8 +126,8 @@ namespace LANNOTRA.Tests
                 string title = null;
                 Open(io, false, delegate(Form f)
                 {
-                    title = f.Text + " " + Get<NumericUpDown>(f, "txtAddress").Value;
-                    Get<NumericUpDown>(f, "txtAO1").Value = 5.5M;
+                    title = f.Text + " " + Dialogs.Find<NumericUpDown>(f, "txtAddress").Value;
+                    Dialogs.Find<NumericUpDown>(f, "txtAO1").Value = 5.5M;
                     Dialogs.Press(f, "btnSetAO1");
                     Dialogs.Press(f, "btnExit");
                 });

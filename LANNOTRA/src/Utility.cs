@@ -51,6 +51,9 @@ namespace LANNOTRA
             Document.autoConfigPath = (string)key.GetValue("AutoConfig", Document.autoConfigPath);
             Document.remoteConfigPath = (string)key.GetValue("Remote", Document.remoteConfigPath);
             key.Close();
+            Directory.CreateDirectory(Document.logPath);
+            Directory.CreateDirectory(Document.autoConfigPath);
+            Directory.CreateDirectory(Document.remoteConfigPath);
         }
 
         private static bool[] Flags(string s, int count)
