@@ -6,11 +6,11 @@ answers as the modules of bus.ini would: each at its own address, baud, format, 
 protocol (DCON, Modbus RTU, Modbus ASCII), and only when the port's settings, read from the
 pty with termios, match its own. Set commands change the module's state for later reads.
 Settings live in holding registers (Modbus 03/06/16); the DCON commands of SETTINGS and SENSOR
-read and write the same registers. Sensor modules (ai= in bus.ini) also have readings (DCON #AAc,
-Modbus 04), alarms on their limits, DO (coils), offsets and a data logger status. Analog output
-modules (ao= in bus.ini) hold their outputs (DCON #AAN+0000.00, $AA6N; holding registers from
-0300). The host watchdog times out when it
-is enabled and no Host OK (~**) came within its timer (0.1 s units).
+read and write the same registers. Sensor modules (ai= in bus.ini) also have readings (DCON #AA
+all, #AAc one; Modbus 04), alarms on their limits, DO (coils), offsets and a data logger status.
+Analog output modules (ao= in bus.ini) hold their outputs (DCON #AAN+0000.00, $AA6N; holding
+registers from 0300). The host watchdog times out when it is enabled and no Host OK (~**) came
+within its timer (0.1 s units).
 
     python3 stubs/bus.py <link path> [bus.ini]
 """
@@ -148,6 +148,8 @@ class Module:
                 return '>'
             return '!%s%+08.2f' % (aa, self.value(0x300 + 2 * c))
         if self.ai and header == '#':
+            if body == '':
+                return '>' + ''.join('%+07.2f' % r for r in self.readings)
             if len(body) == 1:
                 return '>%+07.2f' % self.readings[int(body, 16)]
             c, value = int(body[1], 16), int(body[2:], 16)
