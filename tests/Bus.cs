@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
@@ -40,14 +41,15 @@ namespace LANNOTRA.Tests
             return io;
         }
 
-        // The module at address as Utility.SearchRU finds it, the port left open at its settings.
-        public static CIO Find(short address, int baudIndex, short protocol, bool even, bool checksum)
+        // Utility.SearchRU over start..end at one baud, format and checksum, as the main window runs
+        // it; the modules it raises, in order.
+        public static List<CIO> Search(short start, short end, int baudIndex, short protocol, bool even, bool checksum, short timeout, Action<CIO> onSearching)
         {
             SearchComportOption op = new SearchComportOption();
             op.portNumber = Port;
-            op.startAddress = address;
-            op.endAddress = address;
-            op.useTimeout = 300;
+            op.startAddress = start;
+            op.endAddress = end;
+            op.useTimeout = timeout;
             op.useBaudrate = new bool[11];
             op.useBaudrate[baudIndex] = true;
             op.useDCON = protocol == 0;
@@ -58,12 +60,31 @@ namespace LANNOTRA.Tests
             op.useChecksumDisable = !checksum;
             op.useChecksumEnable = checksum;
             Utility.sOption = op;
-            CIO found = null;
-            EventCenter.IOFoundEventHandler onFound = delegate(CIO io) { found = io; };
+            List<CIO> found = new List<CIO>();
+            EventCenter.SearchingProgressHandler searching = new EventCenter.SearchingProgressHandler(onSearching);
+            EventCenter.IOFoundEventHandler onFound = delegate(CIO io) { found.Add(io); };
+            EventCenter.SearchingEvent += searching;
             EventCenter.FindIOEvent += onFound;
-            Utility.OpenCom(Port);
-            Utility.SearchRU();
-            EventCenter.FindIOEvent -= onFound;
+            try
+            {
+                Utility.OpenCom(Port);
+                Utility.SearchRU();
+            }
+            finally
+            {
+                EventCenter.SearchingEvent -= searching;
+                EventCenter.FindIOEvent -= onFound;
+                Utility.CloseCom(Port);
+            }
+            return found;
+        }
+
+        // The module at address as Utility.SearchRU finds it (a remote unit's last slot module),
+        // the port left open at its settings.
+        public static CIO Find(short address, int baudIndex, short protocol, bool even, bool checksum)
+        {
+            List<CIO> all = Search(address, address, baudIndex, protocol, even, checksum, 300, delegate(CIO io) { });
+            CIO found = all[all.Count - 1];
             IOAPI.uart_Open(Port, Var.BaudRateSelection[found.useBaudrate], 8, (byte)found.useParity, (byte)found.useStopBit);
             return found;
         }

@@ -10,35 +10,7 @@ namespace LANNOTRA.Tests
     {
         private static List<CIO> Search(short start, short end, int baudIndex, bool checksum, Action<CIO> onSearching, bool even = false)
         {
-            SearchComportOption op = new SearchComportOption();
-            op.portNumber = Bus.Port;
-            op.startAddress = start;
-            op.endAddress = end;
-            op.useTimeout = 60;
-            op.useBaudrate = new bool[11];
-            op.useBaudrate[baudIndex] = true;
-            op.useChecksumDisable = !checksum;
-            op.useChecksumEnable = checksum;
-            op.useN81 = !even;
-            op.useEven = even;
-            Utility.sOption = op;
-            List<CIO> found = new List<CIO>();
-            EventCenter.SearchingProgressHandler searching = new EventCenter.SearchingProgressHandler(onSearching);
-            EventCenter.IOFoundEventHandler onFound = delegate(CIO io) { found.Add(io); };
-            EventCenter.SearchingEvent += searching;
-            EventCenter.FindIOEvent += onFound;
-            try
-            {
-                Utility.OpenCom(Bus.Port);
-                Utility.SearchRU();
-            }
-            finally
-            {
-                EventCenter.SearchingEvent -= searching;
-                EventCenter.FindIOEvent -= onFound;
-                Utility.CloseCom(Bus.Port);
-            }
-            return found;
+            return Bus.Search(start, end, baudIndex, 0, even, checksum, 60, onSearching);
         }
 
         [Fact]
