@@ -251,7 +251,8 @@ namespace LANNOTRA
                 return;
             }
             cboID.Text = name;
-            SetIO();
+            io.module.ID = name;
+            IOModule.Load(io);
             byte cc = 0;
             CmdDebug dbg = new CmdDebug("GetModuleConfig");
             Protocol.GetModuleFirmware(io, ref io.module.Firmware);
