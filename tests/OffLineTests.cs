@@ -95,7 +95,7 @@ namespace LANNOTRA.Tests
         }
 
         [Fact]
-        public void OfflineSetsAreStoredOnceAndReadsRefused()
+        public void OfflineSetsAreStoredOnceAndReadBackAndOtherReadsRefused()
         {
             CIO io = RemoteIO("87024", 18);
             io.isRemote = false;
@@ -112,6 +112,12 @@ namespace LANNOTRA.Tests
             Assert.Single(OffLineIO.AutoConfigCmd[3]);
             OffLineIO.GetCmd(3, "Other", ref wait);
             Assert.Equal(-1, wait);
+            dbg = new CmdDebug("SetDelayTime");
+            Assert.Equal(0, Protocol.SetResponseDelayTime(io, ref dbg, 25));
+            short ms = 0;
+            dbg = new CmdDebug("GetDelayTime");
+            Assert.Equal(0, Protocol.GetResponseDelayTime(io, ref dbg, ref ms));
+            Assert.Equal(25, ms);
             dbg = new CmdDebug("ReadThing");
             Assert.Equal(11, Protocol.DCON(io, ref dbg, "$122", ref rec));
         }

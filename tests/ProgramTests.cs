@@ -216,7 +216,7 @@ namespace LANNOTRA.Tests
                     send.PerformClick();
                     seen.Add(rec.Text);
                     cmd.Text = "$02M";
-                    Dialogs.Call(f, "txtCmd_KeyPress", cmd, new KeyPressEventArgs('\r'));
+                    Dialogs.Call(cmd, "ProcessKeyMessage", Message.Create(cmd.Handle, 0x0102, (IntPtr)'\r', IntPtr.Zero));
                     seen.Add(rec.Text);
                     cmd.Text = "$09M";
                     send.PerformClick();

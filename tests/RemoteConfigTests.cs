@@ -34,6 +34,7 @@ namespace LANNOTRA.Tests
                     Dialogs.Press(s, "btnSaveAs");
                 }, Dialogs.SaveAs(file)))
                     Dialogs.Press(f, "btnSaveAs");
+                OffLineIO.AutoConfigCmd[0].Clear();
                 using (new Dialogs(Dialogs.SaveAs(file, "Open")))
                     Dialogs.Press(f, "btnOpen");
                 comments = Dialogs.Find<TextBox>(f, "txtComments").Text;
@@ -41,8 +42,8 @@ namespace LANNOTRA.Tests
                     Dialogs.Press(f, "btnConfigure");
                 done = Dialogs.Find<Label>(f, "lbStatus").Text;
                 Dialogs.Find<NumericUpDown>(f, "txtAddress").Value = 40;
-                Dialogs.Press(f, "btnRead");
-                Dialogs.Press(f, "btnConfigure");
+                using (new Dialogs(Dialogs.Close))
+                    Dialogs.Press(f, "btnConfigure");
                 failed = Dialogs.Find<Label>(f, "lbStatus").Text;
                 f.Close();
             }))

@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace DCON_Utility_PC
@@ -8,7 +9,14 @@ namespace DCON_Utility_PC
         [STAThread]
         static void Main()
         {
+            Application.ThreadException += new ThreadExceptionEventHandler(OnThreadException);
             Application.Run(new frmMain());
+        }
+
+        // An exception that an event handler does not catch is shown, and the program goes on.
+        static void OnThreadException(object sender, ThreadExceptionEventArgs e)
+        {
+            MessageBox.Show(e.Exception.Message, e.Exception.GetType().Name);
         }
     }
 }

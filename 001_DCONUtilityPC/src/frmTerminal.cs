@@ -1018,6 +1018,7 @@ namespace DCON_Utility_PC
 			if (Convert.ToInt16(e.KeyChar) == 13)
 			{
 				SendCmd();
+				e.Handled = true;
 			}
 		}
 		private void frmTerminal_Activated(object sender, EventArgs e)

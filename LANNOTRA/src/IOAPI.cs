@@ -256,14 +256,29 @@ namespace LANNOTRA
             return 0;
         }
 
-        // Offline, a set command is kept for the module's slot and answered as done; a read fails.
+        // Offline, a set command is kept for the module's slot and answered as done; a read answers
+        // the value of a kept set command with the same header and key, else it fails.
         // The configuration command % is the module's MODULE_CONFIG.
         private static short Store(CIO io, CmdDebug dbg, string cmd, ref string rec)
         {
-            if (dbg.cmdType == 0 || cmd.Length < 3)
+            if (cmd.Length < 3)
                 return 11;
             int wait = 0;
             string header = ((byte)cmd[0]).ToString("X2");
+            if (dbg.cmdType == 0)
+            {
+                string key = cmd.Substring(3);
+                foreach (AutoConfigStruct kept in OffLineIO.AutoConfigCmd[io.isRemote || io.slotLocate < 0 ? 0 : io.slotLocate])
+                {
+                    if (key.Length > 0 && kept.header == header && kept.data.Length > key.Length && kept.data.StartsWith(key))
+                    {
+                        rec = "!" + cmd.Substring(1, 2) + kept.data.Substring(key.Length);
+                        dbg.rec = rec;
+                        return 0;
+                    }
+                }
+                return 11;
+            }
             string name = cmd[0] == '%' ? "MODULE_CONFIG" : dbg.cmdName;
             dbg.cmd = OffLineIO.SetCmd(io, io.netAddress, (short)(io.isRemote ? 0 : io.slotLocate), ref wait, header, name, cmd.Substring(3));
             rec = "!" + cmd.Substring(1, 2);

@@ -275,6 +275,7 @@ namespace LANNOTRA
                 Document.remoteConfigPath = Path.GetDirectoryName(dlg.FileName);
                 OffLineIO.oldFile = Path.GetFileName(dlg.FileName);
                 rdoFile.Checked = true;
+                OffLineIO.StartConfig(io, Document.remoteConfigPath);
                 txtComments.Lines = OffLineIO.LoadRemoteComment(Document.remoteConfigPath, OffLineIO.oldFile).ToArray();
             }
             dlg.Dispose();
@@ -288,8 +289,7 @@ namespace LANNOTRA
 
         private void btnConfigure_Click(object sender, System.EventArgs e)
         {
-            if (!IOAPI.IsOpen(io.usePort))
-                SetIO();
+            SetIO();
             lbStatus.Text = string.Empty;
             ini.ToRemote();
         }
