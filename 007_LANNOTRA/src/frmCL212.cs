@@ -1309,6 +1309,7 @@ namespace LANNOTRA
             this.cboBuzzer.Name = "cboBuzzer";
             this.cboBuzzer.Size = new System.Drawing.Size(122, 23);
             this.cboBuzzer.TabIndex = 201;
+            this.cboBuzzer.SelectedIndexChanged += new System.EventHandler(this.cboBuzzer_SelectedIndexChanged);
             // 
             // lbSec
             // 
