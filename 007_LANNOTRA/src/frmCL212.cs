@@ -61,6 +61,7 @@ namespace LANNOTRA
         private System.Windows.Forms.TextBox txtAIPM;
         private System.Windows.Forms.RadioButton rdo1th;
         private System.Windows.Forms.RadioButton rdo1;
+        private System.Windows.Forms.Panel panelStep;
         private System.Windows.Forms.Label lbDegree;
         private System.Windows.Forms.Label lbCO2ppm;
         private System.Windows.Forms.Label label13;
@@ -234,6 +235,7 @@ namespace LANNOTRA
             this.txtAIPM = new System.Windows.Forms.TextBox();
             this.rdo1th = new System.Windows.Forms.RadioButton();
             this.rdo1 = new System.Windows.Forms.RadioButton();
+            this.panelStep = new System.Windows.Forms.Panel();
             this.lbDegree = new System.Windows.Forms.Label();
             this.tbAlarm = new System.Windows.Forms.TabPage();
             this.ckHCO = new System.Windows.Forms.CheckBox();
@@ -294,6 +296,7 @@ namespace LANNOTRA
             this.tabAI.SuspendLayout();
             this.tbConfiguration.SuspendLayout();
             this.tbAI.SuspendLayout();
+            this.panelStep.SuspendLayout();
             this.tbAlarm.SuspendLayout();
             this.tbSystem.SuspendLayout();
             this.panelSys.SuspendLayout();
@@ -473,8 +476,7 @@ namespace LANNOTRA
             this.tbAI.Controls.Add(this.txtTemperatureOffset);
             this.tbAI.Controls.Add(this.lbPM25);
             this.tbAI.Controls.Add(this.txtAIPM);
-            this.tbAI.Controls.Add(this.rdo1th);
-            this.tbAI.Controls.Add(this.rdo1);
+            this.tbAI.Controls.Add(this.panelStep);
             this.tbAI.Controls.Add(this.lbDegree);
             this.tbAI.Location = new System.Drawing.Point(4, 25);
             this.tbAI.Name = "tbAI";
@@ -944,9 +946,17 @@ namespace LANNOTRA
             this.txtAIPM.Size = new System.Drawing.Size(99, 23);
             this.txtAIPM.TabIndex = 82;
             // 
+            // panelStep
+            // 
+            this.panelStep.Controls.Add(this.rdo1th);
+            this.panelStep.Controls.Add(this.rdo1);
+            this.panelStep.Location = new System.Drawing.Point(295, 26);
+            this.panelStep.Name = "panelStep";
+            this.panelStep.Size = new System.Drawing.Size(98, 19);
+            // 
             // rdo1th
             // 
-            this.rdo1th.Location = new System.Drawing.Point(345, 26);
+            this.rdo1th.Location = new System.Drawing.Point(50, 0);
             this.rdo1th.Name = "rdo1th";
             this.rdo1th.Size = new System.Drawing.Size(48, 19);
             this.rdo1th.TabIndex = 6;
@@ -956,7 +966,7 @@ namespace LANNOTRA
             // rdo1
             // 
             this.rdo1.Checked = true;
-            this.rdo1.Location = new System.Drawing.Point(295, 26);
+            this.rdo1.Location = new System.Drawing.Point(0, 0);
             this.rdo1.Name = "rdo1";
             this.rdo1.Size = new System.Drawing.Size(44, 19);
             this.rdo1.TabIndex = 5;
@@ -1449,6 +1459,7 @@ namespace LANNOTRA
             this.tabAI.ResumeLayout(false);
             this.tbConfiguration.ResumeLayout(false);
             this.tbAI.ResumeLayout(false);
+            this.panelStep.ResumeLayout(false);
             this.tbAlarm.ResumeLayout(false);
             this.tbSystem.ResumeLayout(false);
             this.panelSys.ResumeLayout(false);

@@ -80,6 +80,7 @@ namespace LANNOTRA
         private System.Windows.Forms.Timer timer1;
         private Panel panel2;
         private Panel panel1;
+        private Panel panel3;
         private Label label1;
         private RadioButton rdoLux1;
         private RadioButton rdoLux10;
@@ -739,6 +740,7 @@ namespace LANNOTRA
           this.timer1 = new System.Windows.Forms.Timer();
           this.panel1 = new System.Windows.Forms.Panel();
           this.panel2 = new System.Windows.Forms.Panel();
+          this.panel3 = new System.Windows.Forms.Panel();
           this.label1 = new System.Windows.Forms.Label();
           this.rdoLux1 = new System.Windows.Forms.RadioButton();
           this.rdoLux10 = new System.Windows.Forms.RadioButton();
@@ -749,6 +751,7 @@ namespace LANNOTRA
           this.tbAbout.SuspendLayout();
           this.panel1.SuspendLayout();
           this.panel2.SuspendLayout();
+          this.panel3.SuspendLayout();
           this.SuspendLayout();
           this.rdoC.Checked = true;
           this.rdoC.Location = new System.Drawing.Point(191, 86);
@@ -905,14 +908,14 @@ namespace LANNOTRA
           this.txtAIAmbient.Name = "txtAIAmbient";
           this.txtAIAmbient.Size = new System.Drawing.Size(99, 23);
           this.txtAIAmbient.TabIndex = 82;
-          this.rdo1th.Location = new System.Drawing.Point(373, 25);
+          this.rdo1th.Location = new System.Drawing.Point(50, 0);
           this.rdo1th.Name = "rdo1th";
           this.rdo1th.Size = new System.Drawing.Size(48, 19);
           this.rdo1th.TabIndex = 6;
           this.rdo1th.TabStop = false;
           this.rdo1th.Text = "0.1";
           this.rdo1.Checked = true;
-          this.rdo1.Location = new System.Drawing.Point(323, 25);
+          this.rdo1.Location = new System.Drawing.Point(0, 0);
           this.rdo1.Name = "rdo1";
           this.rdo1.Size = new System.Drawing.Size(44, 19);
           this.rdo1.TabIndex = 5;
@@ -976,10 +979,9 @@ namespace LANNOTRA
           this.panel1.Controls.Add(this.lbDegree);
           this.panel1.Controls.Add(this.btnHumidityUp);
           this.panel1.Controls.Add(this.txtAIDew);
-          this.panel1.Controls.Add(this.rdo1);
+          this.panel1.Controls.Add(this.panel3);
           this.panel1.Controls.Add(this.rdoC);
           this.panel1.Controls.Add(this.txtTemperatureOffset);
-          this.panel1.Controls.Add(this.rdo1th);
           this.panel1.Controls.Add(this.rdoF);
           this.panel1.Controls.Add(this.btnTemperatureDown);
           this.panel1.Controls.Add(this.pictureBox1);
@@ -1000,6 +1002,11 @@ namespace LANNOTRA
           this.panel1.Location = new System.Drawing.Point(5, 107);
           this.panel1.Name = "panel1";
           this.panel1.Size = new System.Drawing.Size(446, 188);
+          this.panel3.Controls.Add(this.rdo1);
+          this.panel3.Controls.Add(this.rdo1th);
+          this.panel3.Location = new System.Drawing.Point(323, 25);
+          this.panel3.Name = "panel3";
+          this.panel3.Size = new System.Drawing.Size(98, 19);
           this.panel2.Controls.Add(this.label1);
           this.panel2.Controls.Add(this.rdoLux1);
           this.panel2.Controls.Add(this.rdoLux10);
@@ -1044,6 +1051,7 @@ namespace LANNOTRA
           this.tbAbout.ResumeLayout(false);
           this.panel1.ResumeLayout(false);
           this.panel2.ResumeLayout(false);
+          this.panel3.ResumeLayout(false);
           this.ResumeLayout(false);
         }
 
