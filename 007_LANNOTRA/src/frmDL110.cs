@@ -16,7 +16,7 @@ namespace LANNOTRA
         private bool timerActived = false;
 	    private ConfigCtrl ioConfig;
         private WDTCtrl wdt;
-        private CIO gIO;
+        protected CIO gIO;
         logCtrl log;
         byte useTT = 0;
         byte useFF = 0;
@@ -49,7 +49,7 @@ namespace LANNOTRA
         private TabPage tbConfiguration;
         private Button btnSetting;
         private TabPage tbAI;
-        private TextBox txtLuxOffset;
+        protected TextBox txtLuxOffset;
         private PictureBox picDTF;
         private Button btnHumidityUp;
         private TextBox txtAIHumid;
@@ -62,8 +62,8 @@ namespace LANNOTRA
         private Button btnTemperatureUp;
         private Button btnTemperatureDown;
         private TextBox txtTemperatureOffset;
-        private Label lbAmbient;
-        private TextBox txtAIAmbient;
+        protected Label lbAmbient;
+        protected TextBox txtAIAmbient;
         private RadioButton rdo1th;
         private RadioButton rdo1;
         private Label lbDegree;
@@ -78,7 +78,7 @@ namespace LANNOTRA
         private StatusBar statusBar;
         private Button btnExit;
         private System.Windows.Forms.Timer timer1;
-        private Panel panel2;
+        protected Panel panel2;
         private Panel panel1;
         private Panel panel3;
         private Label label1;
@@ -219,21 +219,9 @@ namespace LANNOTRA
             float value = 0;
             Int16 status = 0;
 
-            int i = 0;
-
             CmdDebug cmdDebug = new CmdDebug("ReadAI");
 
-                       
-            iret = AIProtocol.ReadAmbientLight(this.gIO, ref cmdDebug, ChLuxL, ref i);
-
-            if (iret == 0)
-            {
-                txtAIAmbient.Text = i.ToString();
-            }
-            else
-            {
-                txtAIAmbient.Text = "Error";
-            }
+            ReadLight(ref cmdDebug);
 
             iret = AIProtocol.ReadAI(this.gIO, ref cmdDebug, ChHumid, ch, 14, ref value, ref status);
             if (iret == 0)
@@ -312,6 +300,21 @@ namespace LANNOTRA
                 }
             }
 
+        }
+
+        protected virtual void ReadLight(ref CmdDebug cmdDebug)
+        {
+            int i = 0;
+            Int16 iret = AIProtocol.ReadAmbientLight(this.gIO, ref cmdDebug, ChLuxL, ref i);
+
+            if (iret == 0)
+            {
+                txtAIAmbient.Text = i.ToString();
+            }
+            else
+            {
+                txtAIAmbient.Text = "Error";
+            }
         }
 
         private void OnExceptionMessage(string exceptionSource, string msg)
@@ -641,7 +644,7 @@ namespace LANNOTRA
 
             CmdDebug cmdDebug = new CmdDebug("SetLuxOffset");
             
-            iret = AIProtocol.SetDL_LuxOffset(this.gIO, ref cmdDebug, offset);
+            iret = SetLuxOffset(ref cmdDebug, offset);
             if (iret == 0)
             {
                 GetLuxOffset();
@@ -661,14 +664,19 @@ namespace LANNOTRA
 
             CmdDebug cmdDebug = new CmdDebug("SetLuxOffset");
             
-            iret = AIProtocol.SetDL_LuxOffset(this.gIO, ref cmdDebug, offset);            
+            iret = SetLuxOffset(ref cmdDebug, offset);
             if (iret == 0)
             {
                 GetLuxOffset();
             }
         }
 
-        private void GetLuxOffset()
+        protected virtual Int16 SetLuxOffset(ref CmdDebug cmdDebug, double offset)
+        {
+            return AIProtocol.SetDL_LuxOffset(this.gIO, ref cmdDebug, offset);
+        }
+
+        protected virtual void GetLuxOffset()
         {
             Int16 iret = 0;
             Double offset = 0;
