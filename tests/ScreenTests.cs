@@ -102,7 +102,9 @@ namespace LANNOTRA.Tests
             List<string> seen = new List<string>();
             Action<Form> read = delegate(Form f)
             {
-                seen.Add(f.GetType().Name + " " + Dialogs.Find<TextBox>(f, "txtAIHumid").Text + " " + Dialogs.Find<TextBox>(f, "txtAITemp").Text + " " + Dialogs.Find<TextBox>(f, "txtAIDew").Text);
+                TextBox light = Dialogs.Find<TextBox>(f, "txtAIAmbient");
+                Dialogs.Find<TabControl>(f, "tabAI").SelectedTab = (TabPage)light.Parent.Parent;
+                seen.Add(f.GetType().Name + " " + Dialogs.Find<TextBox>(f, "txtAIHumid").Text + " " + Dialogs.Find<TextBox>(f, "txtAITemp").Text + " " + Dialogs.Find<TextBox>(f, "txtAIDew").Text + " " + (light.Visible ? light.Text : "none"));
                 Dialogs.Press(f, "btnExit");
             };
             Open(Bus.Find(2, 6, 0, false, false), false, delegate(Form f)
@@ -115,7 +117,7 @@ namespace LANNOTRA.Tests
             }, read);
             Open(Bus.Find(3, 6, 0, false, false), false, read);
             Open(Bus.Find(1, 10, 1, false, false), false, read);
-            Assert.Equal(new[] { "350", "10.00 1.00", "frmDL110 48.20 22.50 10.90", "frmDL10 60.00 20.00 12.00", "frmDL302 52.00 24.00 13.50" }, seen);
+            Assert.Equal(new[] { "350", "10.00 1.00", "frmDL110 48.20 22.50 10.90 350", "frmDL10 60.00 20.00 12.00 none", "frmDL302 52.00 24.00 13.50 600" }, seen);
         }
 
         [Fact]
