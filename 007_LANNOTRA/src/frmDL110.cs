@@ -16,7 +16,7 @@ namespace LANNOTRA
         private bool timerActived = false;
 	    private ConfigCtrl ioConfig;
         private WDTCtrl wdt;
-        private CIO gIO;
+        protected CIO gIO;
         logCtrl log;
         byte useTT = 0;
         byte useFF = 0;
@@ -49,7 +49,7 @@ namespace LANNOTRA
         private TabPage tbConfiguration;
         private Button btnSetting;
         private TabPage tbAI;
-        private TextBox txtLuxOffset;
+        protected TextBox txtLuxOffset;
         private PictureBox picDTF;
         private Button btnHumidityUp;
         private TextBox txtAIHumid;
@@ -62,8 +62,8 @@ namespace LANNOTRA
         private Button btnTemperatureUp;
         private Button btnTemperatureDown;
         private TextBox txtTemperatureOffset;
-        private Label lbAmbient;
-        private TextBox txtAIAmbient;
+        protected Label lbAmbient;
+        protected TextBox txtAIAmbient;
         private RadioButton rdo1th;
         private RadioButton rdo1;
         private Label lbDegree;
@@ -78,8 +78,9 @@ namespace LANNOTRA
         private StatusBar statusBar;
         private Button btnExit;
         private System.Windows.Forms.Timer timer1;
-        private Panel panel2;
+        protected Panel panel2;
         private Panel panel1;
+        private Panel panel3;
         private Label label1;
         private RadioButton rdoLux1;
         private RadioButton rdoLux10;
@@ -218,21 +219,9 @@ namespace LANNOTRA
             float value = 0;
             Int16 status = 0;
 
-            int i = 0;
-
             CmdDebug cmdDebug = new CmdDebug("ReadAI");
 
-                       
-            iret = AIProtocol.ReadAmbientLight(this.gIO, ref cmdDebug, ChLuxL, ref i);
-
-            if (iret == 0)
-            {
-                txtAIAmbient.Text = i.ToString();
-            }
-            else
-            {
-                txtAIAmbient.Text = "Error";
-            }
+            ReadLight(ref cmdDebug);
 
             iret = AIProtocol.ReadAI(this.gIO, ref cmdDebug, ChHumid, ch, 14, ref value, ref status);
             if (iret == 0)
@@ -311,6 +300,21 @@ namespace LANNOTRA
                 }
             }
 
+        }
+
+        protected virtual void ReadLight(ref CmdDebug cmdDebug)
+        {
+            int i = 0;
+            Int16 iret = AIProtocol.ReadAmbientLight(this.gIO, ref cmdDebug, ChLuxL, ref i);
+
+            if (iret == 0)
+            {
+                txtAIAmbient.Text = i.ToString();
+            }
+            else
+            {
+                txtAIAmbient.Text = "Error";
+            }
         }
 
         private void OnExceptionMessage(string exceptionSource, string msg)
@@ -640,7 +644,7 @@ namespace LANNOTRA
 
             CmdDebug cmdDebug = new CmdDebug("SetLuxOffset");
             
-            iret = AIProtocol.SetDL_LuxOffset(this.gIO, ref cmdDebug, offset);
+            iret = SetLuxOffset(ref cmdDebug, offset);
             if (iret == 0)
             {
                 GetLuxOffset();
@@ -660,14 +664,19 @@ namespace LANNOTRA
 
             CmdDebug cmdDebug = new CmdDebug("SetLuxOffset");
             
-            iret = AIProtocol.SetDL_LuxOffset(this.gIO, ref cmdDebug, offset);            
+            iret = SetLuxOffset(ref cmdDebug, offset);
             if (iret == 0)
             {
                 GetLuxOffset();
             }
         }
 
-        private void GetLuxOffset()
+        protected virtual Int16 SetLuxOffset(ref CmdDebug cmdDebug, double offset)
+        {
+            return AIProtocol.SetDL_LuxOffset(this.gIO, ref cmdDebug, offset);
+        }
+
+        protected virtual void GetLuxOffset()
         {
             Int16 iret = 0;
             Double offset = 0;
@@ -739,6 +748,7 @@ namespace LANNOTRA
           this.timer1 = new System.Windows.Forms.Timer();
           this.panel1 = new System.Windows.Forms.Panel();
           this.panel2 = new System.Windows.Forms.Panel();
+          this.panel3 = new System.Windows.Forms.Panel();
           this.label1 = new System.Windows.Forms.Label();
           this.rdoLux1 = new System.Windows.Forms.RadioButton();
           this.rdoLux10 = new System.Windows.Forms.RadioButton();
@@ -749,6 +759,7 @@ namespace LANNOTRA
           this.tbAbout.SuspendLayout();
           this.panel1.SuspendLayout();
           this.panel2.SuspendLayout();
+          this.panel3.SuspendLayout();
           this.SuspendLayout();
           this.rdoC.Checked = true;
           this.rdoC.Location = new System.Drawing.Point(191, 86);
@@ -905,14 +916,14 @@ namespace LANNOTRA
           this.txtAIAmbient.Name = "txtAIAmbient";
           this.txtAIAmbient.Size = new System.Drawing.Size(99, 23);
           this.txtAIAmbient.TabIndex = 82;
-          this.rdo1th.Location = new System.Drawing.Point(373, 25);
+          this.rdo1th.Location = new System.Drawing.Point(50, 0);
           this.rdo1th.Name = "rdo1th";
           this.rdo1th.Size = new System.Drawing.Size(48, 19);
           this.rdo1th.TabIndex = 6;
           this.rdo1th.TabStop = false;
           this.rdo1th.Text = "0.1";
           this.rdo1.Checked = true;
-          this.rdo1.Location = new System.Drawing.Point(323, 25);
+          this.rdo1.Location = new System.Drawing.Point(0, 0);
           this.rdo1.Name = "rdo1";
           this.rdo1.Size = new System.Drawing.Size(44, 19);
           this.rdo1.TabIndex = 5;
@@ -976,10 +987,9 @@ namespace LANNOTRA
           this.panel1.Controls.Add(this.lbDegree);
           this.panel1.Controls.Add(this.btnHumidityUp);
           this.panel1.Controls.Add(this.txtAIDew);
-          this.panel1.Controls.Add(this.rdo1);
+          this.panel1.Controls.Add(this.panel3);
           this.panel1.Controls.Add(this.rdoC);
           this.panel1.Controls.Add(this.txtTemperatureOffset);
-          this.panel1.Controls.Add(this.rdo1th);
           this.panel1.Controls.Add(this.rdoF);
           this.panel1.Controls.Add(this.btnTemperatureDown);
           this.panel1.Controls.Add(this.pictureBox1);
@@ -1000,6 +1010,11 @@ namespace LANNOTRA
           this.panel1.Location = new System.Drawing.Point(5, 107);
           this.panel1.Name = "panel1";
           this.panel1.Size = new System.Drawing.Size(446, 188);
+          this.panel3.Controls.Add(this.rdo1);
+          this.panel3.Controls.Add(this.rdo1th);
+          this.panel3.Location = new System.Drawing.Point(323, 25);
+          this.panel3.Name = "panel3";
+          this.panel3.Size = new System.Drawing.Size(98, 19);
           this.panel2.Controls.Add(this.label1);
           this.panel2.Controls.Add(this.rdoLux1);
           this.panel2.Controls.Add(this.rdoLux10);
@@ -1044,6 +1059,7 @@ namespace LANNOTRA
           this.tbAbout.ResumeLayout(false);
           this.panel1.ResumeLayout(false);
           this.panel2.ResumeLayout(false);
+          this.panel3.ResumeLayout(false);
           this.ResumeLayout(false);
         }
 
