@@ -14,6 +14,7 @@ namespace LANNOTRA.Tests
             string dir = Path.Combine(Platform.GetAppPath(), "RemoteConfig");
             Directory.CreateDirectory(dir);
             string file = Path.Combine(dir, "R0_DL10.ini");
+            File.Delete(file);
             string read = null, comments = null, done = null, failed = null;
             using (new Dialogs(delegate(Form f)
             {
