@@ -12,6 +12,10 @@ Analog output modules (ao= in bus.ini) hold their outputs (DCON #AAN+0000.00, $A
 registers from 0300). The host watchdog times out when it is enabled and no Host OK (~**) came
 within its timer (0.1 s units).
 
+Started on a PAC controller's backplane port with the controller's data (stubs/pac.ini, which
+has a [Controller] section), it answers as the module in the slot whose number the program wrote
+to <link path>.slot (Platform.ChangeToSlot); a module with no slot there (an XV board) always.
+
     python3 stubs/bus.py <link path> [bus.ini]
 """
 import configparser, os, pty, select, sys, termios, time, tty
@@ -292,13 +296,16 @@ class Module:
 
 
 class Bus:
-    def __init__(self, ini):
+    def __init__(self, ini, link):
         cp = configparser.ConfigParser()
         cp.optionxform = str
         cp.read(ini)
         self.modules = []
+        self.slotfile = link + '.slot' if cp.has_section('Controller') else None
         units = {}
         for name in cp.sections():
+            if 'id' not in cp[name]:
+                continue
             m = Module(cp[name])
             units[name] = m
             self.modules.append(m)
@@ -307,8 +314,18 @@ class Bus:
                 m.unit = units[m.cfg['unit']]
                 m.unit.slots.append(m)
 
+    def chosen(self):
+        try:
+            with open(self.slotfile) as f:
+                return int(f.read())
+        except (OSError, ValueError):
+            return None
+
     def matching(self, port, protocol):
+        slot = self.chosen() if self.slotfile else None
         for m in self.modules:
+            if self.slotfile and m.slot >= 0 and m.slot != slot:
+                continue
             address, baud, fmt, cs, proto = m.settings()
             if (baud, fmt) == port and proto == protocol:
                 yield m, address, cs
@@ -372,7 +389,7 @@ def port_settings(fd):
 def main():
     link = sys.argv[1]
     ini = sys.argv[2] if len(sys.argv) > 2 else os.path.join(os.path.dirname(os.path.abspath(__file__)), 'bus.ini')
-    bus = Bus(ini)
+    bus = Bus(ini, link)
     master, slave = pty.openpty()
     tty.setraw(slave)
     os.makedirs(os.path.dirname(os.path.abspath(link)), exist_ok=True)

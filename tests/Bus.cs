@@ -13,20 +13,29 @@ namespace LANNOTRA.Tests
     public class Bus : IDisposable
     {
         public const short Port = 3;
-        private Process process;
-        private string dir;
+        private List<Process> processes = new List<Process>();
+        private string dir = Path.Combine(Path.GetTempPath(), "bus" + Guid.NewGuid().ToString("N"));
 
         public Bus()
         {
-            dir = Path.Combine(Path.GetTempPath(), "bus" + Guid.NewGuid().ToString("N"));
-            string root = Path.GetFullPath(Path.Combine(Platform.GetAppPath(), ".."));
-            string link = Path.Combine(dir, "COM" + Port);
-            ProcessStartInfo psi = new ProcessStartInfo("python3", "\"" + Path.Combine(root, "stubs", "bus.py") + "\" \"" + link + "\" \"" + Path.Combine(root, "stubs", "bus.ini") + "\"");
+            Start(Port, "bus.ini");
+            Environment.SetEnvironmentVariable("COMPORT_PREFIX", Path.Combine(dir, "COM"));
+        }
+
+        // stubs/bus.py on COM<port> with the stand-in data stubs/<ini>.
+        protected void Start(short port, string ini)
+        {
+            ProcessStartInfo psi = new ProcessStartInfo("python3", "\"" + Stub("bus.py") + "\" \"" + Path.Combine(dir, "COM" + port) + "\" \"" + Stub(ini) + "\"");
             psi.UseShellExecute = false;
             psi.RedirectStandardOutput = true;
-            process = Process.Start(psi);
+            Process process = Process.Start(psi);
             process.StandardOutput.ReadLine();
-            Environment.SetEnvironmentVariable("COMPORT_PREFIX", Path.Combine(dir, "COM"));
+            processes.Add(process);
+        }
+
+        public static string Stub(string file)
+        {
+            return Path.GetFullPath(Path.Combine(Platform.GetAppPath(), "..", "stubs", file));
         }
 
         public static CIO IO(short address, int baudIndex, short protocol)
@@ -98,13 +107,42 @@ namespace LANNOTRA.Tests
             return form;
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             IOAPI.uart_Close(Port);
-            if (!process.HasExited)
-                process.Kill();
-            process.WaitForExit();
+            foreach (Process process in processes)
+            {
+                if (!process.HasExited)
+                    process.Kill();
+                process.WaitForExit();
+            }
             Directory.Delete(dir, true);
+        }
+    }
+
+    // The bus on COM3 and a PAC controller (stubs/pac.ini) whose backplane is COM1.
+    public class Controller : Bus
+    {
+        public Controller()
+        {
+            Start(1, "pac.ini");
+            Read(Stub("pac.ini"));
+        }
+
+        // The setting, and what the program reads from the controller when it starts.
+        private static void Read(string ini)
+        {
+            Environment.SetEnvironmentVariable("PAC_CONTROLLER", ini);
+            Utility.OSPlatform = Platform.GetPlatForm();
+            Utility.PacName = Platform.Controller("name");
+            Platform.SlotCount = Platform.GetSlotCount();
+        }
+
+        public override void Dispose()
+        {
+            Read(null);
+            IOAPI.uart_Close(1);
+            base.Dispose();
         }
     }
 

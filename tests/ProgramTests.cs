@@ -13,7 +13,7 @@ namespace LANNOTRA.Tests
     [Collection("bus")]
     public class ProgramTests : IClassFixture<Bus>, IDisposable
     {
-        private static void Click(frmMain main, string button)
+        internal static void Click(frmMain main, string button)
         {
             Dialogs.Call(main, "searchBar_ButtonClick", Dialogs.Field<ToolBar>(main, "searchBar"), new ToolBarButtonClickEventArgs(Dialogs.Field<ToolBarButton>(main, button)));
         }
@@ -33,10 +33,10 @@ namespace LANNOTRA.Tests
             };
         }
 
-        private static void SaveOptions(short start, short end)
+        internal static void SaveOptions(short start, short end, short port = Bus.Port)
         {
             SearchComportOption op = new SearchComportOption();
-            op.portNumber = Bus.Port;
+            op.portNumber = port;
             op.startAddress = start;
             op.endAddress = end;
             op.useTimeout = 40;
@@ -46,14 +46,14 @@ namespace LANNOTRA.Tests
         }
 
         // The main window as Program shows it.
-        private static frmMain Shown()
+        internal static frmMain Shown()
         {
             frmMain main = new frmMain();
             main.Show();
             return main;
         }
 
-        private static List<string> Cells(ListView lstV, int row)
+        internal static List<string> Cells(ListView lstV, int row)
         {
             List<string> cells = new List<string>();
             foreach (ListViewItem.ListViewSubItem sub in lstV.Items[row].SubItems)
@@ -63,6 +63,11 @@ namespace LANNOTRA.Tests
 
         // The windows stay on EventCenter's static events: take them off for the tests after.
         public void Dispose()
+        {
+            Unhook();
+        }
+
+        internal static void Unhook()
         {
             foreach (FieldInfo f in typeof(EventCenter).GetFields(BindingFlags.Static | BindingFlags.NonPublic))
             {
@@ -88,6 +93,7 @@ namespace LANNOTRA.Tests
                 Assert.Equal(9, bar.ImageList.Images.Count);
                 Assert.Equal(16, bar.ImageList.Images[8].Width);
                 Assert.Equal(16, main.Icon.Width);
+                Assert.Equal(0, Platform.GetPlatForm());
                 Assert.False(bar.Buttons[5].Enabled);
                 Assert.Equal("2", Dialogs.Field<TextBox>(main, "txtStart").Text);
                 Assert.Equal("40", Dialogs.Field<TextBox>(main, "txtEnd").Text);
@@ -331,6 +337,7 @@ namespace LANNOTRA.Tests
             {
                 ListView lstV = Dialogs.Field<ListView>(main, "lstV");
                 main.GetType().GetField("searchFlag", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, true);
+                main.GetType().GetField("configIndex", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
                 CIO ru = Found("RU-87P4", 1, 0, 0x80, 5);
                 EventCenter.FindIO(ru);
                 ru.module.autoConfig = true;

@@ -897,7 +897,7 @@ namespace DCON_Utility_PC
                     slot0ComPort = "COM1";
                     slotOffset = 1;
                 }
-                if (LANNOTRA.Utility.OSPlatform > 0 && (string)cboComport.Items[cboComport.SelectedIndex] == slot0ComPort)
+                if (LANNOTRA.Utility.OSPlatform > 0 && aryComport[0] == slot0ComPort)
                 {
                     io.netAddress = 0;
                     lbSlot.Text = "Slot";

@@ -174,7 +174,7 @@ namespace LANNOTRA
         /// Indexed by the code RemoteConfig returns. Only codes 0 to 11 and 256 have text here; any
         /// other code gives null.
         /// </summary>
-        private static string[] ConfigStatusStr = new string[512];
+        public static string[] ConfigStatusStr = new string[512];
         private static string[] CmdStatusStr = new string[6];
         public string assemName = String.Empty;
         public string assemVer = String.Empty;        

@@ -150,7 +150,7 @@ namespace LANNOTRA
             return lines;
         }
 
-        // Sends the commands of entry 0 to the module at io.netAddress, MODULE_CONFIG last, and
+        // Sends the commands of io's entry to the module at io.netAddress, MODULE_CONFIG last, and
         // follows the module to its new address and settings. The codes are those of
         // iniComment.ConfigStatusStr.
         public static short RemoteConfig(CIO io, byte protocol, ref short count, ref short[] delays)
@@ -165,7 +165,7 @@ namespace LANNOTRA
                 return 7;
             List<AutoConfigStruct> cmds = new List<AutoConfigStruct>();
             AutoConfigStruct config = null;
-            foreach (AutoConfigStruct cmd in AutoConfigCmd[0])
+            foreach (AutoConfigStruct cmd in AutoConfigCmd[Slot(io)])
             {
                 if (cmd.name == "MODULE_CONFIG")
                     config = cmd;

@@ -16,7 +16,7 @@ namespace LANNOTRA
         public static string UseLanguage = "English";
         public static short DebugMode = 0;
         public static int OSPlatform = Platform.GetPlatForm();
-        public static string PacName = string.Empty;
+        public static string PacName = Platform.Controller("name");
         // The port of the running search; -1 once CloseCom has closed it.
         private static short searchPort = -1;
 
@@ -248,13 +248,42 @@ namespace LANNOTRA
             return true;
         }
 
-        // A PAC controller's backplane; the PC has none, so nothing is found.
+        // The modules in a PAC controller's slots, numbered as its terminal numbers them: each slot
+        // is switched to and its module identified at address 0 on the backplane port (DCON,
+        // 115200 N81). An empty slot raises nothing; a PC has no slots.
         public static void SearchBackPlane()
         {
+            short port = Platform.BackplanePort();
+            int first = Platform.GetPlatForm() == Var.OSNumberltem.ic7188 ? 0 : 1;
+            if (!OpenBackplane(port))
+                return;
+            for (int slot = first; slot < first + Platform.GetSlotCount(); slot++)
+            {
+                CIO io = NewIO(port, 0, Var.ten, 0, 0, sOption.useTimeout, 0);
+                io.slotLocate = (short)slot;
+                EventCenter.Searching(io);
+                Platform.ChangeToSlot((byte)slot);
+                if (Identify(io))
+                    EventCenter.FindIO(io);
+            }
         }
 
+        // The XV board on COM1: Modbus RTU at address 1.
         public static void SearchXVBoard()
         {
+            if (!OpenBackplane(1))
+                return;
+            CIO io = NewIO(1, 1, Var.ten, 0, 0, sOption.useTimeout, 1);
+            if (Identify(io))
+                EventCenter.FindIO(io);
+        }
+
+        private static bool OpenBackplane(short port)
+        {
+            if (IOAPI.uart_Open(port, Var.BaudRateSelection[Var.ten], 8, 0, 1) == 0)
+                return true;
+            EventCenter.Raise("Open " + IOAPI.PortName(port) + " failed", "Search");
+            return false;
         }
     }
 }
