@@ -268,7 +268,7 @@ namespace LANNOTRA
             if (dbg.cmdType == 0)
             {
                 string key = cmd.Substring(3);
-                foreach (AutoConfigStruct kept in OffLineIO.AutoConfigCmd[io.isRemote || io.slotLocate < 0 ? 0 : io.slotLocate])
+                foreach (AutoConfigStruct kept in OffLineIO.AutoConfigCmd[OffLineIO.Slot(io)])
                 {
                     if (key.Length > 0 && kept.header == header && kept.data.Length > key.Length && kept.data.StartsWith(key))
                     {
@@ -280,7 +280,7 @@ namespace LANNOTRA
                 return 11;
             }
             string name = cmd[0] == '%' ? "MODULE_CONFIG" : dbg.cmdName;
-            dbg.cmd = OffLineIO.SetCmd(io, io.netAddress, (short)(io.isRemote ? 0 : io.slotLocate), ref wait, header, name, cmd.Substring(3));
+            dbg.cmd = OffLineIO.SetCmd(io, io.netAddress, OffLineIO.Slot(io), ref wait, header, name, cmd.Substring(3));
             rec = "!" + cmd.Substring(1, 2);
             dbg.rec = rec;
             return 0;

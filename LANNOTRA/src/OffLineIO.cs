@@ -22,7 +22,7 @@ namespace LANNOTRA
             return entries;
         }
 
-        private static short Slot(CIO io)
+        internal static short Slot(CIO io)
         {
             return (short)(io.isRemote || io.slotLocate < 0 ? 0 : io.slotLocate);
         }

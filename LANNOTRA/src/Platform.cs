@@ -27,14 +27,20 @@ namespace LANNOTRA
             return string.Empty;
         }
 
+        private static int Number(string key)
+        {
+            string value = Controller(key);
+            return value == string.Empty ? 0 : Convert.ToInt32(value);
+        }
+
         public static int GetPlatForm()
         {
-            return Controller("kind") == string.Empty ? 0 : Convert.ToInt32(Controller("kind"));
+            return Number("kind");
         }
 
         public static int GetSlotCount()
         {
-            return Controller("slots") == string.Empty ? 0 : Convert.ToInt32(Controller("slots"));
+            return Number("slots");
         }
 
         // The backplane port: COM0 on an ic7188, else COM1.

@@ -116,12 +116,13 @@ namespace LANNOTRA
         private void btnRestore_Click(object sender, System.EventArgs e)
         {
             OffLineIO.useDefaultINI = false;
+            List<string> files = FileUtil.FileNameList(Document.autoConfigPath);
             for (int i = 0; i < slots.Count; i++)
             {
                 CIO io = slots[i];
                 string prefix = "S" + io.slotLocate.ToString() + "_";
                 string result = string.Empty;
-                foreach (string file in FileUtil.FileNameList(Document.autoConfigPath))
+                foreach (string file in files)
                 {
                     if (!file.StartsWith(prefix) || !file.EndsWith(".ini"))
                         continue;
