@@ -56,6 +56,29 @@ namespace LANNOTRA.Tests
         }
 
         [Fact]
+        public void StopSearchClosesTheBackplanePortOfARemoteUnitSearch()
+        {
+            ProgramTests.SaveOptions(0, 0, 1);
+            Platform.SlotCount = 0;
+            try
+            {
+                using (frmMain main = ProgramTests.Shown())
+                {
+                    Dialogs.Field<TextBox>(main, "txtStart").Text = "0";
+                    Dialogs.Field<TextBox>(main, "txtEnd").Text = "0";
+                    ProgramTests.Click(main, "tlStartSearch");
+                    Assert.True(IOAPI.IsOpen(1));
+                    ProgramTests.Click(main, "tlStopSearch");
+                    Assert.False(IOAPI.IsOpen(1));
+                }
+            }
+            finally
+            {
+                Platform.SlotCount = Platform.GetSlotCount();
+            }
+        }
+
+        [Fact]
         public void TheTerminalSendsToTheChosenSlot()
         {
             ProgramTests.SaveOptions(0, 255);

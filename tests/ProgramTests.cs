@@ -171,6 +171,15 @@ namespace LANNOTRA.Tests
                 }
                 Assert.Equal(1, lstV.Items.Count);
                 Assert.Contains("Address:2[02h]", status.Text);
+
+                List<string> shown = new List<string>();
+                Dialogs.Call(main, "frmMain_Activated", main, EventArgs.Empty);
+                Dialogs.Field<TextBox>(main, "txtStart").Text = string.Empty;
+                using (new Dialogs(Read(shown)))
+                {
+                    Click(main, "tlStartSearch");
+                }
+                Assert.Single(shown);
             }
         }
 
@@ -183,14 +192,17 @@ namespace LANNOTRA.Tests
                 Click(main, "tlStartSearch");
                 ListView lstV = Dialogs.Field<ListView>(main, "lstV");
                 List<string> shown = new List<string>();
-                using (new Dialogs(Read(shown), Read(shown)))
+                using (new Dialogs(Read(shown), Read(shown), Read(shown)))
                 {
                     lstV.Items[0].Selected = true;
+                    Assert.False(IOAPI.IsOpen(Bus.Port));
+                    Dialogs.Call(main, "lstV_ItemActivate", lstV, EventArgs.Empty);
+                    Assert.False(IOAPI.IsOpen(Bus.Port));
                     lstV.SelectedIndices.Clear();
                     ((CIO)Dialogs.Field<ArrayList>(main, "IOList")[0]).module.autoConfig = false;
                     lstV.Items[0].Selected = true;
                 }
-                Assert.Equal(new List<string> { "Does not support RU-87P4 Configuration function", "RU-87P4 is Auto Config. Disable !Please Enable Auto Config. first." }, shown);
+                Assert.Equal(new List<string> { "Does not support RU-87P4 Configuration function", "Does not support RU-87P4 Configuration function", "RU-87P4 is Auto Config. Disable !Please Enable Auto Config. first." }, shown);
             }
         }
 
@@ -253,6 +265,26 @@ namespace LANNOTRA.Tests
             string[] saved = File.ReadAllLines(log);
             Assert.Equal(5, saved.Length);
             Assert.EndsWith(" $01M==>!01CL212", saved[0]);
+        }
+
+        [Fact]
+        public void CommandLineSendsOnTheFirstPortWhenTheSavedOneIsGone()
+        {
+            SaveOptions(0, 255, 7);
+            List<string> seen = new List<string>();
+            using (frmMain main = Shown())
+            using (new Dialogs(delegate(Form f)
+            {
+                Dialogs.Field<ComboBox>(f, "cboBaudrate").SelectedIndex = 4;
+                Dialogs.Field<Button>(f, "btnSendCmd").PerformClick();
+                seen.Add(Dialogs.Field<ComboBox>(f, "cboComport").Text);
+                seen.Add(Dialogs.Field<TextBox>(f, "txtRec").Text);
+                f.Close();
+            }))
+            {
+                Click(main, "tlTool");
+            }
+            Assert.Equal(new List<string> { "COM3", "!01CL212 [21 30 31 43 4C 32 31 32 0D]" }, seen);
         }
 
         [Fact]

@@ -457,6 +457,7 @@ namespace DCON_Utility_PC
             }
             catch (Exception ex)
             {
+                this.activated = true;
                 LANNOTRA.EventCenter.Raise(ex.Message, "Can not load Logger.dll");
             }
             this.activated = true;
@@ -473,6 +474,7 @@ namespace DCON_Utility_PC
             }
             catch (Exception ex)
             {
+                this.activated = true;
                 LANNOTRA.EventCenter.Raise(ex.Message, "Can not load Logger.dll");
             }
             this.activated = true;
@@ -630,6 +632,7 @@ namespace DCON_Utility_PC
             }
             catch (Exception ex)
             {
+                this.activated = true;
                 LANNOTRA.EventCenter.Raise(ex.Message, "Can not load UI_AutoConfig.dll");
             }
             this.activated = true;
@@ -648,6 +651,7 @@ namespace DCON_Utility_PC
             }
             catch (Exception ex)
             {
+                this.activated = true;
                 LANNOTRA.EventCenter.Raise(ex.Message, "Can not load UI_AutoConfig.dll");
             }
             this.activated = true;
@@ -671,7 +675,14 @@ namespace DCON_Utility_PC
                     ShowSearchOption();
                     break;
                 case "startsearch":
-                    StartSearch();
+                    try
+                    {
+                        StartSearch();
+                    }
+                    catch (Exception ex)
+                    {
+                        LANNOTRA.EventCenter.Raise(ex.Message, "Start Search");
+                    }
                     break;
                 case "stopsearch":
                     StopSearch();
@@ -732,13 +743,14 @@ namespace DCON_Utility_PC
                         {
                             
                             // Convert.ToInt16 throws on text that is not numeric or lies outside
-                            // -32768..32767. Nothing in this method catches that.
+                            // -32768..32767; the toolbar handler shows that.
                             LANNOTRA.Utility.sOption.startAddress = Convert.ToInt16(this.txtStart.Text);
                             LANNOTRA.Utility.sOption.endAddress = Convert.ToInt16(this.txtEnd.Text);
                             // The range is saved before the search starts, so the stored options
                             // match the range that is actually scanned.
                             LANNOTRA.Document.SaveSearchOption();                            
-                            LANNOTRA.Utility.OpenCom(1);
+                            port = 1;
+                            LANNOTRA.Utility.OpenCom(port);
                             LANNOTRA.Utility.SearchRU();
                             // -1 matches no usePort, so results from this remote-unit search use
                             // the remote-unit row layout.
@@ -853,18 +865,19 @@ namespace DCON_Utility_PC
                         if (io.module.moduleDLL == "0" || io.module.moduleDLL == "" || io.module.moduleDLL == null)
                         {
                             MessageBox.Show("Does not support " + io.module.ID + " Configuration function", "Notication");
-
+                            LANNOTRA.IOAPI.uart_Close((short)io.usePort);
                             return;
                         }
                         LANNOTRA.Utility.LoadIO(LANNOTRA.Platform.GetAppPath() + "\\system\\ioLib\\" + io.module.moduleDLL + ".dll", io, false);
-                        // The UART opened above is closed only after LoadIO returns. On an
-                        // exception, CloseCom(port) runs instead.
+                        // The UART opened above is closed after LoadIO returns, or by the catch
+                        // on an exception.
                         LANNOTRA.IOAPI.uart_Close((short)io.usePort);
                     }
                     catch (Exception ex)
                     {
                         Cursor.Current = current;
                         LANNOTRA.Utility.CloseCom(port);
+                        LANNOTRA.IOAPI.uart_Close((short)io.usePort);
 
                         LANNOTRA.EventCenter.Raise(ex.Message, "Load " + io.module.ID + " UI Failed ");
                     }
@@ -880,7 +893,6 @@ namespace DCON_Utility_PC
         {
             System.Windows.Forms.ListView source = (System.Windows.Forms.ListView)sender;
             System.Windows.Forms.ListView.SelectedIndexCollection itemSel = source.SelectedIndices;
-            this.Text = "aaa lstV " + itemSel.Count.ToString();
             if (itemSel.Count > 0)
             {
                 LANNOTRA.Utility.CloseCom(port);
@@ -930,6 +942,7 @@ namespace DCON_Utility_PC
                         if (io.module.moduleDLL == "0" || io.module.moduleDLL == "" || io.module.moduleDLL == null)
                         {
                             MessageBox.Show("Does not support " + io.module.ID + " Configuration function", "Notication");
+                            LANNOTRA.IOAPI.uart_Close((short)io.usePort);
                             return;
                         }
                         LANNOTRA.Utility.LoadIO(LANNOTRA.Platform.GetAppPath() + "\\system\\ioLib\\" + io.module.moduleDLL + ".dll", io, false);
@@ -939,6 +952,7 @@ namespace DCON_Utility_PC
                     {
                         Cursor.Current = current;
                         LANNOTRA.Utility.CloseCom(port);
+                        LANNOTRA.IOAPI.uart_Close((short)io.usePort);
 
                         LANNOTRA.EventCenter.Raise(ex.Message, "Load " + io.module.ID + " UI Failed ");
 

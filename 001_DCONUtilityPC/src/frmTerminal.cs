@@ -80,6 +80,11 @@ namespace DCON_Utility_PC
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                LANNOTRA.EventCenter.doConfigEvent -= new LANNOTRA.EventCenter.ConfigEventHandler(OnConfigEvent);
+                LANNOTRA.EventCenter.ExceptionEvent -= new LANNOTRA.EventCenter.ExceptionHandler(OnExceptionMessage);
+            }
             base.Dispose(disposing);
         }
 
@@ -707,9 +712,13 @@ namespace DCON_Utility_PC
                         selectedPort = i;
                     i++;
                 }
-                // If the saved port is not in the list, the first port is shown.
+                // If the saved port is not in the list, the first port is shown and used.
                 if (selectedPort == -1)
+                {
                     cboComport.SelectedIndex = 0;
+                    portIndex = portList[0];
+                    port = Convert.ToInt16(portIndex.Substring(3));
+                }
                 else
                     cboComport.SelectedIndex = selectedPort;
                 ChangePortOption(portIndex);
@@ -1028,7 +1037,7 @@ namespace DCON_Utility_PC
 
 		private void cboBaudrate_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			io.useBaudrate = cboBaudrate.SelectedIndex + 10;
+			io.useBaudrate = 10 - cboBaudrate.SelectedIndex;
 		}
 
         private void cboIOList_SelectedIndexChanged(object sender, EventArgs e)
