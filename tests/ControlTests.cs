@@ -34,6 +34,10 @@ namespace LANNOTRA.Tests
             Assert.StartsWith("N81", Dialogs.Find<ComboBox>(checksum, "cboParity").Text);
             even.FindForm().Dispose();
             checksum.FindForm().Dispose();
+            CIO counter = Bus.Find(5, 6, 0, false, true);
+            counter.module.ID = "7080";
+            Config(counter).FindForm().Dispose();
+            Assert.Equal(0x40, counter.FF & 0x40);
         }
 
         // Changes one setting on the control of the module found at address, as Settings does.
@@ -86,6 +90,22 @@ namespace LANNOTRA.Tests
             Assert.Equal(0, Update(io, "txtAddress", 7));
             Assert.Equal(7, io.netAddress);
             Assert.Equal("DL302", Name(io));
+        }
+
+        [Fact]
+        public void ARemoteModuleTakesTheDelayAsItIsTyped()
+        {
+            CIO io = Bus.Find(6, 7, 0, true, false);
+            io.isRemote = true;
+            ConfigCtrl ctrl = Config(io);
+            TextBox delay = Dialogs.Find<TextBox>(ctrl, "txtDelayTime");
+            delay.Text = string.Empty;
+            delay.Text = "7";
+            short value = 0;
+            CmdDebug dbg = new CmdDebug(string.Empty);
+            Assert.Equal(0, Protocol.GetResponseDelayTime(io, ref dbg, ref value));
+            Assert.Equal(7, value);
+            ctrl.FindForm().Dispose();
         }
 
         [Fact]
@@ -164,6 +184,19 @@ namespace LANNOTRA.Tests
             Assert.Equal(shown, Dialogs.Find<TextBox>(again, "txtWDTTime").Text);
             Assert.True(Dialogs.Find<CheckBox>(again, "ckWDTEnable").Checked);
             again.FindForm().Dispose();
+        }
+
+        [Fact]
+        public void SetTimerWithoutANumberLeavesTheTimer()
+        {
+            CIO io = Bus.IO(1, 6, 0);
+            io.module.ID = "WDT03";
+            SetTimer(io, "9").FindForm().Dispose();
+            SetTimer(io, string.Empty).FindForm().Dispose();
+            short value = 0, enable = 0;
+            CmdDebug dbg = new CmdDebug(string.Empty);
+            Assert.Equal(0, DIOProtocol.GetWDTTimer(io, ref dbg, ref value, ref enable));
+            Assert.Equal(9, value);
         }
 
         [Fact]

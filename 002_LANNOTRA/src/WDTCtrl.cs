@@ -242,12 +242,15 @@ namespace LANNOTRA
         private void SetWDT(short en)
         {
             short wRetVal = 0;
+            ushort timer = 0;
             CmdDebug cmd = new CmdDebug("ResetWDT");
 
             if (gIO.useProtocol == 2)
             {
                 CmdDebug cmdWDT = new CmdDebug("SetWDTTimeoutStatus");
-                wdtTimeout = (short)(System.Convert.ToUInt16(txtWDTTime.Text));
+                if (!ushort.TryParse(txtWDTTime.Text, out timer))
+                    return;
+                wdtTimeout = (short)timer;
                 wRetVal = DIOProtocol.SetWDTTimer(gIO, ref cmdWDT, wdtTimeout, 0);
             }
             else
@@ -255,12 +258,18 @@ namespace LANNOTRA
                 wRetVal = DIOProtocol.ResetWDT(gIO, ref cmd);
 
                 if (gIO.module.ID == "WDT03")
-                    wdtTimeout = (short)(System.Convert.ToUInt16(txtWDTTime.Text));
+                {
+                    if (!ushort.TryParse(txtWDTTime.Text, out timer))
+                        return;
+                    wdtTimeout = (short)timer;
+                }
                 else
                     wdtTimeout = (short)(Utility.Str2Float(txtWDTTime.Text) * 10);
 
                 CmdDebug cmdStatus = new CmdDebug("SetWDTTimeoutStatus");
                 wRetVal = DIOProtocol.SetWDTTimer(gIO, ref cmdStatus, wdtTimeout, en);
+                if (wRetVal == 0)
+                    wdtEnable = en;
             }
         }
 
@@ -279,7 +288,10 @@ namespace LANNOTRA
             wRetVal = DIOProtocol.GetWDTTimer(gIO, ref cmd, ref wValue, ref bEn);
 
             if (gIO.useProtocol == 2)
-                txtWDTTime.Text = ((ushort)wValue).ToString();
+            {
+                if (wRetVal == 0)
+                    txtWDTTime.Text = ((ushort)wValue).ToString();
+            }
             else
             {
                 if (wRetVal == 0)

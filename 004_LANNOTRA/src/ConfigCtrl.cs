@@ -169,16 +169,19 @@ namespace LANNOTRA
             CmdDebug dbg = new CmdDebug("GetRF_Power");
             err = Protocol.GetRFPower(gIO, ref dbg, ref data);
             if (err == 0)
+            {
                 this.txtRFPower.Value = data;
+                preZTPower = data;
+            }
         }
         private bool SetRFPower()
         {
             short err = 0;
             short data = 0;
             CmdDebug dbg = new CmdDebug("SetRF_Power");
+            data = (Int16)this.txtRFPower.Value;
             if (data != preZTPower )
             {
-                data = (Int16)this.txtRFPower.Value;
                 err = Protocol.SetRFPower(gIO, ref dbg, data);
                 if (err == 0)
                     return true;
@@ -395,7 +398,7 @@ try
                     if (freq == 1)
                         gIO.FF = (byte)(gIO.FF | 0x04);
                     else
-                        gIO.FF = (byte)(gIO.FF & 0x0B);
+                        gIO.FF = (byte)(gIO.FF & 0xFB);
                 }
             }
             if(SupportDelayTime)
@@ -480,7 +483,10 @@ catch(Exception error)
                 this.cboParity.Enabled = false;
                 this.cboChecksum.Enabled = false;
 				if(SlotLocate >=0)
+				{
+					txtAddress.Minimum = 0;
 					txtAddress.Value = (Int32)0;
+				}
                 txtAddress.Enabled = false;
 				if(gIO.module.ru87K)
 					txtDelayTime.Enabled=false;
@@ -1539,9 +1545,10 @@ EventCenter.Raise(error.Message,"Exception at LoadUILanguage");
         {
             if (gIO.isRemote == true)
             {
-                if (SupportDelayTime)
+                short delay = 0;
+                if (SupportDelayTime && Int16.TryParse(txtDelayTime.Text, out delay))
                 {
-                    SetDelayTime(Convert.ToInt16(txtDelayTime.Text));
+                    SetDelayTime(delay);
                 }
             }
         }
@@ -1554,6 +1561,7 @@ EventCenter.Raise(error.Message,"Exception at LoadUILanguage");
         public void Dispose()
         {
             DeleteObject(this.hBitmap);
+            base.Dispose();
         }
 
         private void ckRevDO_CheckStateChanged(object sender, EventArgs e)
