@@ -97,6 +97,28 @@ namespace LANNOTRA.Tests
         }
 
         [Fact]
+        public void TheCL213ScreenClearsTheCOHighLatch()
+        {
+            CIO io = Bus.Find(2, 6, 0, false, false);
+            io.module.ID = "CL213";
+            CmdDebug dbg = new CmdDebug(string.Empty);
+            byte[] high = new byte[8], low = new byte[8];
+            short alarm = 0, output = 0;
+            AIProtocol.EnableAI_ChAlarmMode(io, ref dbg, 0, "L");
+            AIProtocol.SetDL30xAlarmLimit(io, ref dbg, 0, 1, 10);
+            AIProtocol.GetAIAlarmON_HiLo(io, ref dbg, 0, ref alarm, ref output, high, low);
+            AIProtocol.DisableAI_ChAlarm(io, ref dbg, 0);
+            Assert.Equal(1, high[0]);
+            Open(io, false, delegate(Form f)
+            {
+                Dialogs.Press(f, "btnHClearCO");
+                Dialogs.Press(f, "btnExit");
+            });
+            AIProtocol.GetAIAlarmON_HiLo(io, ref dbg, 0, ref alarm, ref output, high, low);
+            Assert.Equal(0, high[0]);
+        }
+
+        [Fact]
         public void TheDLModulesOpenTheirScreens()
         {
             List<string> seen = new List<string>();
@@ -114,10 +136,17 @@ namespace LANNOTRA.Tests
                 Dialogs.Press(f, "btnLux_Up_Offset");
                 Dialogs.Press(f, "btnTemperatureUp");
                 seen.Add(Dialogs.Find<TextBox>(f, "txtLuxOffset").Text + " " + Dialogs.Find<TextBox>(f, "txtTemperatureOffset").Text);
+                Dialogs.Find<TextBox>(f, "txtHumidityOffset").Text = "x";
+                Dialogs.Find<TextBox>(f, "txtTemperatureOffset").Text = string.Empty;
+                Dialogs.Find<TextBox>(f, "txtLuxOffset").Text = "x";
+                Dialogs.Press(f, "btnHumidityUp");
+                Dialogs.Press(f, "btnTemperatureUp");
+                Dialogs.Press(f, "btnLux_Up_Offset");
+                seen.Add(Dialogs.Find<TextBox>(f, "txtHumidityOffset").Text + "|" + Dialogs.Find<TextBox>(f, "txtTemperatureOffset").Text + "|" + Dialogs.Find<TextBox>(f, "txtLuxOffset").Text);
             }, read);
             Open(Bus.Find(3, 6, 0, false, false), false, read);
             Open(Bus.Find(1, 10, 1, false, false), false, read);
-            Assert.Equal(new[] { "350", "10.00 1.00", "frmDL110 48.20 22.50 10.90 350", "frmDL10 60.00 20.00 12.00 none", "frmDL302 52.00 24.00 13.50 600" }, seen);
+            Assert.Equal(new[] { "350", "10.00 1.00", "x||x", "frmDL110 48.20 22.50 10.90 350", "frmDL10 60.00 20.00 12.00 none", "frmDL302 52.00 24.00 13.50 600" }, seen);
         }
 
         [Fact]

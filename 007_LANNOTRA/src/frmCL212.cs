@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.Threading;
 using System.Windows.Forms;
 using System.ComponentModel;
@@ -1931,7 +1932,7 @@ namespace LANNOTRA
                 debugCmd = new CmdDebug("DisableAI_ChAlarm");
                 ret = AIProtocol.DisableAI_ChAlarm(gIO, ref debugCmd, ChPM);
             }
-            else
+            else if (mode > 0)
             {
                 debugCmd = new CmdDebug("EnableAI_ChAlarmMode");
                 ret = AIProtocol.EnableAI_ChAlarmMode(gIO, ref debugCmd, ChPM, modeCode[mode]);
@@ -1950,7 +1951,7 @@ namespace LANNOTRA
                     debugCmd = new CmdDebug("DisableAI_ChAlarm");
                     ret = AIProtocol.DisableAI_ChAlarm(gIO, ref debugCmd, ChCO2);
                 }
-                else
+                else if (mode > 0)
                 {
                     debugCmd = new CmdDebug("EnableAI_ChAlarmMode");
                     ret = AIProtocol.EnableAI_ChAlarmMode(gIO, ref debugCmd, ChCO2, modeCode[mode]);
@@ -1968,7 +1969,7 @@ namespace LANNOTRA
                     debugCmd = new CmdDebug("DisableAI_ChAlarm");
                     ret = AIProtocol.DisableAI_ChAlarm(gIO, ref debugCmd, ChCO);
                 }
-                else
+                else if (mode > 0)
                 {
                     debugCmd = new CmdDebug("EnableAI_ChAlarmMode");
                     ret = AIProtocol.EnableAI_ChAlarmMode(gIO, ref debugCmd, ChCO, modeCode[mode]);
@@ -1984,7 +1985,7 @@ namespace LANNOTRA
                 debugCmd = new CmdDebug("DisableAI_ChAlarm");
                 ret = AIProtocol.DisableAI_ChAlarm(gIO, ref debugCmd, ChHumid);
             }
-            else
+            else if (mode > 0)
             {
                 debugCmd = new CmdDebug("EnableAI_ChAlarmMode");
                 ret = AIProtocol.EnableAI_ChAlarmMode(gIO, ref debugCmd, ChHumid, modeCode[mode]);
@@ -2005,7 +2006,7 @@ namespace LANNOTRA
                     debugCmd = new CmdDebug("DisableAI_ChAlarm");
                     ret = AIProtocol.DisableAI_ChAlarm(gIO, ref debugCmd, ChTempC);
                 }
-                else
+                else if (mode > 0)
                 {
                     debugCmd = new CmdDebug("EnableAI_ChAlarmMode");
                     ret = AIProtocol.EnableAI_ChAlarmMode(gIO, ref debugCmd, ChTempC, modeCode[mode]);
@@ -2025,7 +2026,7 @@ namespace LANNOTRA
                     debugCmd = new CmdDebug("DisableAI_ChAlarm");
                     ret = AIProtocol.DisableAI_ChAlarm(gIO, ref debugCmd, ChTempF);
                 }
-                else
+                else if (mode > 0)
                 {
                     debugCmd = new CmdDebug("EnableAI_ChAlarmMode");
                     ret = AIProtocol.EnableAI_ChAlarmMode(gIO, ref debugCmd, ChTempF, modeCode[mode]);
@@ -2048,7 +2049,7 @@ namespace LANNOTRA
                     debugCmd = new CmdDebug("DisableAI_ChAlarm");
                     ret = AIProtocol.DisableAI_ChAlarm(gIO, ref debugCmd, ChDewC);
                 }
-                else
+                else if (mode > 0)
                 {
                     debugCmd = new CmdDebug("EnableAI_ChAlarmMode");
                     ret = AIProtocol.EnableAI_ChAlarmMode(gIO, ref debugCmd, ChDewC, modeCode[mode]);
@@ -2067,7 +2068,7 @@ namespace LANNOTRA
                     debugCmd = new CmdDebug("DisableAI_ChAlarm");
                     ret = AIProtocol.DisableAI_ChAlarm(gIO, ref debugCmd, ChDewF);
                 }
-                else
+                else if (mode > 0)
                 {
                     debugCmd = new CmdDebug("EnableAI_ChAlarmMode");
                     ret = AIProtocol.EnableAI_ChAlarmMode(gIO, ref debugCmd, ChDewF, modeCode[mode]);
@@ -2084,7 +2085,7 @@ namespace LANNOTRA
 
             short status = 0;
 
-            for (short i = 0; i < 7; i++)
+            for (short i = 0; i < buzzer.Length; i++)
             {
                 if (buzzer[i].Checked)
                 {
@@ -2101,7 +2102,7 @@ namespace LANNOTRA
         {
             short ret = 0;
             short status = 0;
-            byte[] buzzerStatus = new byte[7];
+            byte[] buzzerStatus = new byte[8];
             float value = 0;
             float value1 = 0;
             short mode = 0;
@@ -2289,7 +2290,7 @@ namespace LANNOTRA
             }
             debugCmd = new CmdDebug("GetBuzzerEnStatus");
             ret = AIProtocol.GetDLBuzzerEnStatus(gIO, ref debugCmd, ref status, buzzerStatus);
-            for (short i = 0; i < 7; i++)
+            for (short i = 0; i < buzzer.Length; i++)
             {
                 if (buzzerStatus[i] == 1)
                     buzzer[i].Checked = true;
@@ -2502,8 +2503,13 @@ namespace LANNOTRA
 
             CmdDebug debugCmd = new CmdDebug("SetBuzzerInterval");
 
+            short interval = 0;
             if (cboBuzzer.SelectedIndex == 0)
-                ret = AIProtocol.SetDL30xBuzzer(gIO, ref debugCmd, Convert.ToInt16(txtBuzzer.Text));
+            {
+                if (!Int16.TryParse(txtBuzzer.Text, out interval) || interval > 250)
+                    return changed;
+                ret = AIProtocol.SetDL30xBuzzer(gIO, ref debugCmd, interval);
+            }
             else
                 ret = AIProtocol.SetDL30xBuzzer(gIO, ref debugCmd, (short)251);
             if (ret == 0)
@@ -2679,7 +2685,9 @@ namespace LANNOTRA
         #region Offset
         private void btnHumidityUp_Click(object sender, EventArgs e)
         {
-            double value = Convert.ToDouble(txtHumidityOffset.Text);
+            double value = 0;
+            if (!double.TryParse(txtHumidityOffset.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+                return;
             short ret;
             CmdDebug debugCmd;
             if (rdo1.Checked)
@@ -2710,7 +2718,9 @@ namespace LANNOTRA
 
         private void btnHumidityDown_Click(object sender, EventArgs e)
         {
-            double value = Convert.ToDouble(txtHumidityOffset.Text);
+            double value = 0;
+            if (!double.TryParse(txtHumidityOffset.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+                return;
             short ret;
             CmdDebug debugCmd;
             if (rdo1.Checked)
@@ -2728,7 +2738,9 @@ namespace LANNOTRA
 
         private void btnTemperatureUp_Click(object sender, EventArgs e)
         {
-            double value = Convert.ToDouble(txtTemperatureOffset.Text);
+            double value = 0;
+            if (!double.TryParse(txtTemperatureOffset.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+                return;
             short ret;
             CmdDebug debugCmd;
             if (rdo1.Checked)
@@ -2757,7 +2769,9 @@ namespace LANNOTRA
 
         private void btnTemperatureDown_Click(object sender, EventArgs e)
         {
-            double value = Convert.ToDouble(txtTemperatureOffset.Text);
+            double value = 0;
+            if (!double.TryParse(txtTemperatureOffset.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+                return;
             short ret;
             CmdDebug debugCmd;
             if (rdo1.Checked)
@@ -2787,6 +2801,10 @@ namespace LANNOTRA
                 case "PM":
                     debugCmd = new CmdDebug("Clear_PM_High_Latch");
                     ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, (short)1, ChPM);
+                    break;
+                case "CO":
+                    debugCmd = new CmdDebug("Clear_CO_High_Latch");
+                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, (short)1, ChCO);
                     break;
                 case "CO2":
                     debugCmd = new CmdDebug("Clear_CO2_High_Latch");
@@ -2905,7 +2923,9 @@ namespace LANNOTRA
         }
         private void SetPMOffset(object sender, EventArgs e)
         {
-            double value = Convert.ToDouble(txtPMOffset.Text);
+            double value = 0;
+            if (!double.TryParse(txtPMOffset.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+                return;
             string type = ((Button)sender).Tag.ToString();
             short ret;
             CmdDebug debugCmd;
@@ -2943,7 +2963,9 @@ namespace LANNOTRA
         }
         private void SetCO2Offset(object sender, EventArgs e)
         {
-            double value = Convert.ToDouble(txtCO2Offset.Text);
+            double value = 0;
+            if (!double.TryParse(txtCO2Offset.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+                return;
             string type = ((Button)sender).Tag.ToString();
             short ret;
             CmdDebug debugCmd;
@@ -2981,7 +3003,9 @@ namespace LANNOTRA
         }
         private void SetCOOffset(object sender, EventArgs e)
         {
-            double value = Convert.ToDouble(txtCOOffset.Text);
+            double value = 0;
+            if (!double.TryParse(txtCOOffset.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+                return;
             string type = ((Button)sender).Tag.ToString();
             short ret;
             CmdDebug debugCmd;

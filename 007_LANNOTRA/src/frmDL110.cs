@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Reflection;
@@ -523,7 +524,9 @@ namespace LANNOTRA
 
         private void btnHumidityUp_Click(object sender, EventArgs e)
         {
-            double offset = Convert.ToDouble(this.txtHumidityOffset.Text);
+            double offset = 0;
+            if (!double.TryParse(this.txtHumidityOffset.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out offset))
+                return;
             if(rdo1.Checked){
                 offset = offset + 1;
             }
@@ -557,7 +560,9 @@ namespace LANNOTRA
 
         private void btnHumidityDown_Click(object sender, EventArgs e)
         {
-            double offset = Convert.ToDouble(this.txtHumidityOffset.Text);
+            double offset = 0;
+            if (!double.TryParse(this.txtHumidityOffset.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out offset))
+                return;
             if (rdo1.Checked) {
                 offset = offset - 1;
             }
@@ -577,7 +582,9 @@ namespace LANNOTRA
 
         private void btnTemperatureUp_Click(object sender, EventArgs e)
         {
-            double offset = Convert.ToDouble(this.txtTemperatureOffset.Text);
+            double offset = 0;
+            if (!double.TryParse(this.txtTemperatureOffset.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out offset))
+                return;
             if (rdo1.Checked){
                 offset = offset + 1;
             }
@@ -613,7 +620,9 @@ namespace LANNOTRA
 
         private void btnTemperatureDown_Click(object sender, EventArgs e)
         {
-            double offset = Convert.ToDouble(this.txtTemperatureOffset.Text);
+            double offset = 0;
+            if (!double.TryParse(this.txtTemperatureOffset.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out offset))
+                return;
             if (rdo1.Checked){
                 offset = offset - 1;
             }
@@ -633,7 +642,9 @@ namespace LANNOTRA
 
         private void btnLux_Up_Offset_Click(object sender, EventArgs e)
         {
-            double offset = Convert.ToDouble(this.txtLuxOffset.Text);
+            double offset = 0;
+            if (!double.TryParse(this.txtLuxOffset.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out offset))
+                return;
             if(rdoLux1.Checked){
                 offset = offset + 1;
             }
@@ -653,7 +664,9 @@ namespace LANNOTRA
 
         private void btnLux_Down_Offset_Click(object sender, EventArgs e)
         {
-            double offset = Convert.ToDouble(this.txtLuxOffset.Text);
+            double offset = 0;
+            if (!double.TryParse(this.txtLuxOffset.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out offset))
+                return;
             if (rdoLux1.Checked){
                 offset = offset - 1;
             }
