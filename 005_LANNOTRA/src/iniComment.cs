@@ -260,6 +260,7 @@ namespace LANNOTRA
                 {
                     SaveAs();
                 }
+                Input.Dispose();
             }
                                
         }
@@ -336,7 +337,7 @@ namespace LANNOTRA
                                 {
                                     dir2 += cfg[i] + "\\";
                                 }
-                                Document.autoConfigPath = dir2 + @"\";
+                                Document.autoConfigPath = dir2;
 
                                 start = Registry.CurrentUser;
                                 programName = start.CreateSubKey(keyPathString);
@@ -350,8 +351,8 @@ namespace LANNOTRA
             }
             catch (Exception exc)
             {
-                // Failures reach only the console; the user gets no message.
                 System.Console.WriteLine("Save Config File as " + configFile + " Failed  " + exc);
+                MessageBox.Show(exc.Message, "Save Config File as " + configFile + " Failed");
             }
         }
 
