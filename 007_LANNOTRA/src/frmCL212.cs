@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Globalization;
 using System.Threading;
 using System.Windows.Forms;
 using System.ComponentModel;
@@ -2686,7 +2685,7 @@ namespace LANNOTRA
         private void btnHumidityUp_Click(object sender, EventArgs e)
         {
             double value = 0;
-            if (!double.TryParse(txtHumidityOffset.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+            if (!Utility.TryStr2Double(txtHumidityOffset.Text, out value))
                 return;
             short ret;
             CmdDebug debugCmd;
@@ -2719,7 +2718,7 @@ namespace LANNOTRA
         private void btnHumidityDown_Click(object sender, EventArgs e)
         {
             double value = 0;
-            if (!double.TryParse(txtHumidityOffset.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+            if (!Utility.TryStr2Double(txtHumidityOffset.Text, out value))
                 return;
             short ret;
             CmdDebug debugCmd;
@@ -2739,7 +2738,7 @@ namespace LANNOTRA
         private void btnTemperatureUp_Click(object sender, EventArgs e)
         {
             double value = 0;
-            if (!double.TryParse(txtTemperatureOffset.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+            if (!Utility.TryStr2Double(txtTemperatureOffset.Text, out value))
                 return;
             short ret;
             CmdDebug debugCmd;
@@ -2770,7 +2769,7 @@ namespace LANNOTRA
         private void btnTemperatureDown_Click(object sender, EventArgs e)
         {
             double value = 0;
-            if (!double.TryParse(txtTemperatureOffset.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+            if (!Utility.TryStr2Double(txtTemperatureOffset.Text, out value))
                 return;
             short ret;
             CmdDebug debugCmd;
@@ -2924,7 +2923,7 @@ namespace LANNOTRA
         private void SetPMOffset(object sender, EventArgs e)
         {
             double value = 0;
-            if (!double.TryParse(txtPMOffset.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+            if (!Utility.TryStr2Double(txtPMOffset.Text, out value))
                 return;
             string type = ((Button)sender).Tag.ToString();
             short ret;
@@ -2964,7 +2963,7 @@ namespace LANNOTRA
         private void SetCO2Offset(object sender, EventArgs e)
         {
             double value = 0;
-            if (!double.TryParse(txtCO2Offset.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+            if (!Utility.TryStr2Double(txtCO2Offset.Text, out value))
                 return;
             string type = ((Button)sender).Tag.ToString();
             short ret;
@@ -3004,7 +3003,7 @@ namespace LANNOTRA
         private void SetCOOffset(object sender, EventArgs e)
         {
             double value = 0;
-            if (!double.TryParse(txtCOOffset.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+            if (!Utility.TryStr2Double(txtCOOffset.Text, out value))
                 return;
             string type = ((Button)sender).Tag.ToString();
             short ret;

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Globalization;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Reflection;
@@ -525,7 +524,7 @@ namespace LANNOTRA
         private void btnHumidityUp_Click(object sender, EventArgs e)
         {
             double offset = 0;
-            if (!double.TryParse(this.txtHumidityOffset.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out offset))
+            if (!Utility.TryStr2Double(this.txtHumidityOffset.Text, out offset))
                 return;
             if(rdo1.Checked){
                 offset = offset + 1;
@@ -561,7 +560,7 @@ namespace LANNOTRA
         private void btnHumidityDown_Click(object sender, EventArgs e)
         {
             double offset = 0;
-            if (!double.TryParse(this.txtHumidityOffset.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out offset))
+            if (!Utility.TryStr2Double(this.txtHumidityOffset.Text, out offset))
                 return;
             if (rdo1.Checked) {
                 offset = offset - 1;
@@ -583,7 +582,7 @@ namespace LANNOTRA
         private void btnTemperatureUp_Click(object sender, EventArgs e)
         {
             double offset = 0;
-            if (!double.TryParse(this.txtTemperatureOffset.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out offset))
+            if (!Utility.TryStr2Double(this.txtTemperatureOffset.Text, out offset))
                 return;
             if (rdo1.Checked){
                 offset = offset + 1;
@@ -621,7 +620,7 @@ namespace LANNOTRA
         private void btnTemperatureDown_Click(object sender, EventArgs e)
         {
             double offset = 0;
-            if (!double.TryParse(this.txtTemperatureOffset.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out offset))
+            if (!Utility.TryStr2Double(this.txtTemperatureOffset.Text, out offset))
                 return;
             if (rdo1.Checked){
                 offset = offset - 1;
@@ -643,7 +642,7 @@ namespace LANNOTRA
         private void btnLux_Up_Offset_Click(object sender, EventArgs e)
         {
             double offset = 0;
-            if (!double.TryParse(this.txtLuxOffset.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out offset))
+            if (!Utility.TryStr2Double(this.txtLuxOffset.Text, out offset))
                 return;
             if(rdoLux1.Checked){
                 offset = offset + 1;
@@ -665,7 +664,7 @@ namespace LANNOTRA
         private void btnLux_Down_Offset_Click(object sender, EventArgs e)
         {
             double offset = 0;
-            if (!double.TryParse(this.txtLuxOffset.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out offset))
+            if (!Utility.TryStr2Double(this.txtLuxOffset.Text, out offset))
                 return;
             if (rdoLux1.Checked){
                 offset = offset - 1;

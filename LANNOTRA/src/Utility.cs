@@ -71,6 +71,12 @@ namespace LANNOTRA
             return value;
         }
 
+        // The number in str as Double2Str writes it; false when str holds none.
+        public static bool TryStr2Double(string str, out double value)
+        {
+            return double.TryParse(str, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
+        }
+
         public static string Float2Str(float value, int intDigits, int decDigits)
         {
             return Double2Str(value, intDigits, decDigits);
