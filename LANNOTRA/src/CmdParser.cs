@@ -9,7 +9,7 @@ namespace LANNOTRA
         private static List<KeyValuePair<string, string>> Commands(CIO io)
         {
             string id = io.module.ID.Split('/')[0];
-            return FileUtil.ReadSection(IOModule.ModuleFile(id), io.useProtocol == 0 ? "DCON" : "Modbus");
+            return FileUtil.ReadSection(IOModule.ModuleFile(id), io.useProtocol == (short)protocols.DCON ? "DCON" : "Modbus");
         }
 
         public static bool LoadSupportCmdName(CIO io, List<string> names)

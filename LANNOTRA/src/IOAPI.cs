@@ -186,7 +186,7 @@ namespace LANNOTRA
             byte[] send;
             readCnt = 0;
             dbg.rec = string.Empty;
-            if (io.useProtocol == 1)
+            if (io.useProtocol == (short)protocols.MODBUS_RTU)
             {
                 send = new byte[len + 2];
                 Array.Copy(cmd, send, len);
@@ -201,7 +201,7 @@ namespace LANNOTRA
                 dbg.cmd = frame;
                 send = Encoding.ASCII.GetBytes(frame + "\r\n");
             }
-            int count = Exchange(io, send, reply, (byte)(io.useProtocol == 1 ? 0 : 10), ref wT);
+            int count = Exchange(io, send, reply, (byte)(io.useProtocol == (short)protocols.MODBUS_RTU ? 0 : 10), ref wT);
             if (count < 0)
                 return 2;
             dbg.binaryRec = Hex(reply, count);
@@ -212,7 +212,7 @@ namespace LANNOTRA
                 Keep(io, dbg);
                 return 15;
             }
-            if (io.useProtocol == 1)
+            if (io.useProtocol == (short)protocols.MODBUS_RTU)
             {
                 data = new byte[Math.Max(0, count - 2)];
                 Array.Copy(reply, data, data.Length);

@@ -155,7 +155,7 @@ namespace LANNOTRA
         // iniComment.ConfigStatusStr.
         public static short RemoteConfig(CIO io, byte protocol, ref short count, ref short[] delays)
         {
-            if (protocol != 0 && protocol != 1 && protocol != 3)
+            if (protocol != (byte)protocols.DCON && protocol != (byte)protocols.MODBUS_RTU && protocol != (byte)protocols.MODBUS_ASCII)
                 return 256;
             io.isOffline = false;
             string name = string.Empty;

@@ -160,7 +160,7 @@ namespace LANNOTRA
                     {
                         for (short c = 0; c < useChecksum.Length; c++)
                         {
-                            if (!useProtocol[p] || !op.useBaudrate[b] || !useFormat[f] || !useChecksum[c] || (c == 1 && protocol[p] != 0))
+                            if (!useProtocol[p] || !op.useBaudrate[b] || !useFormat[f] || !useChecksum[c] || (c == 1 && protocol[p] != (short)protocols.DCON))
                                 continue;
                             if (searchPort != port || port < 0)
                                 return;
@@ -169,7 +169,7 @@ namespace LANNOTRA
                             List<short> found = new List<short>();
                             for (short aa = op.startAddress; aa <= op.endAddress; aa++)
                             {
-                                if (found.Contains(aa) || (protocol[p] != 0 && (aa < 1 || aa > 247)))
+                                if (found.Contains(aa) || (protocol[p] != (short)protocols.DCON && (aa < 1 || aa > 247)))
                                     continue;
                                 CIO io = NewIO(port, protocol[p], b, f, c, op.useTimeout, aa);
                                 EventCenter.Searching(io);
