@@ -26,16 +26,16 @@ namespace LANNOTRA
             return pos < 0 ? cmd : cmd.Substring(0, pos) + Protocol.AA(io) + cmd.Substring(pos + 2);
         }
 
-        public static void GetCmdByName(CIO io, ref CmdDebug p)
+        public static void GetCmdByName(CIO io, ref CmdDebug dbg)
         {
             foreach (KeyValuePair<string, string> kv in Commands(io))
             {
-                if (kv.Key != p.cmdName)
+                if (kv.Key != dbg.cmdName)
                     continue;
                 string cmd = FillAddress(kv.Value, io);
                 if (io.useProtocol > 1)
                     cmd = ":" + cmd.Replace(" ", string.Empty);
-                p.cmd = cmd;
+                dbg.cmd = cmd;
                 return;
             }
         }
