@@ -1452,8 +1452,8 @@ namespace LANNOTRA
             this.Name = "frmCL212";
             this.Text = "frmLC212";
             this.Load += new System.EventHandler(this.frmCL212_Load);
-            this.Activated += new System.EventHandler(this.frmLC302_Activated);
-            this.Closing += new System.ComponentModel.CancelEventHandler(this.frmLC302_Closing);
+            this.Activated += new System.EventHandler(this.frmCL212_Activated);
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.frmCL212_Closing);
             this.tbDO.ResumeLayout(false);
             this.panelDO.ResumeLayout(false);
             this.tabAI.ResumeLayout(false);
@@ -3121,7 +3121,7 @@ namespace LANNOTRA
 
         }
 
-        private void frmLC302_Activated(object sender, EventArgs e)
+        private void frmCL212_Activated(object sender, EventArgs e)
         {
             if (!frmActivated)
             {
@@ -3132,7 +3132,7 @@ namespace LANNOTRA
             }
         }
 
-        private void frmLC302_Closing(object sender, CancelEventArgs e)
+        private void frmCL212_Closing(object sender, CancelEventArgs e)
         {
             runFlag = false;
             activated = false;
