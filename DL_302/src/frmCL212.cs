@@ -701,7 +701,7 @@ namespace LANNOTRA
             this.btnHClearCO.TabIndex = 156;
             this.btnHClearCO.Tag = "CO";
             this.btnHClearCO.Text = "Clear Latch";
-            this.btnHClearCO.Click += new System.EventHandler(this.Clear_Hih_Latch);
+            this.btnHClearCO.Click += new System.EventHandler(this.Clear_High_Latch);
             // 
             // btnHClearCO2
             // 
@@ -711,7 +711,7 @@ namespace LANNOTRA
             this.btnHClearCO2.TabIndex = 156;
             this.btnHClearCO2.Tag = "CO2";
             this.btnHClearCO2.Text = "Clear Latch";
-            this.btnHClearCO2.Click += new System.EventHandler(this.Clear_Hih_Latch);
+            this.btnHClearCO2.Click += new System.EventHandler(this.Clear_High_Latch);
             // 
             // lbHAlarmDew
             // 
@@ -728,7 +728,7 @@ namespace LANNOTRA
             this.btnHClearDew.TabIndex = 155;
             this.btnHClearDew.Tag = "Dew";
             this.btnHClearDew.Text = "Clear Latch";
-            this.btnHClearDew.Click += new System.EventHandler(this.Clear_Hih_Latch);
+            this.btnHClearDew.Click += new System.EventHandler(this.Clear_High_Latch);
             // 
             // lbHAlarmHumid
             // 
@@ -745,7 +745,7 @@ namespace LANNOTRA
             this.btnHClearHumid.TabIndex = 154;
             this.btnHClearHumid.Tag = "Humidity";
             this.btnHClearHumid.Text = "Clear Latch";
-            this.btnHClearHumid.Click += new System.EventHandler(this.Clear_Hih_Latch);
+            this.btnHClearHumid.Click += new System.EventHandler(this.Clear_High_Latch);
             // 
             // lbHAlarmTemp
             // 
@@ -769,7 +769,7 @@ namespace LANNOTRA
             this.btnHClearTemp.TabIndex = 153;
             this.btnHClearTemp.Tag = "Temperature";
             this.btnHClearTemp.Text = "Clear Latch";
-            this.btnHClearTemp.Click += new System.EventHandler(this.Clear_Hih_Latch);
+            this.btnHClearTemp.Click += new System.EventHandler(this.Clear_High_Latch);
             // 
             // lbHAlarmCO2
             // 
@@ -786,7 +786,7 @@ namespace LANNOTRA
             this.btnHClearPM.TabIndex = 152;
             this.btnHClearPM.Tag = "PM";
             this.btnHClearPM.Text = "Clear Latch";
-            this.btnHClearPM.Click += new System.EventHandler(this.Clear_Hih_Latch);
+            this.btnHClearPM.Click += new System.EventHandler(this.Clear_High_Latch);
             // 
             // lbHAlarmPM
             // 
@@ -2790,7 +2790,7 @@ namespace LANNOTRA
         #endregion
         #region Clear Hi/Lo
 
-        private void Clear_Hih_Latch(object sender, EventArgs e)
+        private void Clear_High_Latch(object sender, EventArgs e)
         {
             string btn = ((Button)sender).Tag.ToString();
             short ret = 0;
