@@ -2106,7 +2106,7 @@ namespace LANNOTRA
             float value1 = 0;
             short mode = 0;
             CmdDebug debugCmd = new CmdDebug("");
-            bool dsiableAlarm = false;
+            bool alarmEnabled = false;
             CheckBox[] buzzer = { ckHCO2, ckHPM, ckHHum, ckHTem, ckHTem, ckHDew, ckHDew };
 
             if (ID == "CL211" || ID == "CL211E")
@@ -2130,7 +2130,7 @@ namespace LANNOTRA
             {
                 cboModePM.SelectedIndex = mode;
                 if (mode != 0)
-                    dsiableAlarm = true;
+                    alarmEnabled = true;
             }
 
             if (ID.IndexOf("CL211") >= 0 || ID.IndexOf("CL213") >= 0)
@@ -2147,7 +2147,7 @@ namespace LANNOTRA
                 {
                     cboModeCO.SelectedIndex = mode;
                     if (mode != 0)
-                        dsiableAlarm = true;
+                        alarmEnabled = true;
                 }
             }
             if (ID.IndexOf("CL212") >= 0 || ID.IndexOf("CL213") >= 0)
@@ -2165,7 +2165,7 @@ namespace LANNOTRA
                 {
                     cboModeCO2.SelectedIndex = mode;
                     if (mode != 0)
-                        dsiableAlarm = true;
+                        alarmEnabled = true;
                 }
             }
             //humidity high limit
@@ -2190,7 +2190,7 @@ namespace LANNOTRA
             {
                 cboModeHumid.SelectedIndex = mode;
                 if (mode != 0)
-                    dsiableAlarm = true;
+                    alarmEnabled = true;
             }
 
             debugCmd = new CmdDebug("Get_Temperature_High_AlarmLimit");
@@ -2213,7 +2213,7 @@ namespace LANNOTRA
                 {
                     cboModeTemp.SelectedIndex = mode;
                     if (mode != 0)
-                        dsiableAlarm = true;
+                        alarmEnabled = true;
 
                 }
             }
@@ -2236,7 +2236,7 @@ namespace LANNOTRA
                 {
                     cboModeTemp.SelectedIndex = mode;
                     if (mode != 0)
-                        dsiableAlarm = true;
+                        alarmEnabled = true;
                 }
             }
 
@@ -2261,7 +2261,7 @@ namespace LANNOTRA
                 {
                     cboModeDew.SelectedIndex = mode;
                     if (mode != 0)
-                        dsiableAlarm = true;
+                        alarmEnabled = true;
 
                 }
             }
@@ -2284,7 +2284,7 @@ namespace LANNOTRA
                 {
                     cboModeDew.SelectedIndex = mode;
                     if (mode != 0)
-                        dsiableAlarm = true;
+                        alarmEnabled = true;
                 }
             }
             debugCmd = new CmdDebug("GetBuzzerEnStatus");
@@ -2296,7 +2296,7 @@ namespace LANNOTRA
                 else
                     buzzer[i].Checked = false;
             }
-            if (dsiableAlarm)
+            if (alarmEnabled)
                 panelDO.Enabled = false;
             else
                 panelDO.Enabled = true;
