@@ -2102,8 +2102,8 @@ namespace LANNOTRA
             short ret = 0;
             short status = 0;
             byte[] buzzerStatus = new byte[8];
-            float value = 0;
-            float value1 = 0;
+            float lValue = 0;
+            float hValue = 0;
             short mode = 0;
             CmdDebug debugCmd = new CmdDebug("");
             bool alarmEnabled = false;
@@ -2118,11 +2118,11 @@ namespace LANNOTRA
 
             //PM
             debugCmd = new CmdDebug("Get_PM_High_AlarmLimit");
-            ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChPM, (short)1, ref value1);
+            ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChPM, (short)1, ref hValue);
 
             if (ret == 0)
             {
-                txtHLimitPM.Text = value1.ToString();
+                txtHLimitPM.Text = hValue.ToString();
             }
             debugCmd = new CmdDebug("Get_PM_ChAlarmMode");
             ret = AIProtocol.GetAI_ChAlarmMode(gIO, ref debugCmd, ChPM, ref mode);
@@ -2136,10 +2136,10 @@ namespace LANNOTRA
             if (ID.IndexOf("CL211") >= 0 || ID.IndexOf("CL213") >= 0)
             {
                 debugCmd = new CmdDebug("Get_CO_High_AlarmLimit");
-                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChCO, (short)1, ref value1);
+                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChCO, (short)1, ref hValue);
                 if (ret == 0)
                 {
-                    txtHLimitCO.Text = value1.ToString();
+                    txtHLimitCO.Text = hValue.ToString();
                 }
                 debugCmd = new CmdDebug("Get_CO_ChAlarmMode");
                 ret = AIProtocol.GetAI_ChAlarmMode(gIO, ref debugCmd, ChCO, ref mode);
@@ -2153,11 +2153,11 @@ namespace LANNOTRA
             if (ID.IndexOf("CL212") >= 0 || ID.IndexOf("CL213") >= 0)
             {
                 debugCmd = new CmdDebug("Get_CO2_High_AlarmLimit");
-                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChCO2, (short)1, ref value1);
+                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChCO2, (short)1, ref hValue);
 
                 if (ret == 0)
                 {
-                    txtHLimitCO2.Text = value1.ToString();
+                    txtHLimitCO2.Text = hValue.ToString();
                 }
                 debugCmd = new CmdDebug("Get_CO2_ChAlarmMode");
                 ret = AIProtocol.GetAI_ChAlarmMode(gIO, ref debugCmd, ChCO2, ref mode);
@@ -2170,19 +2170,19 @@ namespace LANNOTRA
             }
             //humidity high limit
             debugCmd = new CmdDebug("Get_Humidity_High_AlarmLimit");
-            ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChHumid, (short)1, ref value1);
+            ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChHumid, (short)1, ref hValue);
 
             if (ret == 0)
             {
-                txtHLimitHumid.Text = value1.ToString();
+                txtHLimitHumid.Text = hValue.ToString();
             }
             //humidity low limit
             debugCmd = new CmdDebug("Get_Humidity_Low_AlarmLimit");
-            ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChHumid, (short)0, ref value);
+            ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChHumid, (short)0, ref lValue);
 
             if (ret == 0)
             {
-                txtLLimitHumid.Text = value.ToString();
+                txtLLimitHumid.Text = lValue.ToString();
             }
             debugCmd = new CmdDebug("Get_Humidity_ChAlarmMode");
             ret = AIProtocol.GetAI_ChAlarmMode(gIO, ref debugCmd, ChHumid, ref mode);
@@ -2196,16 +2196,16 @@ namespace LANNOTRA
             debugCmd = new CmdDebug("Get_Temperature_High_AlarmLimit");
             if (rdoC.Checked)
             {
-                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChTempC, (short)1, ref value1);
+                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChTempC, (short)1, ref hValue);
                 if (ret == 0)
                 {
-                    txtHLimitTemp.Text = value1.ToString();
+                    txtHLimitTemp.Text = hValue.ToString();
                 }
                 debugCmd = new CmdDebug("Get_Temperature_Low_AlarmLimit");
-                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChTempC, (short)0, ref value);
+                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChTempC, (short)0, ref lValue);
                 if (ret == 0)
                 {
-                    txtLLimitTemp.Text = value.ToString();
+                    txtLLimitTemp.Text = lValue.ToString();
                 }
                 debugCmd = new CmdDebug("Get_Temperature_ChAlarmMode");
                 ret = AIProtocol.GetAI_ChAlarmMode(gIO, ref debugCmd, ChTempC, ref mode);
@@ -2219,16 +2219,16 @@ namespace LANNOTRA
             }
             else
             {
-                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChTempF, (short)1, ref value1);
+                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChTempF, (short)1, ref hValue);
                 if (ret == 0)
                 {
-                    txtHLimitTemp.Text = value1.ToString();
+                    txtHLimitTemp.Text = hValue.ToString();
                 }
                 debugCmd = new CmdDebug("Get_Temperature_Low_AlarmLimit");
-                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChTempF, (short)0, ref value);
+                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChTempF, (short)0, ref lValue);
                 if (ret == 0)
                 {
-                    txtLLimitTemp.Text = value.ToString();
+                    txtLLimitTemp.Text = lValue.ToString();
                 }
                 debugCmd = new CmdDebug("Get_Temperature_ChAlarmMode");
                 ret = AIProtocol.GetAI_ChAlarmMode(gIO, ref debugCmd, ChTempF, ref mode);
@@ -2243,17 +2243,17 @@ namespace LANNOTRA
             debugCmd = new CmdDebug("Get_Dew_High_AlarmLimit");
             if (rdoC.Checked)
             {
-                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChDewC, (short)1, ref value1);
+                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChDewC, (short)1, ref hValue);
 
                 if (ret == 0)
                 {
-                    txtHLimitDew.Text = value1.ToString();
+                    txtHLimitDew.Text = hValue.ToString();
                 }
                 debugCmd = new CmdDebug("Get_Temperature_Low_AlarmLimit");
-                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChDewC, (short)0, ref value);
+                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChDewC, (short)0, ref lValue);
                 if (ret == 0)
                 {
-                    txtLLimitDew.Text = value.ToString();
+                    txtLLimitDew.Text = lValue.ToString();
                 }
                 debugCmd = new CmdDebug("Get_Temperature_ChAlarmMode");
                 ret = AIProtocol.GetAI_ChAlarmMode(gIO, ref debugCmd, ChDewC, ref mode);
@@ -2267,16 +2267,16 @@ namespace LANNOTRA
             }
             else
             {
-                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChDewF, (short)1, ref value1);
+                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChDewF, (short)1, ref hValue);
                 if (ret == 0)
                 {
-                    txtHLimitDew.Text = value1.ToString();
+                    txtHLimitDew.Text = hValue.ToString();
                 }
                 debugCmd = new CmdDebug("Get_Dew_Low_AlarmLimit");
-                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChDewF, (short)0, ref value);
+                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChDewF, (short)0, ref lValue);
                 if (ret == 0)
                 {
-                    txtLLimitDew.Text = value.ToString();
+                    txtLLimitDew.Text = lValue.ToString();
                 }
                 debugCmd = new CmdDebug("Get_Dew_ChAlarmMode");
                 ret = AIProtocol.GetAI_ChAlarmMode(gIO, ref debugCmd, ChDewF, ref mode);
