@@ -2338,16 +2338,16 @@ namespace LANNOTRA
             short dioStatus = 0;
             short almStatus = 0;
             short doStatus = 0;
-            byte[] almValues=new byte[AICh];
-            byte[] almValues1 = new byte[AICh];
+            byte[] highAlarms=new byte[AICh];
+            byte[] lowAlarms = new byte[AICh];
 
             CmdDebug debugCmd = new CmdDebug("GetAIAlarmON_HiLo");
             activated = false;
 
-            ret = AIProtocol.GetAIAlarmON_HiLo(gIO, ref debugCmd, (short)-1, ref almStatus, ref doStatus, almValues, almValues1);
+            ret = AIProtocol.GetAIAlarmON_HiLo(gIO, ref debugCmd, (short)-1, ref almStatus, ref doStatus, highAlarms, lowAlarms);
             if (ret == 0)
             {
-                if (almValues[ChPM] > 0)
+                if (highAlarms[ChPM] > 0)
                 {
                     lbHAlarmPM.BackColor = Color.Red;
                 }
@@ -2357,7 +2357,7 @@ namespace LANNOTRA
                 }
                 if (ID.IndexOf("CL211") >= 0 || ID.IndexOf("CL213") >= 0)
                 {
-                    if (almValues[ChCO] > 0)
+                    if (highAlarms[ChCO] > 0)
                     {
                         lbHAlarmCO.BackColor = Color.Red;
                     }
@@ -2368,7 +2368,7 @@ namespace LANNOTRA
                 }
                 if (ID.IndexOf("CL212") >= 0 || ID.IndexOf("CL213") >= 0)
                 {
-                    if (almValues[ChCO2] > 0)
+                    if (highAlarms[ChCO2] > 0)
                     {
                         lbHAlarmCO2.BackColor = Color.Red;
                     }
@@ -2378,7 +2378,7 @@ namespace LANNOTRA
                     }
                 }
 
-                if (almValues[ChHumid] > 0)
+                if (highAlarms[ChHumid] > 0)
                 {
                     lbHAlarmHumid.BackColor = Color.Red;
                 }
@@ -2386,7 +2386,7 @@ namespace LANNOTRA
                 {
                     lbHAlarmHumid.BackColor = Color.White;
                 }
-                if (almValues1[ChHumid] > 0)
+                if (lowAlarms[ChHumid] > 0)
                 {
                     lbLAlarmHumid.BackColor = Color.Red;
                 }
@@ -2397,7 +2397,7 @@ namespace LANNOTRA
 
                 if (rdoC.Checked)
                 {
-                    if (almValues[ChTempC] > 0)
+                    if (highAlarms[ChTempC] > 0)
                     {
                         lbHAlarmTemp.BackColor = Color.Red;
                     }
@@ -2405,7 +2405,7 @@ namespace LANNOTRA
                     {
                         lbHAlarmTemp.BackColor = Color.White;
                     }
-                    if (almValues1[ChTempC] > 0)
+                    if (lowAlarms[ChTempC] > 0)
                     {
                         lbLAlarmTemp.BackColor = Color.Red;
                     }
@@ -2414,7 +2414,7 @@ namespace LANNOTRA
                         lbLAlarmTemp.BackColor = Color.White;
                     }
 
-                    if (almValues[ChDewC] > 0)
+                    if (highAlarms[ChDewC] > 0)
                     {
                         lbHAlarmDew.BackColor = Color.Red;
                     }
@@ -2422,7 +2422,7 @@ namespace LANNOTRA
                     {
                         lbHAlarmDew.BackColor = Color.White;
                     }
-                    if (almValues1[ChDewC] > 0)
+                    if (lowAlarms[ChDewC] > 0)
                     {
                         lbLAlarmDew.BackColor = Color.Red;
                     }
@@ -2433,7 +2433,7 @@ namespace LANNOTRA
                 }
                 else
                 {
-                    if (almValues[ChTempF] > 0)
+                    if (highAlarms[ChTempF] > 0)
                     {
                         lbHAlarmTemp.BackColor = Color.Red;
                     }
@@ -2441,7 +2441,7 @@ namespace LANNOTRA
                     {
                         lbHAlarmTemp.BackColor = Color.White;
                     }
-                    if (almValues1[ChTempF] > 0)
+                    if (lowAlarms[ChTempF] > 0)
                     {
                         lbLAlarmTemp.BackColor = Color.Red;
                     }
@@ -2450,7 +2450,7 @@ namespace LANNOTRA
                         lbLAlarmTemp.BackColor = Color.White;
                     }
 
-                    if (almValues[ChDewF] > 0)
+                    if (highAlarms[ChDewF] > 0)
                     {
                         lbHAlarmDew.BackColor = Color.Red;
                     }
@@ -2458,7 +2458,7 @@ namespace LANNOTRA
                     {
                         lbHAlarmDew.BackColor = Color.White;
                     }
-                    if (almValues1[ChDewF] > 0)
+                    if (lowAlarms[ChDewF] > 0)
                     {
                         lbLAlarmDew.BackColor = Color.Red;
                     }
