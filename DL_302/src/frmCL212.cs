@@ -1640,7 +1640,7 @@ namespace LANNOTRA
                     pos = 0;
                     Thread.Sleep(2);
                     UpdateAlarmDO();
-                    getDOAlarmON();
+                    GetAIAlarmON();
                     pos = 1;
                     Thread.Sleep(2);
                     log.UpdateLogStatus();
@@ -2331,7 +2331,7 @@ namespace LANNOTRA
             return ret;
         }
 
-        private void getDOAlarmON()
+        private void GetAIAlarmON()
         {
             short status = 0;
             short ret = 0;
