@@ -1724,11 +1724,11 @@ namespace LANNOTRA
         {
             try
             {
-                byte slot = 0;
-                short returnStation = 0;
-                returnStation = ioConfig.UpdateModuleConfig(slot);
+                byte tt = 0;
+                short ret = 0;
+                ret = ioConfig.UpdateModuleConfig(tt);
 
-                if (returnStation != 0)
+                if (ret != 0)
                 {
                     this.runFlag = false;
                     this.Close();
