@@ -44,11 +44,11 @@ namespace LANNOTRA.Tests
                 seen.Add(Dialogs.Find<TextBox>(f, "txtAIDew").Text);
                 Dialogs.Find<RadioButton>(f, "rdoC").Checked = true;
                 Dialogs.Find<RadioButton>(f, "rdo_DO").Checked = true;
-                Dialogs.Press(f, "cKDO");
+                Dialogs.Press(f, "ckDO");
                 Dialogs.Press(f, "btnPowerOn");
                 AIProtocol.GetSimpleAI_AlarmStatus_DIO(io, ref dbg, ref status, ref alarm, ref output);
                 AIProtocol.GetPower_Safe_AI(io, ref dbg, ref powerOn, ref safe);
-                Dialogs.Press(f, "cKDO");
+                Dialogs.Press(f, "ckDO");
                 Dialogs.Find<RadioButton>(f, "rdo1").Checked = true;
                 Dialogs.Press(f, "btnHumidityUp");
                 Dialogs.Find<RadioButton>(f, "rdo1th").Checked = true;

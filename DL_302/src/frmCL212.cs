@@ -30,7 +30,7 @@ namespace LANNOTRA
         private System.Windows.Forms.TabPage tbSystem;
         private System.Windows.Forms.Button btnEdit;
         private System.Windows.Forms.Panel panelDO;
-        private System.Windows.Forms.CheckBox cKDO;
+        private System.Windows.Forms.CheckBox ckDO;
         private System.Windows.Forms.Label lbDO;
         private System.Windows.Forms.TabPage tbAlarm;
         private System.Windows.Forms.TabPage tbAI;
@@ -165,7 +165,7 @@ namespace LANNOTRA
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frmCL212));
             this.tbDO = new System.Windows.Forms.TabPage();
             this.panelDO = new System.Windows.Forms.Panel();
-            this.cKDO = new System.Windows.Forms.CheckBox();
+            this.ckDO = new System.Windows.Forms.CheckBox();
             this.lbDO = new System.Windows.Forms.Label();
             this.rdo_SA = new System.Windows.Forms.RadioButton();
             this.rdo_PO = new System.Windows.Forms.RadioButton();
@@ -314,7 +314,7 @@ namespace LANNOTRA
             // 
             // panelDO
             // 
-            this.panelDO.Controls.Add(this.cKDO);
+            this.panelDO.Controls.Add(this.ckDO);
             this.panelDO.Controls.Add(this.lbDO);
             this.panelDO.Controls.Add(this.rdo_SA);
             this.panelDO.Controls.Add(this.rdo_PO);
@@ -325,13 +325,13 @@ namespace LANNOTRA
             this.panelDO.Name = "panelDO";
             this.panelDO.Size = new System.Drawing.Size(498, 250);
             // 
-            // cKDO
+            // ckDO
             // 
-            this.cKDO.Location = new System.Drawing.Point(75, 16);
-            this.cKDO.Name = "cKDO";
-            this.cKDO.Size = new System.Drawing.Size(26, 22);
-            this.cKDO.TabIndex = 83;
-            this.cKDO.CheckStateChanged += new System.EventHandler(this.cKDO_CheckStateChanged);
+            this.ckDO.Location = new System.Drawing.Point(75, 16);
+            this.ckDO.Name = "ckDO";
+            this.ckDO.Size = new System.Drawing.Size(26, 22);
+            this.ckDO.TabIndex = 83;
+            this.ckDO.CheckStateChanged += new System.EventHandler(this.ckDO_CheckStateChanged);
             // 
             // lbDO
             // 
@@ -2320,11 +2320,11 @@ namespace LANNOTRA
             {
                 if (almStatus > 0)
                 {
-                    cKDO.Checked = true;
+                    ckDO.Checked = true;
                 }
                 else
                 {
-                    cKDO.Checked = false;
+                    ckDO.Checked = false;
                 }
             }
             activated = true;
@@ -2606,18 +2606,18 @@ namespace LANNOTRA
                 if (rdo_PO.Checked)
                 {
                     if (powerOnBit[i] == 1)
-                        cKDO.Checked = true;
+                        ckDO.Checked = true;
                     else
 
-                        cKDO.Checked = false;
+                        ckDO.Checked = false;
                 }
                 else if (rdo_SA.Checked)
                 {
                     if (safeBit[i] == 1)
-                        cKDO.Checked = true;
+                        ckDO.Checked = true;
                     else
 
-                        cKDO.Checked = false;
+                        ckDO.Checked = false;
                 }
 
             }
@@ -2626,7 +2626,7 @@ namespace LANNOTRA
 
         }
 
-        private void cKDO_CheckStateChanged(object sender, EventArgs e)
+        private void ckDO_CheckStateChanged(object sender, EventArgs e)
         {
 
             if (activated)
@@ -2641,7 +2641,7 @@ namespace LANNOTRA
                         debugCmd = new CmdDebug("AI_DOOutput");
                         short status = 0;
 
-                        if (cKDO.Checked)
+                        if (ckDO.Checked)
                             doBit[channel] = 1;
                         else
                             doBit[channel] = 0;
