@@ -1806,7 +1806,7 @@ namespace LANNOTRA
 
             CmdDebug debugCmd = new CmdDebug("ReadAI");
 
-            ret = AIProtocol.ReadAI(gIO, ref debugCmd, ChPM, grp, (short)14, ref value, ref status);
+            ret = AIProtocol.ReadAI(gIO, ref debugCmd, ChPM, grp, 14, ref value, ref status);
             if (ret == 0)
                 txtAIPM.Text = value.ToString();
             else
@@ -1814,7 +1814,7 @@ namespace LANNOTRA
 
             if (ID.IndexOf("CL211") >= 0 || ID.IndexOf("CL213") >= 0)
             {
-                ret = AIProtocol.ReadAI(gIO, ref debugCmd, ChCO, grp, (short)14, ref value, ref status);
+                ret = AIProtocol.ReadAI(gIO, ref debugCmd, ChCO, grp, 14, ref value, ref status);
                 if (ret == 0)
                     txtAICO.Text = value.ToString();
                 else
@@ -1822,14 +1822,14 @@ namespace LANNOTRA
             }
             if (ID.IndexOf("CL212") >= 0 || ID.IndexOf("CL213") >= 0)
             {
-                ret = AIProtocol.ReadAI(gIO, ref debugCmd, ChCO2, grp, (short)14, ref value, ref status);
+                ret = AIProtocol.ReadAI(gIO, ref debugCmd, ChCO2, grp, 14, ref value, ref status);
                 if (ret == 0)
                     txtAICO2.Text = value.ToString();
                 else
                     txtAICO2.Text = "Error";
             }
 
-            ret = AIProtocol.ReadAI(gIO, ref debugCmd, ChHumid, grp, (short)14, ref value, ref status);
+            ret = AIProtocol.ReadAI(gIO, ref debugCmd, ChHumid, grp, 14, ref value, ref status);
             if (ret == 0)
             {
                 if (gIO.useProtocol > 0)
@@ -1846,7 +1846,7 @@ namespace LANNOTRA
             {
 
 
-                ret = AIProtocol.ReadAI(gIO, ref debugCmd, ChTempC, grp, (short)14, ref value, ref status);
+                ret = AIProtocol.ReadAI(gIO, ref debugCmd, ChTempC, grp, 14, ref value, ref status);
                 if (ret == 0)
                 {
                     if (gIO.useProtocol > 0)
@@ -1859,7 +1859,7 @@ namespace LANNOTRA
                     txtAITemp.Text = "Error";
                 }
 
-                ret = AIProtocol.ReadAI(gIO, ref debugCmd, ChDewC, grp, (short)14, ref value, ref status);
+                ret = AIProtocol.ReadAI(gIO, ref debugCmd, ChDewC, grp, 14, ref value, ref status);
                 if (ret == 0)
                 {
                     if (gIO.useProtocol > 0)
@@ -1875,7 +1875,7 @@ namespace LANNOTRA
             }
             else
             {
-                ret = AIProtocol.ReadAI(gIO, ref debugCmd, ChTempF, grp, (short)14, ref value, ref status);
+                ret = AIProtocol.ReadAI(gIO, ref debugCmd, ChTempF, grp, 14, ref value, ref status);
                 if (ret == 0)
                 {
                     if (gIO.useProtocol > 0)
@@ -1888,7 +1888,7 @@ namespace LANNOTRA
                     txtAITemp.Text = "Error";
                 }
 
-                ret = AIProtocol.ReadAI(gIO, ref debugCmd, ChDewF, grp, (short)14, ref value, ref status);
+                ret = AIProtocol.ReadAI(gIO, ref debugCmd, ChDewF, grp, 14, ref value, ref status);
                 if (ret == 0)
                 {
                     if (gIO.useProtocol > 0)
@@ -1938,7 +1938,7 @@ namespace LANNOTRA
             }
             hValue = Utility.Str2Float(txtHLimitPM.Text);
             debugCmd = new CmdDebug("Set_High_AlarmLimit");
-            ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChPM, (short)1, hValue);
+            ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChPM, 1, hValue);
 
 
             if (ID.IndexOf("CL212") >= 0 || ID.IndexOf("CL213") >= 0)
@@ -1957,7 +1957,7 @@ namespace LANNOTRA
                 }
                 hValue = Utility.Str2Float(txtHLimitCO2.Text);
                 debugCmd = new CmdDebug("Set_High_AlarmLimit");
-                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChCO2, (short)1, hValue);
+                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChCO2, 1, hValue);
             }
             if (ID.IndexOf("CL211") >= 0 || ID.IndexOf("CL213") >= 0)
             {
@@ -1975,7 +1975,7 @@ namespace LANNOTRA
                 }
                 hValue = Utility.Str2Float(txtHLimitCO.Text);
                 debugCmd = new CmdDebug("Set_High_AlarmLimit");
-                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChCO, (short)1, hValue);
+                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChCO, 1, hValue);
             }
             //ALM3 HUMI
             mode = (short)cboModeHumid.SelectedIndex;
@@ -1991,11 +1991,11 @@ namespace LANNOTRA
             }
             hValue = Utility.Str2Float(txtHLimitHumid.Text);
             debugCmd = new CmdDebug("Set_High_AlarmLimit");
-            ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChHumid, (short)1, hValue);
+            ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChHumid, 1, hValue);
 
             lValue = Utility.Str2Float(txtLLimitHumid.Text);
             debugCmd = new CmdDebug("Set_Low_AlarmLimit");
-            ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChHumid, (short)0, lValue);
+            ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChHumid, 0, lValue);
             //ALM4 TEMP
             mode = (short)cboModeTemp.SelectedIndex;
             if (rdoC.Checked)
@@ -2012,10 +2012,10 @@ namespace LANNOTRA
                 }
                 hValue = Utility.Str2Float(txtHLimitTemp.Text);
                 debugCmd = new CmdDebug("Set_High_AlarmLimit");
-                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChTempC, (short)1, hValue);
+                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChTempC, 1, hValue);
                 lValue = Utility.Str2Float(txtLLimitTemp.Text);
                 debugCmd = new CmdDebug("Set_Low_AlarmLimit");
-                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChTempC, (short)0, lValue);
+                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChTempC, 0, lValue);
 
             }
             else
@@ -2032,10 +2032,10 @@ namespace LANNOTRA
                 }
                 hValue = Utility.Str2Float(txtHLimitTemp.Text);
                 debugCmd = new CmdDebug("Set_High_AlarmLimit");
-                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChTempF, (short)1, hValue);
+                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChTempF, 1, hValue);
                 lValue = Utility.Str2Float(txtLLimitTemp.Text);
                 debugCmd = new CmdDebug("Set_Low_AlarmLimit");
-                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChTempF, (short)0, lValue);
+                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChTempF, 0, lValue);
 
             }
 
@@ -2055,10 +2055,10 @@ namespace LANNOTRA
                 }
                 hValue = Utility.Str2Float(txtHLimitDew.Text);
                 debugCmd = new CmdDebug("Set_High_AlarmLimit");
-                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChDewC, (short)1, hValue);
+                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChDewC, 1, hValue);
                 lValue = Utility.Str2Float(txtLLimitDew.Text);
                 debugCmd = new CmdDebug("Set_Low_AlarmLimit");
-                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChDewC, (short)0, lValue);
+                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChDewC, 0, lValue);
             }
             else
             {
@@ -2074,10 +2074,10 @@ namespace LANNOTRA
                 }
                 hValue = Utility.Str2Float(txtHLimitDew.Text);
                 debugCmd = new CmdDebug("Set_High_AlarmLimit");
-                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChDewF, (short)1, hValue);
+                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChDewF, 1, hValue);
                 lValue = Utility.Str2Float(txtLLimitDew.Text);
                 debugCmd = new CmdDebug("Set_Low_AlarmLimit");
-                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChDewF, (short)0, lValue);
+                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChDewF, 0, lValue);
 
             }
 
@@ -2118,7 +2118,7 @@ namespace LANNOTRA
 
             //PM
             debugCmd = new CmdDebug("Get_PM_High_AlarmLimit");
-            ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChPM, (short)1, ref hValue);
+            ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChPM, 1, ref hValue);
 
             if (ret == 0)
             {
@@ -2136,7 +2136,7 @@ namespace LANNOTRA
             if (ID.IndexOf("CL211") >= 0 || ID.IndexOf("CL213") >= 0)
             {
                 debugCmd = new CmdDebug("Get_CO_High_AlarmLimit");
-                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChCO, (short)1, ref hValue);
+                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChCO, 1, ref hValue);
                 if (ret == 0)
                 {
                     txtHLimitCO.Text = hValue.ToString();
@@ -2153,7 +2153,7 @@ namespace LANNOTRA
             if (ID.IndexOf("CL212") >= 0 || ID.IndexOf("CL213") >= 0)
             {
                 debugCmd = new CmdDebug("Get_CO2_High_AlarmLimit");
-                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChCO2, (short)1, ref hValue);
+                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChCO2, 1, ref hValue);
 
                 if (ret == 0)
                 {
@@ -2170,7 +2170,7 @@ namespace LANNOTRA
             }
             //humidity high limit
             debugCmd = new CmdDebug("Get_Humidity_High_AlarmLimit");
-            ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChHumid, (short)1, ref hValue);
+            ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChHumid, 1, ref hValue);
 
             if (ret == 0)
             {
@@ -2178,7 +2178,7 @@ namespace LANNOTRA
             }
             //humidity low limit
             debugCmd = new CmdDebug("Get_Humidity_Low_AlarmLimit");
-            ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChHumid, (short)0, ref lValue);
+            ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChHumid, 0, ref lValue);
 
             if (ret == 0)
             {
@@ -2196,13 +2196,13 @@ namespace LANNOTRA
             debugCmd = new CmdDebug("Get_Temperature_High_AlarmLimit");
             if (rdoC.Checked)
             {
-                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChTempC, (short)1, ref hValue);
+                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChTempC, 1, ref hValue);
                 if (ret == 0)
                 {
                     txtHLimitTemp.Text = hValue.ToString();
                 }
                 debugCmd = new CmdDebug("Get_Temperature_Low_AlarmLimit");
-                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChTempC, (short)0, ref lValue);
+                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChTempC, 0, ref lValue);
                 if (ret == 0)
                 {
                     txtLLimitTemp.Text = lValue.ToString();
@@ -2219,13 +2219,13 @@ namespace LANNOTRA
             }
             else
             {
-                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChTempF, (short)1, ref hValue);
+                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChTempF, 1, ref hValue);
                 if (ret == 0)
                 {
                     txtHLimitTemp.Text = hValue.ToString();
                 }
                 debugCmd = new CmdDebug("Get_Temperature_Low_AlarmLimit");
-                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChTempF, (short)0, ref lValue);
+                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChTempF, 0, ref lValue);
                 if (ret == 0)
                 {
                     txtLLimitTemp.Text = lValue.ToString();
@@ -2243,14 +2243,14 @@ namespace LANNOTRA
             debugCmd = new CmdDebug("Get_Dew_High_AlarmLimit");
             if (rdoC.Checked)
             {
-                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChDewC, (short)1, ref hValue);
+                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChDewC, 1, ref hValue);
 
                 if (ret == 0)
                 {
                     txtHLimitDew.Text = hValue.ToString();
                 }
                 debugCmd = new CmdDebug("Get_Temperature_Low_AlarmLimit");
-                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChDewC, (short)0, ref lValue);
+                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChDewC, 0, ref lValue);
                 if (ret == 0)
                 {
                     txtLLimitDew.Text = lValue.ToString();
@@ -2267,13 +2267,13 @@ namespace LANNOTRA
             }
             else
             {
-                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChDewF, (short)1, ref hValue);
+                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChDewF, 1, ref hValue);
                 if (ret == 0)
                 {
                     txtHLimitDew.Text = hValue.ToString();
                 }
                 debugCmd = new CmdDebug("Get_Dew_Low_AlarmLimit");
-                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChDewF, (short)0, ref lValue);
+                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChDewF, 0, ref lValue);
                 if (ret == 0)
                 {
                     txtLLimitDew.Text = lValue.ToString();
@@ -2344,7 +2344,7 @@ namespace LANNOTRA
             CmdDebug debugCmd = new CmdDebug("GetAIAlarmON_HiLo");
             activated = false;
 
-            ret = AIProtocol.GetAIAlarmON_HiLo(gIO, ref debugCmd, (short)-1, ref almStatus, ref doStatus, highAlarms, lowAlarms);
+            ret = AIProtocol.GetAIAlarmON_HiLo(gIO, ref debugCmd, -1, ref almStatus, ref doStatus, highAlarms, lowAlarms);
             if (ret == 0)
             {
                 if (highAlarms[ChPM] > 0)
@@ -2510,7 +2510,7 @@ namespace LANNOTRA
                 ret = AIProtocol.SetDL30xBuzzer(gIO, ref debugCmd, interval);
             }
             else
-                ret = AIProtocol.SetDL30xBuzzer(gIO, ref debugCmd, (short)251);
+                ret = AIProtocol.SetDL30xBuzzer(gIO, ref debugCmd, 251);
             if (ret == 0)
             {
                 changed = true;
@@ -2598,8 +2598,8 @@ namespace LANNOTRA
             this.powerONValue = powerOnValue;
             this.safeValue = safeValue;
 
-            Protocol.toBinary((uint)powerOnValue, gIO.module.doCh, powerOnBit);
-            Protocol.toBinary((uint)safeValue, gIO.module.doCh, safeBit);
+            Protocol.toBinary(powerOnValue, gIO.module.doCh, powerOnBit);
+            Protocol.toBinary(safeValue, gIO.module.doCh, safeBit);
 
             for (short i = 0; i < DOCh; i++)
             {
@@ -2646,7 +2646,7 @@ namespace LANNOTRA
                         else
                             doBit[channel] = 0;
                         if (gIO.useProtocol > 0)
-                            ret = AIProtocol.SetAI_DOOutput(gIO, ref debugCmd, (short)channel, (short)doBit[channel]);
+                            ret = AIProtocol.SetAI_DOOutput(gIO, ref debugCmd, channel, doBit[channel]);
                         else
                         {
                             for (int i = 0; i < DOCh; i++)
@@ -2654,7 +2654,7 @@ namespace LANNOTRA
                                 status = (short)(status + (doBit[i] << i));
                             }
 
-                            ret = AIProtocol.SetAI_DOOutput(gIO, ref debugCmd, (short)-1, status);
+                            ret = AIProtocol.SetAI_DOOutput(gIO, ref debugCmd, -1, status);
                         }
                     }
                 }
@@ -2799,42 +2799,42 @@ namespace LANNOTRA
             {
                 case "PM":
                     debugCmd = new CmdDebug("Clear_PM_High_Latch");
-                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, (short)1, ChPM);
+                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, 1, ChPM);
                     break;
                 case "CO":
                     debugCmd = new CmdDebug("Clear_CO_High_Latch");
-                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, (short)1, ChCO);
+                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, 1, ChCO);
                     break;
                 case "CO2":
                     debugCmd = new CmdDebug("Clear_CO2_High_Latch");
-                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, (short)1, ChCO2);
+                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, 1, ChCO2);
                     break;
                 case "Humidity":
                     debugCmd = new CmdDebug("Clear_Humidity_High_Latch");
-                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, (short)1, ChHumid);
+                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, 1, ChHumid);
                     break;
                 case "Temperature":
                     if (rdoC.Checked)
                     {
                         debugCmd = new CmdDebug("Clear_Temperature_High_Latch");
-                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, (short)1, ChTempC);
+                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, 1, ChTempC);
                     }
                     else
                     {
                         debugCmd = new CmdDebug("Clear_Temperature_High_Latch");
-                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, (short)1, ChTempF);
+                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, 1, ChTempF);
                     }
                     break;
                 case "Dew":
                     if (rdoC.Checked)
                     {
                         debugCmd = new CmdDebug("Clear_Dew_High_Latch");
-                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, (short)1, ChDewC);
+                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, 1, ChDewC);
                     }
                     else
                     {
                         debugCmd = new CmdDebug("Clear_Dew_High_Latch");
-                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, (short)1, ChDewF);
+                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, 1, ChDewF);
                     }
                     break;
             }
@@ -2849,38 +2849,38 @@ namespace LANNOTRA
             {
                 case "PM":
                     debugCmd = new CmdDebug("Clear_PM_Low_Latch");
-                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, (short)0, ChPM);
+                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, 0, ChPM);
                     break;
                 case "CO2":
                     debugCmd = new CmdDebug("Clear_CO2_Low_Latch");
-                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, (short)0, ChCO2);
+                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, 0, ChCO2);
                     break;
                 case "Humidity":
                     debugCmd = new CmdDebug("Clear_Humidity_Low_Latch");
-                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, (short)0, ChHumid);
+                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, 0, ChHumid);
                     break;
                 case "Temperature":
                     if (rdoC.Checked)
                     {
                         debugCmd = new CmdDebug("Clear_Temperature_Low_Latch");
-                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, (short)0, ChTempC);
+                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, 0, ChTempC);
                     }
                     else
                     {
                         debugCmd = new CmdDebug("Clear_Temperature_Low_Latch");
-                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, (short)0, ChTempF);
+                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, 0, ChTempF);
                     }
                     break;
                 case "Dew":
                     if (rdoC.Checked)
                     {
                         debugCmd = new CmdDebug("Clear_Dew_Low_Latch");
-                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, (short)0, ChDewC);
+                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, 0, ChDewC);
                     }
                     else
                     {
                         debugCmd = new CmdDebug("Clear_Dew_Low_Latch");
-                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, (short)0, ChDewF);
+                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, 0, ChDewF);
                     }
                     break;
             }
