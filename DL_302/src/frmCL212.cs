@@ -1508,9 +1508,7 @@ namespace LANNOTRA
         {
             InitializeComponent();
 
-            System.Reflection.Assembly myAssembly =
-                System.Reflection.Assembly.GetExecutingAssembly();
-            System.Reflection.AssemblyName myAssemblyName = myAssembly.GetName();
+            System.Reflection.AssemblyName myAssemblyName = System.Reflection.Assembly.GetExecutingAssembly().GetName();
             assemName = myAssemblyName.Name;
             assemVer = myAssemblyName.Version.ToString();
 
