@@ -30,7 +30,7 @@ namespace LANNOTRA
         private System.Windows.Forms.TabPage tbSystem;
         private System.Windows.Forms.Button btnEdit;
         private System.Windows.Forms.Panel panelDO;
-        private System.Windows.Forms.CheckBox cKDO;
+        private System.Windows.Forms.CheckBox ckDO;
         private System.Windows.Forms.Label lbDO;
         private System.Windows.Forms.TabPage tbAlarm;
         private System.Windows.Forms.TabPage tbAI;
@@ -165,7 +165,7 @@ namespace LANNOTRA
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frmCL212));
             this.tbDO = new System.Windows.Forms.TabPage();
             this.panelDO = new System.Windows.Forms.Panel();
-            this.cKDO = new System.Windows.Forms.CheckBox();
+            this.ckDO = new System.Windows.Forms.CheckBox();
             this.lbDO = new System.Windows.Forms.Label();
             this.rdo_SA = new System.Windows.Forms.RadioButton();
             this.rdo_PO = new System.Windows.Forms.RadioButton();
@@ -314,7 +314,7 @@ namespace LANNOTRA
             // 
             // panelDO
             // 
-            this.panelDO.Controls.Add(this.cKDO);
+            this.panelDO.Controls.Add(this.ckDO);
             this.panelDO.Controls.Add(this.lbDO);
             this.panelDO.Controls.Add(this.rdo_SA);
             this.panelDO.Controls.Add(this.rdo_PO);
@@ -325,13 +325,13 @@ namespace LANNOTRA
             this.panelDO.Name = "panelDO";
             this.panelDO.Size = new System.Drawing.Size(498, 250);
             // 
-            // cKDO
+            // ckDO
             // 
-            this.cKDO.Location = new System.Drawing.Point(75, 16);
-            this.cKDO.Name = "cKDO";
-            this.cKDO.Size = new System.Drawing.Size(26, 22);
-            this.cKDO.TabIndex = 83;
-            this.cKDO.CheckStateChanged += new System.EventHandler(this.cKDO_CheckStateChanged);
+            this.ckDO.Location = new System.Drawing.Point(75, 16);
+            this.ckDO.Name = "ckDO";
+            this.ckDO.Size = new System.Drawing.Size(26, 22);
+            this.ckDO.TabIndex = 83;
+            this.ckDO.CheckStateChanged += new System.EventHandler(this.ckDO_CheckStateChanged);
             // 
             // lbDO
             // 
@@ -701,7 +701,7 @@ namespace LANNOTRA
             this.btnHClearCO.TabIndex = 156;
             this.btnHClearCO.Tag = "CO";
             this.btnHClearCO.Text = "Clear Latch";
-            this.btnHClearCO.Click += new System.EventHandler(this.Clear_Hih_Latch);
+            this.btnHClearCO.Click += new System.EventHandler(this.Clear_High_Latch);
             // 
             // btnHClearCO2
             // 
@@ -711,7 +711,7 @@ namespace LANNOTRA
             this.btnHClearCO2.TabIndex = 156;
             this.btnHClearCO2.Tag = "CO2";
             this.btnHClearCO2.Text = "Clear Latch";
-            this.btnHClearCO2.Click += new System.EventHandler(this.Clear_Hih_Latch);
+            this.btnHClearCO2.Click += new System.EventHandler(this.Clear_High_Latch);
             // 
             // lbHAlarmDew
             // 
@@ -728,7 +728,7 @@ namespace LANNOTRA
             this.btnHClearDew.TabIndex = 155;
             this.btnHClearDew.Tag = "Dew";
             this.btnHClearDew.Text = "Clear Latch";
-            this.btnHClearDew.Click += new System.EventHandler(this.Clear_Hih_Latch);
+            this.btnHClearDew.Click += new System.EventHandler(this.Clear_High_Latch);
             // 
             // lbHAlarmHumid
             // 
@@ -745,7 +745,7 @@ namespace LANNOTRA
             this.btnHClearHumid.TabIndex = 154;
             this.btnHClearHumid.Tag = "Humidity";
             this.btnHClearHumid.Text = "Clear Latch";
-            this.btnHClearHumid.Click += new System.EventHandler(this.Clear_Hih_Latch);
+            this.btnHClearHumid.Click += new System.EventHandler(this.Clear_High_Latch);
             // 
             // lbHAlarmTemp
             // 
@@ -769,7 +769,7 @@ namespace LANNOTRA
             this.btnHClearTemp.TabIndex = 153;
             this.btnHClearTemp.Tag = "Temperature";
             this.btnHClearTemp.Text = "Clear Latch";
-            this.btnHClearTemp.Click += new System.EventHandler(this.Clear_Hih_Latch);
+            this.btnHClearTemp.Click += new System.EventHandler(this.Clear_High_Latch);
             // 
             // lbHAlarmCO2
             // 
@@ -786,7 +786,7 @@ namespace LANNOTRA
             this.btnHClearPM.TabIndex = 152;
             this.btnHClearPM.Tag = "PM";
             this.btnHClearPM.Text = "Clear Latch";
-            this.btnHClearPM.Click += new System.EventHandler(this.Clear_Hih_Latch);
+            this.btnHClearPM.Click += new System.EventHandler(this.Clear_High_Latch);
             // 
             // lbHAlarmPM
             // 
@@ -1452,8 +1452,8 @@ namespace LANNOTRA
             this.Name = "frmCL212";
             this.Text = "frmLC212";
             this.Load += new System.EventHandler(this.frmCL212_Load);
-            this.Activated += new System.EventHandler(this.frmLC302_Activated);
-            this.Closing += new System.ComponentModel.CancelEventHandler(this.frmLC302_Closing);
+            this.Activated += new System.EventHandler(this.frmCL212_Activated);
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.frmCL212_Closing);
             this.tbDO.ResumeLayout(false);
             this.panelDO.ResumeLayout(false);
             this.tabAI.ResumeLayout(false);
@@ -1508,9 +1508,7 @@ namespace LANNOTRA
         {
             InitializeComponent();
 
-            System.Reflection.Assembly myAssembly =
-                System.Reflection.Assembly.GetExecutingAssembly();
-            System.Reflection.AssemblyName myAssemblyName = myAssembly.GetName();
+            System.Reflection.AssemblyName myAssemblyName = System.Reflection.Assembly.GetExecutingAssembly().GetName();
             assemName = myAssemblyName.Name;
             assemVer = myAssemblyName.Version.ToString();
 
@@ -1640,7 +1638,7 @@ namespace LANNOTRA
                     pos = 0;
                     Thread.Sleep(2);
                     UpdateAlarmDO();
-                    getDOAlarmON();
+                    GetAIAlarmON();
                     pos = 1;
                     Thread.Sleep(2);
                     log.UpdateLogStatus();
@@ -1724,11 +1722,11 @@ namespace LANNOTRA
         {
             try
             {
-                byte slot = 0;
-                short returnStation = 0;
-                returnStation = ioConfig.UpdateModuleConfig(slot);
+                byte tt = 0;
+                short ret = 0;
+                ret = ioConfig.UpdateModuleConfig(tt);
 
-                if (returnStation != 0)
+                if (ret != 0)
                 {
                     this.runFlag = false;
                     this.Close();
@@ -1806,7 +1804,7 @@ namespace LANNOTRA
 
             CmdDebug debugCmd = new CmdDebug("ReadAI");
 
-            ret = AIProtocol.ReadAI(gIO, ref debugCmd, ChPM, grp, (short)14, ref value, ref status);
+            ret = AIProtocol.ReadAI(gIO, ref debugCmd, ChPM, grp, 14, ref value, ref status);
             if (ret == 0)
                 txtAIPM.Text = value.ToString();
             else
@@ -1814,7 +1812,7 @@ namespace LANNOTRA
 
             if (ID.IndexOf("CL211") >= 0 || ID.IndexOf("CL213") >= 0)
             {
-                ret = AIProtocol.ReadAI(gIO, ref debugCmd, ChCO, grp, (short)14, ref value, ref status);
+                ret = AIProtocol.ReadAI(gIO, ref debugCmd, ChCO, grp, 14, ref value, ref status);
                 if (ret == 0)
                     txtAICO.Text = value.ToString();
                 else
@@ -1822,14 +1820,14 @@ namespace LANNOTRA
             }
             if (ID.IndexOf("CL212") >= 0 || ID.IndexOf("CL213") >= 0)
             {
-                ret = AIProtocol.ReadAI(gIO, ref debugCmd, ChCO2, grp, (short)14, ref value, ref status);
+                ret = AIProtocol.ReadAI(gIO, ref debugCmd, ChCO2, grp, 14, ref value, ref status);
                 if (ret == 0)
                     txtAICO2.Text = value.ToString();
                 else
                     txtAICO2.Text = "Error";
             }
 
-            ret = AIProtocol.ReadAI(gIO, ref debugCmd, ChHumid, grp, (short)14, ref value, ref status);
+            ret = AIProtocol.ReadAI(gIO, ref debugCmd, ChHumid, grp, 14, ref value, ref status);
             if (ret == 0)
             {
                 if (gIO.useProtocol > 0)
@@ -1846,7 +1844,7 @@ namespace LANNOTRA
             {
 
 
-                ret = AIProtocol.ReadAI(gIO, ref debugCmd, ChTempC, grp, (short)14, ref value, ref status);
+                ret = AIProtocol.ReadAI(gIO, ref debugCmd, ChTempC, grp, 14, ref value, ref status);
                 if (ret == 0)
                 {
                     if (gIO.useProtocol > 0)
@@ -1859,7 +1857,7 @@ namespace LANNOTRA
                     txtAITemp.Text = "Error";
                 }
 
-                ret = AIProtocol.ReadAI(gIO, ref debugCmd, ChDewC, grp, (short)14, ref value, ref status);
+                ret = AIProtocol.ReadAI(gIO, ref debugCmd, ChDewC, grp, 14, ref value, ref status);
                 if (ret == 0)
                 {
                     if (gIO.useProtocol > 0)
@@ -1875,7 +1873,7 @@ namespace LANNOTRA
             }
             else
             {
-                ret = AIProtocol.ReadAI(gIO, ref debugCmd, ChTempF, grp, (short)14, ref value, ref status);
+                ret = AIProtocol.ReadAI(gIO, ref debugCmd, ChTempF, grp, 14, ref value, ref status);
                 if (ret == 0)
                 {
                     if (gIO.useProtocol > 0)
@@ -1888,7 +1886,7 @@ namespace LANNOTRA
                     txtAITemp.Text = "Error";
                 }
 
-                ret = AIProtocol.ReadAI(gIO, ref debugCmd, ChDewF, grp, (short)14, ref value, ref status);
+                ret = AIProtocol.ReadAI(gIO, ref debugCmd, ChDewF, grp, 14, ref value, ref status);
                 if (ret == 0)
                 {
                     if (gIO.useProtocol > 0)
@@ -1938,7 +1936,7 @@ namespace LANNOTRA
             }
             hValue = Utility.Str2Float(txtHLimitPM.Text);
             debugCmd = new CmdDebug("Set_High_AlarmLimit");
-            ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChPM, (short)1, hValue);
+            ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChPM, 1, hValue);
 
 
             if (ID.IndexOf("CL212") >= 0 || ID.IndexOf("CL213") >= 0)
@@ -1957,7 +1955,7 @@ namespace LANNOTRA
                 }
                 hValue = Utility.Str2Float(txtHLimitCO2.Text);
                 debugCmd = new CmdDebug("Set_High_AlarmLimit");
-                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChCO2, (short)1, hValue);
+                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChCO2, 1, hValue);
             }
             if (ID.IndexOf("CL211") >= 0 || ID.IndexOf("CL213") >= 0)
             {
@@ -1975,7 +1973,7 @@ namespace LANNOTRA
                 }
                 hValue = Utility.Str2Float(txtHLimitCO.Text);
                 debugCmd = new CmdDebug("Set_High_AlarmLimit");
-                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChCO, (short)1, hValue);
+                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChCO, 1, hValue);
             }
             //ALM3 HUMI
             mode = (short)cboModeHumid.SelectedIndex;
@@ -1991,11 +1989,11 @@ namespace LANNOTRA
             }
             hValue = Utility.Str2Float(txtHLimitHumid.Text);
             debugCmd = new CmdDebug("Set_High_AlarmLimit");
-            ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChHumid, (short)1, hValue);
+            ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChHumid, 1, hValue);
 
             lValue = Utility.Str2Float(txtLLimitHumid.Text);
             debugCmd = new CmdDebug("Set_Low_AlarmLimit");
-            ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChHumid, (short)0, lValue);
+            ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChHumid, 0, lValue);
             //ALM4 TEMP
             mode = (short)cboModeTemp.SelectedIndex;
             if (rdoC.Checked)
@@ -2012,10 +2010,10 @@ namespace LANNOTRA
                 }
                 hValue = Utility.Str2Float(txtHLimitTemp.Text);
                 debugCmd = new CmdDebug("Set_High_AlarmLimit");
-                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChTempC, (short)1, hValue);
+                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChTempC, 1, hValue);
                 lValue = Utility.Str2Float(txtLLimitTemp.Text);
                 debugCmd = new CmdDebug("Set_Low_AlarmLimit");
-                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChTempC, (short)0, lValue);
+                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChTempC, 0, lValue);
 
             }
             else
@@ -2032,10 +2030,10 @@ namespace LANNOTRA
                 }
                 hValue = Utility.Str2Float(txtHLimitTemp.Text);
                 debugCmd = new CmdDebug("Set_High_AlarmLimit");
-                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChTempF, (short)1, hValue);
+                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChTempF, 1, hValue);
                 lValue = Utility.Str2Float(txtLLimitTemp.Text);
                 debugCmd = new CmdDebug("Set_Low_AlarmLimit");
-                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChTempF, (short)0, lValue);
+                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChTempF, 0, lValue);
 
             }
 
@@ -2055,10 +2053,10 @@ namespace LANNOTRA
                 }
                 hValue = Utility.Str2Float(txtHLimitDew.Text);
                 debugCmd = new CmdDebug("Set_High_AlarmLimit");
-                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChDewC, (short)1, hValue);
+                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChDewC, 1, hValue);
                 lValue = Utility.Str2Float(txtLLimitDew.Text);
                 debugCmd = new CmdDebug("Set_Low_AlarmLimit");
-                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChDewC, (short)0, lValue);
+                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChDewC, 0, lValue);
             }
             else
             {
@@ -2074,10 +2072,10 @@ namespace LANNOTRA
                 }
                 hValue = Utility.Str2Float(txtHLimitDew.Text);
                 debugCmd = new CmdDebug("Set_High_AlarmLimit");
-                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChDewF, (short)1, hValue);
+                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChDewF, 1, hValue);
                 lValue = Utility.Str2Float(txtLLimitDew.Text);
                 debugCmd = new CmdDebug("Set_Low_AlarmLimit");
-                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChDewF, (short)0, lValue);
+                ret = AIProtocol.SetDL30xAlarmLimit(gIO, ref debugCmd, ChDewF, 0, lValue);
 
             }
 
@@ -2102,11 +2100,11 @@ namespace LANNOTRA
             short ret = 0;
             short status = 0;
             byte[] buzzerStatus = new byte[8];
-            float value = 0;
-            float value1 = 0;
+            float lValue = 0;
+            float hValue = 0;
             short mode = 0;
             CmdDebug debugCmd = new CmdDebug("");
-            bool dsiableAlarm = false;
+            bool alarmEnabled = false;
             CheckBox[] buzzer = { ckHCO2, ckHPM, ckHHum, ckHTem, ckHTem, ckHDew, ckHDew };
 
             if (ID == "CL211" || ID == "CL211E")
@@ -2118,11 +2116,11 @@ namespace LANNOTRA
 
             //PM
             debugCmd = new CmdDebug("Get_PM_High_AlarmLimit");
-            ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChPM, (short)1, ref value1);
+            ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChPM, 1, ref hValue);
 
             if (ret == 0)
             {
-                txtHLimitPM.Text = value1.ToString();
+                txtHLimitPM.Text = hValue.ToString();
             }
             debugCmd = new CmdDebug("Get_PM_ChAlarmMode");
             ret = AIProtocol.GetAI_ChAlarmMode(gIO, ref debugCmd, ChPM, ref mode);
@@ -2130,16 +2128,16 @@ namespace LANNOTRA
             {
                 cboModePM.SelectedIndex = mode;
                 if (mode != 0)
-                    dsiableAlarm = true;
+                    alarmEnabled = true;
             }
 
             if (ID.IndexOf("CL211") >= 0 || ID.IndexOf("CL213") >= 0)
             {
                 debugCmd = new CmdDebug("Get_CO_High_AlarmLimit");
-                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChCO, (short)1, ref value1);
+                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChCO, 1, ref hValue);
                 if (ret == 0)
                 {
-                    txtHLimitCO.Text = value1.ToString();
+                    txtHLimitCO.Text = hValue.ToString();
                 }
                 debugCmd = new CmdDebug("Get_CO_ChAlarmMode");
                 ret = AIProtocol.GetAI_ChAlarmMode(gIO, ref debugCmd, ChCO, ref mode);
@@ -2147,17 +2145,17 @@ namespace LANNOTRA
                 {
                     cboModeCO.SelectedIndex = mode;
                     if (mode != 0)
-                        dsiableAlarm = true;
+                        alarmEnabled = true;
                 }
             }
             if (ID.IndexOf("CL212") >= 0 || ID.IndexOf("CL213") >= 0)
             {
                 debugCmd = new CmdDebug("Get_CO2_High_AlarmLimit");
-                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChCO2, (short)1, ref value1);
+                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChCO2, 1, ref hValue);
 
                 if (ret == 0)
                 {
-                    txtHLimitCO2.Text = value1.ToString();
+                    txtHLimitCO2.Text = hValue.ToString();
                 }
                 debugCmd = new CmdDebug("Get_CO2_ChAlarmMode");
                 ret = AIProtocol.GetAI_ChAlarmMode(gIO, ref debugCmd, ChCO2, ref mode);
@@ -2165,24 +2163,24 @@ namespace LANNOTRA
                 {
                     cboModeCO2.SelectedIndex = mode;
                     if (mode != 0)
-                        dsiableAlarm = true;
+                        alarmEnabled = true;
                 }
             }
             //humidity high limit
             debugCmd = new CmdDebug("Get_Humidity_High_AlarmLimit");
-            ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChHumid, (short)1, ref value1);
+            ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChHumid, 1, ref hValue);
 
             if (ret == 0)
             {
-                txtHLimitHumid.Text = value1.ToString();
+                txtHLimitHumid.Text = hValue.ToString();
             }
             //humidity low limit
             debugCmd = new CmdDebug("Get_Humidity_Low_AlarmLimit");
-            ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChHumid, (short)0, ref value);
+            ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChHumid, 0, ref lValue);
 
             if (ret == 0)
             {
-                txtLLimitHumid.Text = value.ToString();
+                txtLLimitHumid.Text = lValue.ToString();
             }
             debugCmd = new CmdDebug("Get_Humidity_ChAlarmMode");
             ret = AIProtocol.GetAI_ChAlarmMode(gIO, ref debugCmd, ChHumid, ref mode);
@@ -2190,22 +2188,22 @@ namespace LANNOTRA
             {
                 cboModeHumid.SelectedIndex = mode;
                 if (mode != 0)
-                    dsiableAlarm = true;
+                    alarmEnabled = true;
             }
 
             debugCmd = new CmdDebug("Get_Temperature_High_AlarmLimit");
             if (rdoC.Checked)
             {
-                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChTempC, (short)1, ref value1);
+                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChTempC, 1, ref hValue);
                 if (ret == 0)
                 {
-                    txtHLimitTemp.Text = value1.ToString();
+                    txtHLimitTemp.Text = hValue.ToString();
                 }
                 debugCmd = new CmdDebug("Get_Temperature_Low_AlarmLimit");
-                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChTempC, (short)0, ref value);
+                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChTempC, 0, ref lValue);
                 if (ret == 0)
                 {
-                    txtLLimitTemp.Text = value.ToString();
+                    txtLLimitTemp.Text = lValue.ToString();
                 }
                 debugCmd = new CmdDebug("Get_Temperature_ChAlarmMode");
                 ret = AIProtocol.GetAI_ChAlarmMode(gIO, ref debugCmd, ChTempC, ref mode);
@@ -2213,22 +2211,22 @@ namespace LANNOTRA
                 {
                     cboModeTemp.SelectedIndex = mode;
                     if (mode != 0)
-                        dsiableAlarm = true;
+                        alarmEnabled = true;
 
                 }
             }
             else
             {
-                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChTempF, (short)1, ref value1);
+                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChTempF, 1, ref hValue);
                 if (ret == 0)
                 {
-                    txtHLimitTemp.Text = value1.ToString();
+                    txtHLimitTemp.Text = hValue.ToString();
                 }
                 debugCmd = new CmdDebug("Get_Temperature_Low_AlarmLimit");
-                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChTempF, (short)0, ref value);
+                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChTempF, 0, ref lValue);
                 if (ret == 0)
                 {
-                    txtLLimitTemp.Text = value.ToString();
+                    txtLLimitTemp.Text = lValue.ToString();
                 }
                 debugCmd = new CmdDebug("Get_Temperature_ChAlarmMode");
                 ret = AIProtocol.GetAI_ChAlarmMode(gIO, ref debugCmd, ChTempF, ref mode);
@@ -2236,24 +2234,24 @@ namespace LANNOTRA
                 {
                     cboModeTemp.SelectedIndex = mode;
                     if (mode != 0)
-                        dsiableAlarm = true;
+                        alarmEnabled = true;
                 }
             }
 
             debugCmd = new CmdDebug("Get_Dew_High_AlarmLimit");
             if (rdoC.Checked)
             {
-                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChDewC, (short)1, ref value1);
+                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChDewC, 1, ref hValue);
 
                 if (ret == 0)
                 {
-                    txtHLimitDew.Text = value1.ToString();
+                    txtHLimitDew.Text = hValue.ToString();
                 }
                 debugCmd = new CmdDebug("Get_Temperature_Low_AlarmLimit");
-                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChDewC, (short)0, ref value);
+                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChDewC, 0, ref lValue);
                 if (ret == 0)
                 {
-                    txtLLimitDew.Text = value.ToString();
+                    txtLLimitDew.Text = lValue.ToString();
                 }
                 debugCmd = new CmdDebug("Get_Temperature_ChAlarmMode");
                 ret = AIProtocol.GetAI_ChAlarmMode(gIO, ref debugCmd, ChDewC, ref mode);
@@ -2261,22 +2259,22 @@ namespace LANNOTRA
                 {
                     cboModeDew.SelectedIndex = mode;
                     if (mode != 0)
-                        dsiableAlarm = true;
+                        alarmEnabled = true;
 
                 }
             }
             else
             {
-                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChDewF, (short)1, ref value1);
+                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChDewF, 1, ref hValue);
                 if (ret == 0)
                 {
-                    txtHLimitDew.Text = value1.ToString();
+                    txtHLimitDew.Text = hValue.ToString();
                 }
                 debugCmd = new CmdDebug("Get_Dew_Low_AlarmLimit");
-                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChDewF, (short)0, ref value);
+                ret = AIProtocol.GetSimpleAI_AlarmLimit(gIO, ref debugCmd, ChDewF, 0, ref lValue);
                 if (ret == 0)
                 {
-                    txtLLimitDew.Text = value.ToString();
+                    txtLLimitDew.Text = lValue.ToString();
                 }
                 debugCmd = new CmdDebug("Get_Dew_ChAlarmMode");
                 ret = AIProtocol.GetAI_ChAlarmMode(gIO, ref debugCmd, ChDewF, ref mode);
@@ -2284,7 +2282,7 @@ namespace LANNOTRA
                 {
                     cboModeDew.SelectedIndex = mode;
                     if (mode != 0)
-                        dsiableAlarm = true;
+                        alarmEnabled = true;
                 }
             }
             debugCmd = new CmdDebug("GetBuzzerEnStatus");
@@ -2296,7 +2294,7 @@ namespace LANNOTRA
                 else
                     buzzer[i].Checked = false;
             }
-            if (dsiableAlarm)
+            if (alarmEnabled)
                 panelDO.Enabled = false;
             else
                 panelDO.Enabled = true;
@@ -2320,34 +2318,34 @@ namespace LANNOTRA
             {
                 if (almStatus > 0)
                 {
-                    cKDO.Checked = true;
+                    ckDO.Checked = true;
                 }
                 else
                 {
-                    cKDO.Checked = false;
+                    ckDO.Checked = false;
                 }
             }
             activated = true;
             return ret;
         }
 
-        private void getDOAlarmON()
+        private void GetAIAlarmON()
         {
             short status = 0;
             short ret = 0;
             short dioStatus = 0;
             short almStatus = 0;
             short doStatus = 0;
-            byte[] almValues=new byte[AICh];
-            byte[] almValues1 = new byte[AICh];
+            byte[] highAlarms=new byte[AICh];
+            byte[] lowAlarms = new byte[AICh];
 
             CmdDebug debugCmd = new CmdDebug("GetAIAlarmON_HiLo");
             activated = false;
 
-            ret = AIProtocol.GetAIAlarmON_HiLo(gIO, ref debugCmd, (short)-1, ref almStatus, ref doStatus, almValues, almValues1);
+            ret = AIProtocol.GetAIAlarmON_HiLo(gIO, ref debugCmd, -1, ref almStatus, ref doStatus, highAlarms, lowAlarms);
             if (ret == 0)
             {
-                if (almValues[ChPM] > 0)
+                if (highAlarms[ChPM] > 0)
                 {
                     lbHAlarmPM.BackColor = Color.Red;
                 }
@@ -2357,7 +2355,7 @@ namespace LANNOTRA
                 }
                 if (ID.IndexOf("CL211") >= 0 || ID.IndexOf("CL213") >= 0)
                 {
-                    if (almValues[ChCO] > 0)
+                    if (highAlarms[ChCO] > 0)
                     {
                         lbHAlarmCO.BackColor = Color.Red;
                     }
@@ -2368,7 +2366,7 @@ namespace LANNOTRA
                 }
                 if (ID.IndexOf("CL212") >= 0 || ID.IndexOf("CL213") >= 0)
                 {
-                    if (almValues[ChCO2] > 0)
+                    if (highAlarms[ChCO2] > 0)
                     {
                         lbHAlarmCO2.BackColor = Color.Red;
                     }
@@ -2378,7 +2376,7 @@ namespace LANNOTRA
                     }
                 }
 
-                if (almValues[ChHumid] > 0)
+                if (highAlarms[ChHumid] > 0)
                 {
                     lbHAlarmHumid.BackColor = Color.Red;
                 }
@@ -2386,7 +2384,7 @@ namespace LANNOTRA
                 {
                     lbHAlarmHumid.BackColor = Color.White;
                 }
-                if (almValues1[ChHumid] > 0)
+                if (lowAlarms[ChHumid] > 0)
                 {
                     lbLAlarmHumid.BackColor = Color.Red;
                 }
@@ -2397,7 +2395,7 @@ namespace LANNOTRA
 
                 if (rdoC.Checked)
                 {
-                    if (almValues[ChTempC] > 0)
+                    if (highAlarms[ChTempC] > 0)
                     {
                         lbHAlarmTemp.BackColor = Color.Red;
                     }
@@ -2405,7 +2403,7 @@ namespace LANNOTRA
                     {
                         lbHAlarmTemp.BackColor = Color.White;
                     }
-                    if (almValues1[ChTempC] > 0)
+                    if (lowAlarms[ChTempC] > 0)
                     {
                         lbLAlarmTemp.BackColor = Color.Red;
                     }
@@ -2414,7 +2412,7 @@ namespace LANNOTRA
                         lbLAlarmTemp.BackColor = Color.White;
                     }
 
-                    if (almValues[ChDewC] > 0)
+                    if (highAlarms[ChDewC] > 0)
                     {
                         lbHAlarmDew.BackColor = Color.Red;
                     }
@@ -2422,7 +2420,7 @@ namespace LANNOTRA
                     {
                         lbHAlarmDew.BackColor = Color.White;
                     }
-                    if (almValues1[ChDewC] > 0)
+                    if (lowAlarms[ChDewC] > 0)
                     {
                         lbLAlarmDew.BackColor = Color.Red;
                     }
@@ -2433,7 +2431,7 @@ namespace LANNOTRA
                 }
                 else
                 {
-                    if (almValues[ChTempF] > 0)
+                    if (highAlarms[ChTempF] > 0)
                     {
                         lbHAlarmTemp.BackColor = Color.Red;
                     }
@@ -2441,7 +2439,7 @@ namespace LANNOTRA
                     {
                         lbHAlarmTemp.BackColor = Color.White;
                     }
-                    if (almValues1[ChTempF] > 0)
+                    if (lowAlarms[ChTempF] > 0)
                     {
                         lbLAlarmTemp.BackColor = Color.Red;
                     }
@@ -2450,7 +2448,7 @@ namespace LANNOTRA
                         lbLAlarmTemp.BackColor = Color.White;
                     }
 
-                    if (almValues[ChDewF] > 0)
+                    if (highAlarms[ChDewF] > 0)
                     {
                         lbHAlarmDew.BackColor = Color.Red;
                     }
@@ -2458,7 +2456,7 @@ namespace LANNOTRA
                     {
                         lbHAlarmDew.BackColor = Color.White;
                     }
-                    if (almValues1[ChDewF] > 0)
+                    if (lowAlarms[ChDewF] > 0)
                     {
                         lbLAlarmDew.BackColor = Color.Red;
                     }
@@ -2510,7 +2508,7 @@ namespace LANNOTRA
                 ret = AIProtocol.SetDL30xBuzzer(gIO, ref debugCmd, interval);
             }
             else
-                ret = AIProtocol.SetDL30xBuzzer(gIO, ref debugCmd, (short)251);
+                ret = AIProtocol.SetDL30xBuzzer(gIO, ref debugCmd, 251);
             if (ret == 0)
             {
                 changed = true;
@@ -2598,26 +2596,26 @@ namespace LANNOTRA
             this.powerONValue = powerOnValue;
             this.safeValue = safeValue;
 
-            Protocol.toBinary((uint)powerOnValue, gIO.module.doCh, powerOnBit);
-            Protocol.toBinary((uint)safeValue, gIO.module.doCh, safeBit);
+            Protocol.toBinary(powerOnValue, gIO.module.doCh, powerOnBit);
+            Protocol.toBinary(safeValue, gIO.module.doCh, safeBit);
 
             for (short i = 0; i < DOCh; i++)
             {
                 if (rdo_PO.Checked)
                 {
                     if (powerOnBit[i] == 1)
-                        cKDO.Checked = true;
+                        ckDO.Checked = true;
                     else
 
-                        cKDO.Checked = false;
+                        ckDO.Checked = false;
                 }
                 else if (rdo_SA.Checked)
                 {
                     if (safeBit[i] == 1)
-                        cKDO.Checked = true;
+                        ckDO.Checked = true;
                     else
 
-                        cKDO.Checked = false;
+                        ckDO.Checked = false;
                 }
 
             }
@@ -2626,7 +2624,7 @@ namespace LANNOTRA
 
         }
 
-        private void cKDO_CheckStateChanged(object sender, EventArgs e)
+        private void ckDO_CheckStateChanged(object sender, EventArgs e)
         {
 
             if (activated)
@@ -2641,12 +2639,12 @@ namespace LANNOTRA
                         debugCmd = new CmdDebug("AI_DOOutput");
                         short status = 0;
 
-                        if (cKDO.Checked)
+                        if (ckDO.Checked)
                             doBit[channel] = 1;
                         else
                             doBit[channel] = 0;
                         if (gIO.useProtocol > 0)
-                            ret = AIProtocol.SetAI_DOOutput(gIO, ref debugCmd, (short)channel, (short)doBit[channel]);
+                            ret = AIProtocol.SetAI_DOOutput(gIO, ref debugCmd, channel, doBit[channel]);
                         else
                         {
                             for (int i = 0; i < DOCh; i++)
@@ -2654,7 +2652,7 @@ namespace LANNOTRA
                                 status = (short)(status + (doBit[i] << i));
                             }
 
-                            ret = AIProtocol.SetAI_DOOutput(gIO, ref debugCmd, (short)-1, status);
+                            ret = AIProtocol.SetAI_DOOutput(gIO, ref debugCmd, -1, status);
                         }
                     }
                 }
@@ -2790,7 +2788,7 @@ namespace LANNOTRA
         #endregion
         #region Clear Hi/Lo
 
-        private void Clear_Hih_Latch(object sender, EventArgs e)
+        private void Clear_High_Latch(object sender, EventArgs e)
         {
             string btn = ((Button)sender).Tag.ToString();
             short ret = 0;
@@ -2799,42 +2797,42 @@ namespace LANNOTRA
             {
                 case "PM":
                     debugCmd = new CmdDebug("Clear_PM_High_Latch");
-                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, (short)1, ChPM);
+                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, 1, ChPM);
                     break;
                 case "CO":
                     debugCmd = new CmdDebug("Clear_CO_High_Latch");
-                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, (short)1, ChCO);
+                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, 1, ChCO);
                     break;
                 case "CO2":
                     debugCmd = new CmdDebug("Clear_CO2_High_Latch");
-                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, (short)1, ChCO2);
+                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, 1, ChCO2);
                     break;
                 case "Humidity":
                     debugCmd = new CmdDebug("Clear_Humidity_High_Latch");
-                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, (short)1, ChHumid);
+                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, 1, ChHumid);
                     break;
                 case "Temperature":
                     if (rdoC.Checked)
                     {
                         debugCmd = new CmdDebug("Clear_Temperature_High_Latch");
-                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, (short)1, ChTempC);
+                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, 1, ChTempC);
                     }
                     else
                     {
                         debugCmd = new CmdDebug("Clear_Temperature_High_Latch");
-                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, (short)1, ChTempF);
+                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, 1, ChTempF);
                     }
                     break;
                 case "Dew":
                     if (rdoC.Checked)
                     {
                         debugCmd = new CmdDebug("Clear_Dew_High_Latch");
-                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, (short)1, ChDewC);
+                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, 1, ChDewC);
                     }
                     else
                     {
                         debugCmd = new CmdDebug("Clear_Dew_High_Latch");
-                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, (short)1, ChDewF);
+                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, 1, ChDewF);
                     }
                     break;
             }
@@ -2849,38 +2847,38 @@ namespace LANNOTRA
             {
                 case "PM":
                     debugCmd = new CmdDebug("Clear_PM_Low_Latch");
-                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, (short)0, ChPM);
+                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, 0, ChPM);
                     break;
                 case "CO2":
                     debugCmd = new CmdDebug("Clear_CO2_Low_Latch");
-                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, (short)0, ChCO2);
+                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, 0, ChCO2);
                     break;
                 case "Humidity":
                     debugCmd = new CmdDebug("Clear_Humidity_Low_Latch");
-                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, (short)0, ChHumid);
+                    ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, 0, ChHumid);
                     break;
                 case "Temperature":
                     if (rdoC.Checked)
                     {
                         debugCmd = new CmdDebug("Clear_Temperature_Low_Latch");
-                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, (short)0, ChTempC);
+                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, 0, ChTempC);
                     }
                     else
                     {
                         debugCmd = new CmdDebug("Clear_Temperature_Low_Latch");
-                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, (short)0, ChTempF);
+                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, 0, ChTempF);
                     }
                     break;
                 case "Dew":
                     if (rdoC.Checked)
                     {
                         debugCmd = new CmdDebug("Clear_Dew_Low_Latch");
-                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, (short)0, ChDewC);
+                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, 0, ChDewC);
                     }
                     else
                     {
                         debugCmd = new CmdDebug("Clear_Dew_Low_Latch");
-                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, (short)0, ChDewF);
+                        ret = AIProtocol.ClearAI_AlarmLatch(gIO, ref debugCmd, 0, ChDewF);
                     }
                     break;
             }
@@ -3121,7 +3119,7 @@ namespace LANNOTRA
 
         }
 
-        private void frmLC302_Activated(object sender, EventArgs e)
+        private void frmCL212_Activated(object sender, EventArgs e)
         {
             if (!frmActivated)
             {
@@ -3132,7 +3130,7 @@ namespace LANNOTRA
             }
         }
 
-        private void frmLC302_Closing(object sender, CancelEventArgs e)
+        private void frmCL212_Closing(object sender, CancelEventArgs e)
         {
             runFlag = false;
             activated = false;
