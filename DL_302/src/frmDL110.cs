@@ -215,7 +215,7 @@ namespace LANNOTRA
         private void ReadAI()
         {
             Int16 iret = -1;
-            Int16 ch = 0;
+            Int16 grp = 0;
             float value = 0;
             Int16 status = 0;
 
@@ -223,7 +223,7 @@ namespace LANNOTRA
 
             ReadLight(ref cmdDebug);
 
-            iret = AIProtocol.ReadAI(this.gIO, ref cmdDebug, ChHumid, ch, 14, ref value, ref status);
+            iret = AIProtocol.ReadAI(this.gIO, ref cmdDebug, ChHumid, grp, 14, ref value, ref status);
             if (iret == 0)
             {
                 if (gIO.useProtocol > 0)
@@ -238,7 +238,7 @@ namespace LANNOTRA
             if (rdoC.Checked)
             {
                 
-                iret = AIProtocol.ReadAI(this.gIO, ref cmdDebug, ChTempC, ch, 14, ref value, ref status);
+                iret = AIProtocol.ReadAI(this.gIO, ref cmdDebug, ChTempC, grp, 14, ref value, ref status);
                 if (iret == 0)
                 {
                     if (gIO.useProtocol > 0)
@@ -253,7 +253,7 @@ namespace LANNOTRA
 
 
 
-                iret = AIProtocol.ReadAI(this.gIO, ref cmdDebug, ChDewC, ch, 14, ref value, ref status);
+                iret = AIProtocol.ReadAI(this.gIO, ref cmdDebug, ChDewC, grp, 14, ref value, ref status);
                 if (iret == 0)
                 {
                     if (gIO.useProtocol > 0)
@@ -271,7 +271,7 @@ namespace LANNOTRA
 
             else
             {
-                iret = AIProtocol.ReadAI(this.gIO, ref cmdDebug, ChTempF, ch, 14, ref value, ref status);
+                iret = AIProtocol.ReadAI(this.gIO, ref cmdDebug, ChTempF, grp, 14, ref value, ref status);
                 if (iret == 0)
                 {
                     if (gIO.useProtocol > 0)
@@ -285,7 +285,7 @@ namespace LANNOTRA
                 }
 
 
-                iret = AIProtocol.ReadAI(this.gIO, ref cmdDebug, ChDewF, ch, 14, ref value, ref status);
+                iret = AIProtocol.ReadAI(this.gIO, ref cmdDebug, ChDewF, grp, 14, ref value, ref status);
                 if (iret == 0)
                 {
                     if (gIO.useProtocol > 0)
