@@ -304,12 +304,12 @@ namespace LANNOTRA
 
         protected virtual void ReadLight(ref CmdDebug cmdDebug)
         {
-            int i = 0;
-            Int16 iret = AIProtocol.ReadAmbientLight(this.gIO, ref cmdDebug, ChLuxL, ref i);
+            int lux = 0;
+            Int16 iret = AIProtocol.ReadAmbientLight(this.gIO, ref cmdDebug, ChLuxL, ref lux);
 
             if (iret == 0)
             {
-                txtAIAmbient.Text = i.ToString();
+                txtAIAmbient.Text = lux.ToString();
             }
             else
             {
