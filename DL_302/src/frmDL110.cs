@@ -108,10 +108,9 @@ namespace LANNOTRA
 
             InitializeComponent();
 
-            Assembly assem = Assembly.GetExecutingAssembly();         
-            AssemblyName assemName = assem.GetName();           
-            this.assemName = assemName.Name;
-            this.assemVer = assemName.Version.ToString();
+            AssemblyName assemblyName = Assembly.GetExecutingAssembly().GetName();
+            this.assemName = assemblyName.Name;
+            this.assemVer = assemblyName.Version.ToString();
             gIO = io;
 			gIO.isOffline = ifOffline;
             EventCenter.doConfigEvent += new EventCenter.ConfigEventHandler(OnConfigEvent);
