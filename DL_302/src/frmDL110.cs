@@ -108,10 +108,9 @@ namespace LANNOTRA
 
             InitializeComponent();
 
-            Assembly assem = Assembly.GetExecutingAssembly();         
-            AssemblyName assemName = assem.GetName();           
-            this.assemName = assemName.Name;
-            this.assemVer = assemName.Version.ToString();
+            AssemblyName assemblyName = Assembly.GetExecutingAssembly().GetName();
+            this.assemName = assemblyName.Name;
+            this.assemVer = assemblyName.Version.ToString();
             gIO = io;
 			gIO.isOffline = ifOffline;
             EventCenter.doConfigEvent += new EventCenter.ConfigEventHandler(OnConfigEvent);
@@ -215,7 +214,7 @@ namespace LANNOTRA
         private void ReadAI()
         {
             Int16 iret = -1;
-            Int16 ch = 0;
+            Int16 grp = 0;
             float value = 0;
             Int16 status = 0;
 
@@ -223,7 +222,7 @@ namespace LANNOTRA
 
             ReadLight(ref cmdDebug);
 
-            iret = AIProtocol.ReadAI(this.gIO, ref cmdDebug, ChHumid, ch, 14, ref value, ref status);
+            iret = AIProtocol.ReadAI(this.gIO, ref cmdDebug, ChHumid, grp, 14, ref value, ref status);
             if (iret == 0)
             {
                 if (gIO.useProtocol > 0)
@@ -238,7 +237,7 @@ namespace LANNOTRA
             if (rdoC.Checked)
             {
                 
-                iret = AIProtocol.ReadAI(this.gIO, ref cmdDebug, ChTempC, ch, 14, ref value, ref status);
+                iret = AIProtocol.ReadAI(this.gIO, ref cmdDebug, ChTempC, grp, 14, ref value, ref status);
                 if (iret == 0)
                 {
                     if (gIO.useProtocol > 0)
@@ -253,7 +252,7 @@ namespace LANNOTRA
 
 
 
-                iret = AIProtocol.ReadAI(this.gIO, ref cmdDebug, ChDewC, ch, 14, ref value, ref status);
+                iret = AIProtocol.ReadAI(this.gIO, ref cmdDebug, ChDewC, grp, 14, ref value, ref status);
                 if (iret == 0)
                 {
                     if (gIO.useProtocol > 0)
@@ -271,7 +270,7 @@ namespace LANNOTRA
 
             else
             {
-                iret = AIProtocol.ReadAI(this.gIO, ref cmdDebug, ChTempF, ch, 14, ref value, ref status);
+                iret = AIProtocol.ReadAI(this.gIO, ref cmdDebug, ChTempF, grp, 14, ref value, ref status);
                 if (iret == 0)
                 {
                     if (gIO.useProtocol > 0)
@@ -285,7 +284,7 @@ namespace LANNOTRA
                 }
 
 
-                iret = AIProtocol.ReadAI(this.gIO, ref cmdDebug, ChDewF, ch, 14, ref value, ref status);
+                iret = AIProtocol.ReadAI(this.gIO, ref cmdDebug, ChDewF, grp, 14, ref value, ref status);
                 if (iret == 0)
                 {
                     if (gIO.useProtocol > 0)
@@ -304,12 +303,12 @@ namespace LANNOTRA
 
         protected virtual void ReadLight(ref CmdDebug cmdDebug)
         {
-            int i = 0;
-            Int16 iret = AIProtocol.ReadAmbientLight(this.gIO, ref cmdDebug, ChLuxL, ref i);
+            int lux = 0;
+            Int16 iret = AIProtocol.ReadAmbientLight(this.gIO, ref cmdDebug, ChLuxL, ref lux);
 
             if (iret == 0)
             {
-                txtAIAmbient.Text = i.ToString();
+                txtAIAmbient.Text = lux.ToString();
             }
             else
             {
