@@ -28,7 +28,7 @@ namespace LANNOTRA
         private System.ComponentModel.IContainer components = null;
         private short wdtTimeout = 255;         //0 ~ 255
         private short wdtEnable = 0;
-        private bool actived = false;
+        private bool activated = false;
         public string assemName = string.Empty;
         public string assemVer = string.Empty;
         public string protoVer = string.Empty;
@@ -283,7 +283,7 @@ namespace LANNOTRA
             short enflag = 0;
             string[] wStrVal = new string[2];
             CmdDebug cmd = new CmdDebug("GetWDTConfig");
-            actived = false;
+            activated = false;
 
             wRetVal = DIOProtocol.GetWDTTimer(gIO, ref cmd, ref wValue, ref bEn);
 
@@ -326,7 +326,7 @@ namespace LANNOTRA
                 }
             }
 
-            actived = true;
+            activated = true;
         }
 
         //--------------------------------
@@ -411,7 +411,7 @@ namespace LANNOTRA
 
         private void ckWDTEnable_CheckStateChanged(object sender, System.EventArgs e)
         {
-            if (actived)
+            if (activated)
             {
                 if (ckWDTEnable.Checked)
                     SetWDT(1);
@@ -422,7 +422,7 @@ namespace LANNOTRA
 
         private void ckEnOverwrite_CheckStateChanged(object sender, System.EventArgs e)
         {
-            if (actived)
+            if (activated)
             {
                 if (ckEnOverwrite.Checked)
                     SetWDTOverwrite(1);
