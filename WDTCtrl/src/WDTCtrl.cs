@@ -382,7 +382,7 @@ namespace LANNOTRA
             string[] slValue = new string[2];
             CmdDebug cmd = new CmdDebug("HostOK");
 
-            if (gIO.useProtocol == 0)
+            if (gIO.useProtocol == (short)protocols.DCON)
                 fbRetVal = DIOProtocol.HostOK(gIO, ref cmd);
         }
 
