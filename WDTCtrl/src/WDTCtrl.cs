@@ -37,8 +37,7 @@ namespace LANNOTRA
 
         public WDTCtrl(CIO io, bool ifOffline)
         {
-            System.Reflection.Assembly curAssem = System.Reflection.Assembly.GetExecutingAssembly();
-            System.Reflection.AssemblyName assem = curAssem.GetName();
+            System.Reflection.AssemblyName assem = System.Reflection.Assembly.GetExecutingAssembly().GetName();
             assemName = assem.Name;
             assemVer = assem.Version.ToString();
 
