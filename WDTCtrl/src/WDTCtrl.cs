@@ -28,7 +28,7 @@ namespace LANNOTRA
         private System.ComponentModel.IContainer components = null;
         private short wdtTimeout = 255;         //0 ~ 255
         private short wdtEnable = 0;
-        private bool actived = false;
+        private bool activated = false;
         public string assemName = string.Empty;
         public string assemVer = string.Empty;
         public string protoVer = string.Empty;
@@ -37,8 +37,7 @@ namespace LANNOTRA
 
         public WDTCtrl(CIO io, bool ifOffline)
         {
-            System.Reflection.Assembly curAssem = System.Reflection.Assembly.GetExecutingAssembly();
-            System.Reflection.AssemblyName assem = curAssem.GetName();
+            System.Reflection.AssemblyName assem = System.Reflection.Assembly.GetExecutingAssembly().GetName();
             assemName = assem.Name;
             assemVer = assem.Version.ToString();
 
@@ -283,7 +282,7 @@ namespace LANNOTRA
             short enflag = 0;
             string[] wStrVal = new string[2];
             CmdDebug cmd = new CmdDebug("GetWDTConfig");
-            actived = false;
+            activated = false;
 
             wRetVal = DIOProtocol.GetWDTTimer(gIO, ref cmd, ref wValue, ref bEn);
 
@@ -326,7 +325,7 @@ namespace LANNOTRA
                 }
             }
 
-            actived = true;
+            activated = true;
         }
 
         //--------------------------------
@@ -382,7 +381,7 @@ namespace LANNOTRA
             string[] slValue = new string[2];
             CmdDebug cmd = new CmdDebug("HostOK");
 
-            if (gIO.useProtocol == 0)
+            if (gIO.useProtocol == (short)protocols.DCON)
                 fbRetVal = DIOProtocol.HostOK(gIO, ref cmd);
         }
 
@@ -411,7 +410,7 @@ namespace LANNOTRA
 
         private void ckWDTEnable_CheckStateChanged(object sender, System.EventArgs e)
         {
-            if (actived)
+            if (activated)
             {
                 if (ckWDTEnable.Checked)
                     SetWDT(1);
@@ -422,7 +421,7 @@ namespace LANNOTRA
 
         private void ckEnOverwrite_CheckStateChanged(object sender, System.EventArgs e)
         {
-            if (actived)
+            if (activated)
             {
                 if (ckEnOverwrite.Checked)
                     SetWDTOverwrite(1);
