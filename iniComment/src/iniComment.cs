@@ -371,14 +371,14 @@ namespace LANNOTRA
                 {
                     // On return, cmdcount holds the number of commands sent. A result of 0 means
                     // success; any other value is looked up in ConfigStatusStr.
-                    short resutl = OffLineIO.RemoteConfig(gIO, (byte)gIO.wantSetProtocol, ref cmdcount, ref resdelay);
-                    if (resutl == 0)
+                    short result = OffLineIO.RemoteConfig(gIO, (byte)gIO.wantSetProtocol, ref cmdcount, ref resdelay);
+                    if (result == 0)
                     {
                         EventCenter.ConfigEvent(0, "Configure " + gIO.module.ID + " OK", "Total Configure Command Count " + cmdcount);
                         MessageBox.Show(Var.remoteConfigInfo, "Configure " + gIO.module.ID + " OK");                        
                     }
                     else
-                        EventCenter.ConfigEvent(1, "Configure " + gIO.module.ID + " Failed", ConfigStatusStr[resutl]);
+                        EventCenter.ConfigEvent(1, "Configure " + gIO.module.ID + " Failed", ConfigStatusStr[result]);
                 }
                 catch (Exception exc)
                 {
