@@ -144,13 +144,13 @@ namespace LANNOTRA
             }
             else
             {
-                List<string> CommendLine = new List<string>();
+                List<string> CommentLines = new List<string>();
                 // Reloads the comments of the file named by OffLineIO.oldFile so the user edits
                 // them rather than starting blank.
-                CommendLine = OffLineIO.LoadRemoteComment(Document.remoteConfigPath, OffLineIO.oldFile);
-                if (CommendLine.Count > 0)
+                CommentLines = OffLineIO.LoadRemoteComment(Document.remoteConfigPath, OffLineIO.oldFile);
+                if (CommentLines.Count > 0)
                 {
-                    foreach (String strLine in CommendLine)
+                    foreach (String strLine in CommentLines)
                         txtComment.Text += strLine + "\r\n";
                     
                 }
@@ -234,11 +234,11 @@ namespace LANNOTRA
                 }
                 else
                 {
-                    List<string> CommendLine = new List<string>();
-                    CommendLine = OffLineIO.LoadRemoteComment(Document.remoteConfigPath, configFile);
-                    if (CommendLine.Count > 0)
+                    List<string> CommentLines = new List<string>();
+                    CommentLines = OffLineIO.LoadRemoteComment(Document.remoteConfigPath, configFile);
+                    if (CommentLines.Count > 0)
                     {
-                        foreach (String strLine in CommendLine)
+                        foreach (String strLine in CommentLines)
                             txtComment.Text += strLine + "\r\n";
                     
                     }
