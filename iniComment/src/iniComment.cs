@@ -168,7 +168,7 @@ namespace LANNOTRA
         private CIO gIO;
         private string pathString = null;
         private string keyPathString = @"SOFTWARE\Apps\Dcon_Utility";
-        private RegistryKey programName;
+        private RegistryKey programKey;
         private RegistryKey start;
         /// <summary>
         /// Indexed by the code RemoteConfig returns. Only codes 0 to 11 and 256 have text here; any
@@ -306,9 +306,9 @@ namespace LANNOTRA
                             start = Registry.CurrentUser;
                             // CreateSubKey opens the key under HKEY_CURRENT_USER, or creates it if
                             // absent, so the folder is remembered for the next session.
-                            programName = start.CreateSubKey(keyPathString);
-                            programName.SetValue("Remote", Document.remoteConfigPath);
-                            programName.Close(); 
+                            programKey = start.CreateSubKey(keyPathString);
+                            programKey.SetValue("Remote", Document.remoteConfigPath);
+                            programKey.Close(); 
                             OffLineIO.SaveSlotConfig(gIO, dir2, configFile);
                         }
                     }
@@ -340,9 +340,9 @@ namespace LANNOTRA
                                 Document.autoConfigPath = dir2;
 
                                 start = Registry.CurrentUser;
-                                programName = start.CreateSubKey(keyPathString);
-                                programName.SetValue("AutoConfig", Document.autoConfigPath);
-                                programName.Close();
+                                programKey = start.CreateSubKey(keyPathString);
+                                programKey.SetValue("AutoConfig", Document.autoConfigPath);
+                                programKey.Close();
                                 OffLineIO.SaveSlotConfig(gIO);
                             }
                         }
