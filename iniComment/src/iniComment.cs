@@ -283,7 +283,7 @@ namespace LANNOTRA
                     saveDlg.InitialDirectory = Document.remoteConfigPath;                    
                     saveDlg.FileName ="R0_" +gIO.module.ID + ".ini";
 
-                    string dir2 = Document.remoteConfigPath;
+                    string folder = Document.remoteConfigPath;
 
                     if (saveDlg.ShowDialog() == DialogResult.OK)
                     {
@@ -292,16 +292,16 @@ namespace LANNOTRA
                         if (OffLineIO.AutoConfigCmd[0].Count > 0)
                         {
                             // Splits the chosen path into folder and file name, e.g.
-                            // "C:\cfg\R0_7.ini" gives configFile "R0_7.ini" and dir2 "C:\cfg\"
+                            // "C:\cfg\R0_7.ini" gives configFile "R0_7.ini" and folder "C:\cfg\"
                             // with its trailing backslash.
                             cfg = saveDlg.FileName.Split('\\', '/');
                             configFile = cfg[cfg.Length - 1];
-                            dir2 = string.Empty;
+                            folder = string.Empty;
                             for (int i = 0; i < cfg.Length - 1; i++)
                             {
-                                dir2 += cfg[i] + "\\";
+                                folder += cfg[i] + "\\";
                             }
-                            Document.remoteConfigPath = dir2;
+                            Document.remoteConfigPath = folder;
                                                    
                             start = Registry.CurrentUser;
                             // CreateSubKey opens the key under HKEY_CURRENT_USER, or creates it if
@@ -309,7 +309,7 @@ namespace LANNOTRA
                             programKey = start.CreateSubKey(keyPathString);
                             programKey.SetValue("Remote", Document.remoteConfigPath);
                             programKey.Close(); 
-                            OffLineIO.SaveSlotConfig(gIO, dir2, configFile);
+                            OffLineIO.SaveSlotConfig(gIO, folder, configFile);
                         }
                     }
                     
@@ -322,7 +322,7 @@ namespace LANNOTRA
                         defaultName = "S" + gIO.slotLocate + "_" + gIO.module.ID + ".ini";
                         saveDlg.InitialDirectory = Document.autoConfigPath;                        
                         saveDlg.FileName = defaultName;                        
-                        string dir2 = Document.autoConfigPath;
+                        string folder = Document.autoConfigPath;
 
                         if (saveDlg.ShowDialog() == DialogResult.OK)
                         {
@@ -332,12 +332,12 @@ namespace LANNOTRA
                             {
                                 cfg = saveDlg.FileName.Split('\\', '/');
                                 configFile = cfg[cfg.Length - 1];
-                                dir2 = string.Empty;
+                                folder = string.Empty;
                                 for (int i = 0; i < cfg.Length - 1; i++)
                                 {
-                                    dir2 += cfg[i] + "\\";
+                                    folder += cfg[i] + "\\";
                                 }
-                                Document.autoConfigPath = dir2;
+                                Document.autoConfigPath = folder;
 
                                 start = Registry.CurrentUser;
                                 programKey = start.CreateSubKey(keyPathString);
