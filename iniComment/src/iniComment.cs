@@ -183,8 +183,7 @@ namespace LANNOTRA
         {
             gIO = io;
 
-            System.Reflection.Assembly a = System.Reflection.Assembly.GetExecutingAssembly();
-            System.Reflection.AssemblyName an = a.GetName();
+            System.Reflection.AssemblyName an = System.Reflection.Assembly.GetExecutingAssembly().GetName();
 
             assemName = an.Name;
             assemVer = an.Version.ToString();            
