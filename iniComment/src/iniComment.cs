@@ -144,13 +144,13 @@ namespace LANNOTRA
             }
             else
             {
-                List<string> CommendLine = new List<string>();
+                List<string> CommentLines = new List<string>();
                 // Reloads the comments of the file named by OffLineIO.oldFile so the user edits
                 // them rather than starting blank.
-                CommendLine = OffLineIO.LoadRemoteComment(Document.remoteConfigPath, OffLineIO.oldFile);
-                if (CommendLine.Count > 0)
+                CommentLines = OffLineIO.LoadRemoteComment(Document.remoteConfigPath, OffLineIO.oldFile);
+                if (CommentLines.Count > 0)
                 {
-                    foreach (String strLine in CommendLine)
+                    foreach (String strLine in CommentLines)
                         txtComment.Text += strLine + "\r\n";
                     
                 }
@@ -168,7 +168,7 @@ namespace LANNOTRA
         private CIO gIO;
         private string pathString = null;
         private string keyPathString = @"SOFTWARE\Apps\Dcon_Utility";
-        private RegistryKey programName;
+        private RegistryKey programKey;
         private RegistryKey start;
         /// <summary>
         /// Indexed by the code RemoteConfig returns. Only codes 0 to 11 and 256 have text here; any
@@ -183,8 +183,7 @@ namespace LANNOTRA
         {
             gIO = io;
 
-            System.Reflection.Assembly a = System.Reflection.Assembly.GetExecutingAssembly();
-            System.Reflection.AssemblyName an = a.GetName();
+            System.Reflection.AssemblyName an = System.Reflection.Assembly.GetExecutingAssembly().GetName();
 
             assemName = an.Name;
             assemVer = an.Version.ToString();            
@@ -234,11 +233,11 @@ namespace LANNOTRA
                 }
                 else
                 {
-                    List<string> CommendLine = new List<string>();
-                    CommendLine = OffLineIO.LoadRemoteComment(Document.remoteConfigPath, configFile);
-                    if (CommendLine.Count > 0)
+                    List<string> CommentLines = new List<string>();
+                    CommentLines = OffLineIO.LoadRemoteComment(Document.remoteConfigPath, configFile);
+                    if (CommentLines.Count > 0)
                     {
-                        foreach (String strLine in CommendLine)
+                        foreach (String strLine in CommentLines)
                             txtComment.Text += strLine + "\r\n";
                     
                     }
@@ -283,7 +282,7 @@ namespace LANNOTRA
                     saveDlg.InitialDirectory = Document.remoteConfigPath;                    
                     saveDlg.FileName ="R0_" +gIO.module.ID + ".ini";
 
-                    string dir2 = Document.remoteConfigPath;
+                    string folder = Document.remoteConfigPath;
 
                     if (saveDlg.ShowDialog() == DialogResult.OK)
                     {
@@ -292,24 +291,24 @@ namespace LANNOTRA
                         if (OffLineIO.AutoConfigCmd[0].Count > 0)
                         {
                             // Splits the chosen path into folder and file name, e.g.
-                            // "C:\cfg\R0_7.ini" gives configFile "R0_7.ini" and dir2 "C:\cfg\"
+                            // "C:\cfg\R0_7.ini" gives configFile "R0_7.ini" and folder "C:\cfg\"
                             // with its trailing backslash.
                             cfg = saveDlg.FileName.Split('\\', '/');
                             configFile = cfg[cfg.Length - 1];
-                            dir2 = string.Empty;
+                            folder = string.Empty;
                             for (int i = 0; i < cfg.Length - 1; i++)
                             {
-                                dir2 += cfg[i] + "\\";
+                                folder += cfg[i] + "\\";
                             }
-                            Document.remoteConfigPath = dir2;
+                            Document.remoteConfigPath = folder;
                                                    
                             start = Registry.CurrentUser;
                             // CreateSubKey opens the key under HKEY_CURRENT_USER, or creates it if
                             // absent, so the folder is remembered for the next session.
-                            programName = start.CreateSubKey(keyPathString);
-                            programName.SetValue("Remote", Document.remoteConfigPath);
-                            programName.Close(); 
-                            OffLineIO.SaveSlotConfig(gIO, dir2, configFile);
+                            programKey = start.CreateSubKey(keyPathString);
+                            programKey.SetValue("Remote", Document.remoteConfigPath);
+                            programKey.Close(); 
+                            OffLineIO.SaveSlotConfig(gIO, folder, configFile);
                         }
                     }
                     
@@ -322,7 +321,7 @@ namespace LANNOTRA
                         defaultName = "S" + gIO.slotLocate + "_" + gIO.module.ID + ".ini";
                         saveDlg.InitialDirectory = Document.autoConfigPath;                        
                         saveDlg.FileName = defaultName;                        
-                        string dir2 = Document.autoConfigPath;
+                        string folder = Document.autoConfigPath;
 
                         if (saveDlg.ShowDialog() == DialogResult.OK)
                         {
@@ -332,17 +331,17 @@ namespace LANNOTRA
                             {
                                 cfg = saveDlg.FileName.Split('\\', '/');
                                 configFile = cfg[cfg.Length - 1];
-                                dir2 = string.Empty;
+                                folder = string.Empty;
                                 for (int i = 0; i < cfg.Length - 1; i++)
                                 {
-                                    dir2 += cfg[i] + "\\";
+                                    folder += cfg[i] + "\\";
                                 }
-                                Document.autoConfigPath = dir2;
+                                Document.autoConfigPath = folder;
 
                                 start = Registry.CurrentUser;
-                                programName = start.CreateSubKey(keyPathString);
-                                programName.SetValue("AutoConfig", Document.autoConfigPath);
-                                programName.Close();
+                                programKey = start.CreateSubKey(keyPathString);
+                                programKey.SetValue("AutoConfig", Document.autoConfigPath);
+                                programKey.Close();
                                 OffLineIO.SaveSlotConfig(gIO);
                             }
                         }
@@ -371,14 +370,14 @@ namespace LANNOTRA
                 {
                     // On return, cmdcount holds the number of commands sent. A result of 0 means
                     // success; any other value is looked up in ConfigStatusStr.
-                    short resutl = OffLineIO.RemoteConfig(gIO, (byte)gIO.wantSetProtocol, ref cmdcount, ref resdelay);
-                    if (resutl == 0)
+                    short result = OffLineIO.RemoteConfig(gIO, (byte)gIO.wantSetProtocol, ref cmdcount, ref resdelay);
+                    if (result == 0)
                     {
                         EventCenter.ConfigEvent(0, "Configure " + gIO.module.ID + " OK", "Total Configure Command Count " + cmdcount);
                         MessageBox.Show(Var.remoteConfigInfo, "Configure " + gIO.module.ID + " OK");                        
                     }
                     else
-                        EventCenter.ConfigEvent(1, "Configure " + gIO.module.ID + " Failed", ConfigStatusStr[resutl]);
+                        EventCenter.ConfigEvent(1, "Configure " + gIO.module.ID + " Failed", ConfigStatusStr[result]);
                 }
                 catch (Exception exc)
                 {
