@@ -87,7 +87,7 @@ namespace DCON_Utility_PC
             InitializeComponent();
             LANNOTRA.Utility.Init();
             VerStr = "DCON Utility Pro V " + assemVer;
-            LANNOTRA.EventCenter.SearchingEvent += new LANNOTRA.EventCenter.SearchingProgressHandler(OnSearchChagneEvent);
+            LANNOTRA.EventCenter.SearchingEvent += new LANNOTRA.EventCenter.SearchingProgressHandler(OnSearchProgress);
             LANNOTRA.EventCenter.FindIOEvent += new LANNOTRA.EventCenter.IOFoundEventHandler(OnSearchEvent);
             LANNOTRA.EventCenter.updateAddressEvent += new LANNOTRA.EventCenter.ChangeAddressHandler(OnUpdateAddress);
             LANNOTRA.EventCenter.ExceptionEvent += new LANNOTRA.EventCenter.ExceptionHandler(OnExceptionMessage);
@@ -126,7 +126,7 @@ namespace DCON_Utility_PC
         /// Progress callback during a search. It is ignored once searchFlag is cleared, so events
         /// that arrive after Stop do not touch the bar or the status text.
         /// </summary>
-        private void OnSearchChagneEvent(LANNOTRA.CIO io)
+        private void OnSearchProgress(LANNOTRA.CIO io)
         {
             if (searchFlag)
             {
