@@ -130,11 +130,6 @@ namespace DCON_Utility_PC
         {
             if (searchFlag)
             {
-                int baudrate = 0;
-                if (LANNOTRA.Utility.sOption.useN81) baudrate = 0;
-                else if (LANNOTRA.Utility.sOption.useN82) baudrate = 1;
-                else if (LANNOTRA.Utility.sOption.useEven) baudrate = 2;
-                else if (LANNOTRA.Utility.sOption.useOdd) baudrate = 3;
                 // Example result: "COM:3|| [DCON] || [N81] || Address:10[0Ah] || Baud Rate:9600 ||
                 // Checksum:Disable", with the bracketed texts taken from the Var tables.
                 string msg = "COM:" + LANNOTRA.Utility.sOption.portNumber.ToString() + "|| [" + LANNOTRA.Var.protocolStr[(int)io.useProtocol] + "] || [" + LANNOTRA.Var.parityS[(int)io.parityIndex] + "]";
