@@ -544,14 +544,14 @@ namespace DCON_Utility_PC
             if (nameList.Count > 0)
             {
                 // sort the module ini files by creation date into the version logs
-                int iii = 0;
+                int fileIndex = 0;
                 foreach (string name in nameList)
                 {
 
 
                     // nameList and fileList are read by the same index, so FileNameList and
                     // FileList must return the same files in the same order.
-                    System.IO.FileInfo info = fileList[iii];
+                    System.IO.FileInfo info = fileList[fileIndex];
                     // The round trip through ToShortDateString drops the time of day, so only year
                     // and month decide the bucket.
                     DateTime time = Convert.ToDateTime(info.CreationTime.ToShortDateString());
@@ -586,7 +586,7 @@ namespace DCON_Utility_PC
                            if (strAry[1].ToLower() == "ini")
                                list2007.Add(strAry[0]);
                        }
-                    iii++;
+                    fileIndex++;
                 }
 
             }
