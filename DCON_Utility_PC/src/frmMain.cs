@@ -55,7 +55,7 @@ namespace DCON_Utility_PC
         /// The cursor at construction time, restored after the wait cursor used while a module
         /// screen loads.
         /// </summary>
-        private Cursor current = Cursor.Current;
+        private Cursor savedCursor = Cursor.Current;
         private bool activated = false;
         /// <summary>
         /// Search callbacks only touch the UI while this is true.
@@ -107,7 +107,7 @@ namespace DCON_Utility_PC
             // cursor saved at construction, clears the loading text and minimizes the window whose
             // handle came with the event.
             activated = true;
-            Cursor.Current = current;
+            Cursor.Current = savedCursor;
             this.statusBar.Text = "";
             LANNOTRA.Platform.MiniMize(handle);
             Application.DoEvents();
@@ -870,7 +870,7 @@ namespace DCON_Utility_PC
                     }
                     catch (Exception ex)
                     {
-                        Cursor.Current = current;
+                        Cursor.Current = savedCursor;
                         LANNOTRA.Utility.CloseCom(port);
                         LANNOTRA.IOAPI.uart_Close((short)io.usePort);
 
@@ -945,7 +945,7 @@ namespace DCON_Utility_PC
                     }
                     catch (Exception ex)
                     {
-                        Cursor.Current = current;
+                        Cursor.Current = savedCursor;
                         LANNOTRA.Utility.CloseCom(port);
                         LANNOTRA.IOAPI.uart_Close((short)io.usePort);
 
