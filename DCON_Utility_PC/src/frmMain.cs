@@ -720,7 +720,7 @@ namespace DCON_Utility_PC
             // With OSPlatform 3 and port 1, a backplane search runs. It uses the board search when
             // PacName contains "IBPC4081", the remote-unit search on COM1 when there are no slots,
             // and otherwise the slot search.
-            if (LANNOTRA.Utility.OSPlatform == 3)
+            if (LANNOTRA.Utility.OSPlatform == LANNOTRA.Var.OSNumberltem.i6829)
             {
 
 
@@ -995,7 +995,7 @@ namespace DCON_Utility_PC
         {
             try
             {
-                if (LANNOTRA.Utility.OSPlatform == 1)
+                if (LANNOTRA.Utility.OSPlatform == LANNOTRA.Var.OSNumberltem.ic7188)
                 {
                     if (LANNOTRA.Utility.sOption.portNumber == 0)
                     {
@@ -1010,7 +1010,7 @@ namespace DCON_Utility_PC
                         port = LANNOTRA.Utility.sOption.portNumber;
                     }
                 }
-                else if (LANNOTRA.Utility.OSPlatform == 2)
+                else if (LANNOTRA.Utility.OSPlatform == LANNOTRA.Var.OSNumberltem.i7188Xpe)
                 {
                     if (LANNOTRA.Utility.sOption.portNumber == 1)
                     {
@@ -1025,7 +1025,7 @@ namespace DCON_Utility_PC
                         port = LANNOTRA.Utility.sOption.portNumber;
                     }
                 }
-                else if (LANNOTRA.Utility.OSPlatform == 3)
+                else if (LANNOTRA.Utility.OSPlatform == LANNOTRA.Var.OSNumberltem.i6829)
                 {
                     if (LANNOTRA.Utility.sOption.portNumber == 1)
                     {
