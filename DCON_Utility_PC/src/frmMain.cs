@@ -132,7 +132,7 @@ namespace DCON_Utility_PC
             {
                 // Example result: "COM:3|| [DCON] || [N81] || Address:10[0Ah] || Baud Rate:9600 ||
                 // Checksum:Disable", with the bracketed texts taken from the Var tables.
-                string msg = "COM:" + LANNOTRA.Utility.sOption.portNumber.ToString() + "|| [" + LANNOTRA.Var.protocolStr[(int)io.useProtocol] + "] || [" + LANNOTRA.Var.parityS[(int)io.parityIndex] + "]";
+                string msg = "COM:" + LANNOTRA.Utility.sOption.portNumber.ToString() + "|| [" + LANNOTRA.Var.protocolStr[io.useProtocol] + "] || [" + LANNOTRA.Var.parityS[io.parityIndex] + "]";
                 // A slot search scales the bar to 8 and an address search to 256. The value is the
                 // position plus one, so slot 3 shows 4 of 8 and address 255 shows 256 of 256.
                 if (io.slotLocate >= 0)
@@ -150,7 +150,7 @@ namespace DCON_Utility_PC
 
                 // useBaudrate is an index into BaudRateSelection, not a baud value.
                 msg = msg + " || Baud Rate:" + LANNOTRA.Var.BaudRateSelection[io.useBaudrate].ToString();
-                msg = msg + " || Checksum:" + LANNOTRA.Var.checksumStr[(int)io.useChecksum];
+                msg = msg + " || Checksum:" + LANNOTRA.Var.checksumStr[io.useChecksum];
                 this.statusBar.Text = msg;
                 Application.DoEvents();
             }
@@ -206,7 +206,7 @@ namespace DCON_Utility_PC
                         this.lstV.Items[count].SubItems.Add(liSub);
 
                         liSub = new System.Windows.Forms.ListViewItem.ListViewSubItem();
-                        liSub.Text = LANNOTRA.Var.checksumStr[(int)io.useChecksum];
+                        liSub.Text = LANNOTRA.Var.checksumStr[io.useChecksum];
                         this.lstV.Items[count].SubItems.Add(liSub);
 						
 						liSub = new System.Windows.Forms.ListViewItem.ListViewSubItem();
@@ -264,7 +264,7 @@ namespace DCON_Utility_PC
                     else if (io.module.ID.Substring(0, 2) == "90" || io.module.ID.Substring(0, 2) == "91")
                         liSub.Text = "[9KIO]" + io.module.ioDescr;
                     else
-                        liSub.Text = "[" + LANNOTRA.Var.protocolStr[(int)io.useProtocol] + "]" + io.module.ioDescr;
+                        liSub.Text = "[" + LANNOTRA.Var.protocolStr[io.useProtocol] + "]" + io.module.ioDescr;
                     this.lstV.Items[count].SubItems.Add(liSub);
 
                     // IOList must stay index-aligned with the rows of lstV, because the selection
@@ -330,11 +330,11 @@ namespace DCON_Utility_PC
                         this.lstV.Items[count].SubItems.Add(liSub);
 
                         liSub = new System.Windows.Forms.ListViewItem.ListViewSubItem();
-                        liSub.Text = LANNOTRA.Var.checksumStr[(int)io.useChecksum];
+                        liSub.Text = LANNOTRA.Var.checksumStr[io.useChecksum];
                         this.lstV.Items[count].SubItems.Add(liSub);
 						
 						liSub = new System.Windows.Forms.ListViewItem.ListViewSubItem();
-                        liSub.Text = LANNOTRA.Var.parityS[(int)io.parityIndex];
+                        liSub.Text = LANNOTRA.Var.parityS[io.parityIndex];
                         this.lstV.Items[count].SubItems.Add(liSub);
                     }
 
@@ -426,7 +426,7 @@ namespace DCON_Utility_PC
                     else if (io.module.ID.Substring(0, 2) == "90" || io.module.ID.Substring(0, 2) == "91")
                         liSub.Text = "[9KIO]" + io.module.ioDescr;
                     else
-                        liSub.Text = "[" + LANNOTRA.Var.protocolStr[(int)io.useProtocol] + "]" + io.module.ioDescr;
+                        liSub.Text = "[" + LANNOTRA.Var.protocolStr[io.useProtocol] + "]" + io.module.ioDescr;
 
                     this.lstV.Items[count].SubItems.Add(liSub);
 
