@@ -860,19 +860,19 @@ namespace DCON_Utility_PC
                         if (io.module.moduleDLL == "0" || io.module.moduleDLL == "" || io.module.moduleDLL == null)
                         {
                             MessageBox.Show("Does not support " + io.module.ID + " Configuration function", "Notication");
-                            LANNOTRA.IOAPI.uart_Close((short)io.usePort);
+                            LANNOTRA.IOAPI.uart_Close(io.usePort);
                             return;
                         }
                         LANNOTRA.Utility.LoadIO(LANNOTRA.Platform.GetAppPath() + "\\system\\ioLib\\" + io.module.moduleDLL + ".dll", io, false);
                         // The UART opened above is closed after LoadIO returns, or by the catch
                         // on an exception.
-                        LANNOTRA.IOAPI.uart_Close((short)io.usePort);
+                        LANNOTRA.IOAPI.uart_Close(io.usePort);
                     }
                     catch (Exception ex)
                     {
                         Cursor.Current = savedCursor;
                         LANNOTRA.Utility.CloseCom(port);
-                        LANNOTRA.IOAPI.uart_Close((short)io.usePort);
+                        LANNOTRA.IOAPI.uart_Close(io.usePort);
 
                         LANNOTRA.EventCenter.Raise(ex.Message, "Load " + io.module.ID + " UI Failed ");
                     }
@@ -937,17 +937,17 @@ namespace DCON_Utility_PC
                         if (io.module.moduleDLL == "0" || io.module.moduleDLL == "" || io.module.moduleDLL == null)
                         {
                             MessageBox.Show("Does not support " + io.module.ID + " Configuration function", "Notication");
-                            LANNOTRA.IOAPI.uart_Close((short)io.usePort);
+                            LANNOTRA.IOAPI.uart_Close(io.usePort);
                             return;
                         }
                         LANNOTRA.Utility.LoadIO(LANNOTRA.Platform.GetAppPath() + "\\system\\ioLib\\" + io.module.moduleDLL + ".dll", io, false);
-                        LANNOTRA.IOAPI.uart_Close((short)io.usePort);
+                        LANNOTRA.IOAPI.uart_Close(io.usePort);
                     }
                     catch (Exception ex)
                     {
                         Cursor.Current = savedCursor;
                         LANNOTRA.Utility.CloseCom(port);
-                        LANNOTRA.IOAPI.uart_Close((short)io.usePort);
+                        LANNOTRA.IOAPI.uart_Close(io.usePort);
 
                         LANNOTRA.EventCenter.Raise(ex.Message, "Load " + io.module.ID + " UI Failed ");
 
