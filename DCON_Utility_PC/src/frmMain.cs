@@ -1029,8 +1029,7 @@ namespace DCON_Utility_PC
                 {
                     if (LANNOTRA.Utility.sOption.portNumber == 1)
                     {
-                        int count = LANNOTRA.Platform.GetSlotCount();
-                        if (count == 0)
+                        if (LANNOTRA.Platform.GetSlotCount() == 0)
                         {
                             this.txtStart.Text = LANNOTRA.Utility.sOption.startAddress.ToString();
                             this.txtEnd.Text = LANNOTRA.Utility.sOption.endAddress.ToString();
@@ -1074,8 +1073,7 @@ namespace DCON_Utility_PC
         /// </summary>
         private void frmMain_Activated(object sender, System.EventArgs e)
         {
-            string msg = "COM:" + LANNOTRA.Utility.sOption.portNumber.ToString();
-            this.statusBar.Text = msg;
+            this.statusBar.Text = "COM:" + LANNOTRA.Utility.sOption.portNumber.ToString();
             this.activated = true;
         }
 
