@@ -192,10 +192,10 @@ namespace DCON_Utility_PC
                         liSub.Text = "-";
                         this.lstV.Items[count].SubItems.Add(liSub);
                         liSub = new System.Windows.Forms.ListViewItem.ListViewSubItem();
-                        liSub.Text = liSub.Text = "-";
+                        liSub.Text = "-";
                         this.lstV.Items[count].SubItems.Add(liSub);
                         liSub = new System.Windows.Forms.ListViewItem.ListViewSubItem();
-                        liSub.Text = liSub.Text = "-";
+                        liSub.Text = "-";
                         this.lstV.Items[count].SubItems.Add(liSub);
 
                     }
@@ -316,10 +316,10 @@ namespace DCON_Utility_PC
                         liSub.Text = "-";
                         this.lstV.Items[count].SubItems.Add(liSub);
                         liSub = new System.Windows.Forms.ListViewItem.ListViewSubItem();
-                        liSub.Text = liSub.Text = "-";
+                        liSub.Text = "-";
                         this.lstV.Items[count].SubItems.Add(liSub);
                         liSub = new System.Windows.Forms.ListViewItem.ListViewSubItem();
-                        liSub.Text = liSub.Text = "-";
+                        liSub.Text = "-";
                         this.lstV.Items[count].SubItems.Add(liSub);
 
                     }
