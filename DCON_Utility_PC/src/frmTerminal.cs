@@ -51,7 +51,7 @@ namespace DCON_Utility_PC
         /// Shared by every send. It holds the last command and the last raw and decoded reply that
         /// the result box shows.
         /// </summary>
-        LANNOTRA.CmdDebug p = new LANNOTRA.CmdDebug("");
+        LANNOTRA.CmdDebug cmdDebug = new LANNOTRA.CmdDebug("");
         LANNOTRA.CIO io = new LANNOTRA.CIO();
         short readCnt = 0;
         short wT = 0;
@@ -570,13 +570,13 @@ namespace DCON_Utility_PC
                         {
                             LANNOTRA.Platform.ChangeToSlot((byte)io.slotLocate);
                         }
-                        procRet = LANNOTRA.IOAPI.doDCONCmd(io, p, ref readCnt, txtCmd.Text, ref recStr, ref wT);
+                        procRet = LANNOTRA.IOAPI.doDCONCmd(io, cmdDebug, ref readCnt, txtCmd.Text, ref recStr, ref wT);
                         // Code 15 shows the error text from ErrorCodeStr instead of the reply
                         // string.
                         if (procRet != 15)
-                            txtRec.Text = recStr + " [" + p.binaryRec + "]";
+                            txtRec.Text = recStr + " [" + cmdDebug.binaryRec + "]";
                         else
-                            txtRec.Text = LANNOTRA.Var.ErrorCodeStr[procRet] + " [" + p.binaryRec + "]";
+                            txtRec.Text = LANNOTRA.Var.ErrorCodeStr[procRet] + " [" + cmdDebug.binaryRec + "]";
                     }
                     else
                     {
@@ -621,7 +621,7 @@ namespace DCON_Utility_PC
                                 strTemp = strTemp + trimHeaderStr.Substring(i * 2, 2) + " ";
                         }
                         command = LANNOTRA.Modbus.ModbusStrToByte(strTemp);
-                        p.cmd = txtCmd.Text;
+                        cmdDebug.cmd = txtCmd.Text;
                     }
                     catch (Exception ex)
                     {
@@ -633,9 +633,9 @@ namespace DCON_Utility_PC
                     byte[] rec = new byte[1024];
                     // The first byte of the frame is the station address.
                     io.netAddress = command[0];
-                    procRet = LANNOTRA.IOAPI.doModbusCmd(io, p, (short)command.Length, command, ref readCnt, rec, ref wT);
+                    procRet = LANNOTRA.IOAPI.doModbusCmd(io, cmdDebug, (short)command.Length, command, ref readCnt, rec, ref wT);
                     if (procRet != 15)
-                        txtRec.Text = p.rec;
+                        txtRec.Text = cmdDebug.rec;
                     else
                         txtRec.Text = LANNOTRA.Var.ErrorCodeStr[procRet];
                 }
@@ -985,7 +985,7 @@ namespace DCON_Utility_PC
         }
 
         /// <summary>
-        /// A local CmdDebug is used, so the shared p that holds the last reply is left as it is.
+        /// A local CmdDebug is used, so the shared cmdDebug with the last reply is left as it is.
         /// </summary>
         private void lstCmd_SelectedIndexChanged(object sender, EventArgs e)
         {
