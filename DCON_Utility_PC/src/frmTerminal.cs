@@ -990,14 +990,13 @@ namespace DCON_Utility_PC
         private void lstCmd_SelectedIndexChanged(object sender, EventArgs e)
         {
             // Select the default command
-            LANNOTRA.CmdDebug p = new LANNOTRA.CmdDebug("");
+            LANNOTRA.CmdDebug selectedCmd = new LANNOTRA.CmdDebug("");
             if (lstCmd.SelectedIndex != -1)
             {
-                string cmd = lstCmd.Items[lstCmd.SelectedIndex].ToString();
-                p.cmdName = cmd;
-                LANNOTRA.CmdParser.GetCmdByName(io, ref p);
+                selectedCmd.cmdName = lstCmd.Items[lstCmd.SelectedIndex].ToString();
+                LANNOTRA.CmdParser.GetCmdByName(io, ref selectedCmd);
             }
-            txtCmd.Text = p.cmd;
+            txtCmd.Text = selectedCmd.cmd;
         }
 
         private void txtCmd_TextChanged(object sender, EventArgs e)
