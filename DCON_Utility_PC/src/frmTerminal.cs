@@ -531,7 +531,6 @@ namespace DCON_Utility_PC
             // or not the open succeeded.
             if (LANNOTRA.IOAPI.uart_Open(port, baud, (byte)io.useDataBit, (byte)io.useParity, (byte)io.useStopBit) == 0)
             {
-                string sPortOption = string.Format("port={0},baud={1},data={2},parity={3},stop={4},timeout ={5},checksum={6}", port, baud, (byte)io.useDataBit, (byte)io.useParity, (byte)io.useStopBit, io.useTimeout, io.useChecksum);
                 if (cboProtocol.SelectedIndex == 0)
                 {
                     // The first character picks the DCON command type. Any other leading character
@@ -1010,7 +1009,6 @@ namespace DCON_Utility_PC
 		/// </summary>
 		void txtCmd_KeyPress(object sender, KeyPressEventArgs e)
 		{
-			char cmdToken = (char)0;
 			if (Convert.ToInt16(e.KeyChar) == 13)
 			{
 				SendCmd();
