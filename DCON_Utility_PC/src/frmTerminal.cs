@@ -585,7 +585,7 @@ namespace DCON_Utility_PC
                 else
                 {
                     byte[] command = null;
-                    string strTemp = string.Empty;
+                    string modbusStr = string.Empty;
                     try
                     {
 
@@ -601,7 +601,7 @@ namespace DCON_Utility_PC
                             }
                             else
                             {
-                                strTemp = txtCmd.Text;
+                                modbusStr = txtCmd.Text;
                             }
                         }
                         else
@@ -617,9 +617,9 @@ namespace DCON_Utility_PC
                             // character is dropped by the integer division.
                             string trimHeaderStr = txtCmd.Text.Substring(1);
                             for (int i = 0; i < trimHeaderStr.Length / 2; i++)
-                                strTemp = strTemp + trimHeaderStr.Substring(i * 2, 2) + " ";
+                                modbusStr = modbusStr + trimHeaderStr.Substring(i * 2, 2) + " ";
                         }
-                        command = LANNOTRA.Modbus.ModbusStrToByte(strTemp);
+                        command = LANNOTRA.Modbus.ModbusStrToByte(modbusStr);
                         cmdDebug.cmd = txtCmd.Text;
                     }
                     catch (Exception ex)
