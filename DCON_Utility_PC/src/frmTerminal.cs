@@ -694,8 +694,7 @@ namespace DCON_Utility_PC
                     backplaneCOM = "";
             }
                     // Load all usable Comport
-            List<string> portList = new List<string>();
-            portList = LANNOTRA.IOAPI.GetPortList();
+            List<string> portList = LANNOTRA.IOAPI.GetPortList();
             if (portList.Count > 0)
             {
                 foreach (string pl in portList)
@@ -972,8 +971,7 @@ namespace DCON_Utility_PC
             lstCmd.Items.Clear();
             if (cboIOList.SelectedIndex == -1)
                 return;
-            string ioPattern = cboIOList.Text;
-            io.module.ID = ioPattern;
+            io.module.ID = cboIOList.Text;
             List<string> cmdName = new List<string>();
             if (LANNOTRA.CmdParser.LoadSupportCmdName(io, cmdName))
             {
