@@ -484,12 +484,12 @@ namespace DCON_Utility_PC
             io.useTerminal = true;
             io.useInterface = 0;
             io.useTimeout = Convert.ToInt16(cboTimeout.Text);
-            io.useProtocol = 0;
+            io.useProtocol = (short)LANNOTRA.protocols.DCON;
             // The protocol combo holds protocolStr[0], [1] and [3], so its third entry maps to
             // protocol 3.
-            if (cboProtocol.SelectedIndex == 0) io.useProtocol = 0;
-            else if (cboProtocol.SelectedIndex == 1) io.useProtocol = 1;
-            else io.useProtocol = 3;
+            if (cboProtocol.SelectedIndex == 0) io.useProtocol = (short)LANNOTRA.protocols.DCON;
+            else if (cboProtocol.SelectedIndex == 1) io.useProtocol = (short)LANNOTRA.protocols.MODBUS_RTU;
+            else io.useProtocol = (short)LANNOTRA.protocols.MODBUS_ASCII;
 
             // The checksum combo lists checksumStr[0] and [1] in order, so the index is the
             // checksum code.
@@ -591,7 +591,7 @@ namespace DCON_Utility_PC
 
                         // Protocol 1 rejects text for which IsASCII is true. The other protocol
                         // requires IsASCII to be true.
-                        if (io.useProtocol == 1)
+                        if (io.useProtocol == (short)LANNOTRA.protocols.MODBUS_RTU)
                         {
                             if (LANNOTRA.Utility.IsASCII(txtCmd.Text))
                             {
@@ -953,13 +953,13 @@ namespace DCON_Utility_PC
             if (cboProtocol.SelectedIndex == 0)
             {
                 cboChecksum.Enabled = true;
-                io.useProtocol = 0;
+                io.useProtocol = (short)LANNOTRA.protocols.DCON;
                 txtCmd.Text = "$01M";
             }
             else if (cboProtocol.SelectedIndex == 1)
             {
                 cboChecksum.Enabled = false;
-                io.useProtocol = 1;
+                io.useProtocol = (short)LANNOTRA.protocols.MODBUS_RTU;
                 txtCmd.Text = "01 46 00";
             }
             else
