@@ -112,7 +112,7 @@ namespace LANNOTRA
             }
             if (gIO.module.ID.Substring(0, 2) == "ZT")
             {
-                if ((gIO.module.aiCh > 0 || gIO.module.aoCh > 0) && Utility.ToFirmware(gIO.module.Firmware) >= (uint)0xA200)
+                if ((gIO.module.aiCh > 0 || gIO.module.aoCh > 0) && Utility.ToFirmware(gIO.module.Firmware) >= 0xA200)
                 {
                     this.needRFPower = true;
                     this.lbRFPower.Visible = true;
@@ -269,7 +269,7 @@ try
                     useTypeCode = tt;
                     useBaudrate = (byte)(configV & 0x3f);
                     pt = (byte)((configV & 0xC0) >> 6);
-                    Protocol.toBinary((UInt32)ff, 8, ffBit);
+                    Protocol.toBinary(ff, 8, ffBit);
                     useFF = ff;
                     if (gIO.module.ID.IndexOf("LC") >= 0 || gIO.module.ID.IndexOf("DL") >= 0
                         || gIO.module.ID.IndexOf("SC") >= 0 || gIO.module.ID.IndexOf("iSN") >= 0)
@@ -347,10 +347,10 @@ try
                     if (err == 0)
                     {
                         byte[] rate = new byte[4];
-                        Protocol.toBinary((UInt32)pulseWidth, 4, rate);
+                        Protocol.toBinary(pulseWidth, 4, rate);
                         for (int i = 2; i < 6; i++)
                         {
-                            ffBit[i] = (byte)(rate[i - 2]);
+                            ffBit[i] = rate[i - 2];
                         }
                     }
                 }
@@ -459,7 +459,7 @@ catch(Exception error)
                 this.cboParity.Enabled = false;
             }
 
-            for (int i = (int)Var.ten;  i >= (int)Var.three ; i-- ) 
+            for (int i = Var.ten;  i >= Var.three ; i-- ) 
             {
             this.cboBaudrate.Items.Add(Var.BaudRateSelection[i].ToString());
             }
@@ -485,7 +485,7 @@ catch(Exception error)
 				if(SlotLocate >=0)
 				{
 					txtAddress.Minimum = 0;
-					txtAddress.Value = (Int32)0;
+					txtAddress.Value = 0;
 				}
                 txtAddress.Enabled = false;
 				if(gIO.module.ru87K)
@@ -552,7 +552,7 @@ catch(Exception error)
                 if (gIO.useProtocol == (int)protocols.MODBUS_ASCII )
                     this.cboProtocol.SelectedIndex = 2;
                 else
-                    this.cboProtocol.SelectedIndex = (int)gIO.useProtocol;
+                    this.cboProtocol.SelectedIndex = gIO.useProtocol;
             }
             protocolIndex = this.cboProtocol.SelectedIndex;
             if (gIO.useProtocol <= 0)
@@ -562,27 +562,27 @@ catch(Exception error)
                 lbChecksum.Text = lbChecksum.Text + " (INIT*)";
                 lbParity.Text = lbParity.Text + " (INIT*)";
             }
-            this.cboBaudrate.SelectedIndex = ((int) Var.ten - gIO.useBaudrate);
+            this.cboBaudrate.SelectedIndex = (Var.ten - gIO.useBaudrate);
             baudrateIndex = this.cboBaudrate.SelectedIndex;
-            this.cboChecksum.SelectedIndex = (int)gIO.useChecksum;
+            this.cboChecksum.SelectedIndex = gIO.useChecksum;
             checksumIndex = ( gIO.FF & 0x40 ) >> 6;
             if (gIO.useParity == (int)parity.NONE)
             {
                 if (gIO.useStopBit == 1)
-                    this.cboParity.SelectedIndex = (int)Var.none;
+                    this.cboParity.SelectedIndex = Var.none;
                 else
-                    this.cboParity.SelectedIndex = (int)Var.none2;
+                    this.cboParity.SelectedIndex = Var.none2;
             }
             else if (gIO.useParity == (int)parity.EVEN)
             {
-                this.cboParity.SelectedIndex = (int)Var.even ;
+                this.cboParity.SelectedIndex = Var.even ;
             }
             else if (gIO.useParity == (int)parity.ODD)
             {
-                this.cboParity.SelectedIndex = (int)Var.odd;
+                this.cboParity.SelectedIndex = Var.odd;
             }
             else
-                this.cboParity.SelectedIndex = (int)Var.none ;
+                this.cboParity.SelectedIndex = Var.none ;
             parityIndex = this.cboParity.SelectedIndex;
             if (gIO.module.ID.IndexOf("ZT-2005") >= 0)
             {
@@ -610,7 +610,7 @@ catch(Exception error)
             Int16 err = 0;
             Int16 err1 = 0;
             byte addr  = (Byte)txtAddress.Value ;
-            byte baud = (byte)((int)Var.ten - cboBaudrate.SelectedIndex );
+            byte baud = (byte)(Var.ten - cboBaudrate.SelectedIndex );
 
             if (needRFPower)
             {
@@ -766,7 +766,7 @@ catch(Exception error)
                         }
                         if (err != 0)
                         {
-                            err1 = (short)13;
+                            err1 = 13;
                             return err1;
                         }
                         if (dbg.cmdType == 11)//set temporary only.
@@ -1218,7 +1218,7 @@ catch(Exception error)
         private void SetFreqUpdate(byte t)
         {
             CmdDebug dbg = new CmdDebug("");
-            Int16 err = CFProtocol.SetFreqGateTime_CF(gIO, ref dbg, (Int16)t);
+            Int16 err = CFProtocol.SetFreqGateTime_CF(gIO, ref dbg, t);
         }
         public Int16 SetDelayTime(Int16 delayT)
         {
@@ -1269,7 +1269,7 @@ try
 {
             for (int i = 0; i < parentControls.Count; i++)
             {
-                Control ctrl = (Control)parentControls[i];
+                Control ctrl = parentControls[i];
                 if (ctrl is ComboBox)
                     continue;
                 else if (ctrl is TextBox)
@@ -1293,7 +1293,7 @@ try
                                 continue;
                             else if (ch is ListBox)
                                 continue;
-                            name = ((String)ch.Name).ToString();
+                            name = ch.Name;
                             text = ch.Text;
                             if (text != string.Empty && text !=null)
                             {
@@ -1307,7 +1307,7 @@ try
                 else if (ctrl is ListBox)
                     continue;
 
-                name = ((String)ctrl.Name).ToString();
+                name = ctrl.Name;
                 text = ctrl.Text;
                 if (text != string.Empty && text != null)
                 {
@@ -1335,7 +1335,7 @@ try
             {
                 for(int i=0;i<parentControls.Count;i++)
                 {
-                    Control ctrl = (Control)parentControls[i];
+                    Control ctrl = parentControls[i];
                     if (ctrl is ComboBox)
                         continue;
                     else if (ctrl is TabControl)
@@ -1456,7 +1456,7 @@ EventCenter.Raise(error.Message,"Exception at LoadUILanguage");
 
         private void cboProtocol_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (this.cboProtocol.SelectedIndex > (Int32)Var.one)
+            if (this.cboProtocol.SelectedIndex > Var.one)
                 gIO.wantSetProtocol = 3; //us is modbus ascii
             else
                 gIO.wantSetProtocol = (short)this.cboProtocol.SelectedIndex;
