@@ -600,7 +600,7 @@ catch(Exception error)
             bool ReLoad = false;
             bool baudflag = false;
             bool checksumFlag = false;
-            bool needrest = false;
+            bool needReset = false;
             bool protocolflag = false ;
             bool parityFlag = false;
             CmdDebug dbg = new CmdDebug("Update Module Config");
@@ -697,12 +697,10 @@ catch(Exception error)
             {
                 if (useProtocol == (byte)protocols.DCON)
                 {
-                    bool canflag = false;
                     if (gIO.isRemote)
                     {
-                        needrest = true;
-                        canflag = true;
-                        gIO.isINIT = canflag;
+                        needReset = true;
+                        gIO.isINIT = true;
                     }
                     if (gIO.module.support32BitDICounter)
                         Enable32BitDICnt();
@@ -711,12 +709,12 @@ catch(Exception error)
                     if (!(parityFlag || baudflag || checksumFlag))
                     {
                         dbg.cmdType = 11;
-                        needrest = true;
+                        needReset = true;
                     }
                     else
                     {
                         ReLoad = true;
-                        needrest = true;
+                        needReset = true;
                         dbg.cmdType = 1;    //for record log, type 1 is set type 11 is temporary set;
                     }
 
@@ -752,7 +750,7 @@ catch(Exception error)
                             }
                         }
                     }
-                    if (needrest)
+                    if (needReset)
                     {
                         if (gIO.module.ID.Substring(0, 1) == "Z" || gIO.module.ID.Substring(0, 3) == "tZT")
                         {
@@ -989,9 +987,9 @@ catch(Exception error)
                     }
                     if (baudflag || parityFlag || protocolflag)
                     {
-                        needrest = true;
+                        needReset = true;
                     }
-                    if (needrest)
+                    if (needReset)
                     {
                         dbg = new CmdDebug("SetCommunicationPara");
                         if (gIO.module.ID.Substring(0, 1) == "Z" || gIO.module.ID.Substring(0, 3) == "tZT")
