@@ -1483,7 +1483,7 @@ EventCenter.Raise(error.Message,"Exception at LoadUILanguage");
 
         private void cboParity_SelectedIndexChanged(object sender, EventArgs e)
         {
-            byte stopbit = 0, format = 0;
+            byte format = 0, config = 0;
             int tmpBaud = -1;
             int waitTime = -1;
             string cmd = string.Empty;
@@ -1512,28 +1512,28 @@ EventCenter.Raise(error.Message,"Exception at LoadUILanguage");
                 }
 
                 if (useStopBit == 2)
-                    stopbit = 0x01;
+                    format = 0x01;
                 else
                     switch (useParity)
                     {
                         case (byte)parity.NONE:
-                            stopbit = 0x0;
+                            format = 0x0;
                             break;
                         case (byte)parity.ODD:
-                            stopbit = 0x3;
+                            format = 0x3;
                             break;
                         case (byte)parity.EVEN:
-                            stopbit = 0x2;
+                            format = 0x2;
                             break;
                     }
 
                 tmpBaud = 10 - this.cboBaudrate.SelectedIndex;
-                format = (byte)(tmpBaud + (stopbit << 6));
+                config = (byte)(tmpBaud + (format << 6));
                 cmd = OffLineIO.GetCmd(gIO.slotLocate, "MODULE_CONFIG", ref waitTime);
                 if (waitTime != -1)
                 {
                     string tmpData = cmd.Substring(2, 8);
-                    tmpData = tmpData.Substring(0, 4) + format.ToString("X2") + tmpData.Substring(6, 2);
+                    tmpData = tmpData.Substring(0, 4) + config.ToString("X2") + tmpData.Substring(6, 2);
                     recv = OffLineIO.SetCmd(gIO, gIO.netAddress, gIO.slotLocate, ref waitTime, "25", "MODULE_CONFIG", tmpData);
                 }
             }
