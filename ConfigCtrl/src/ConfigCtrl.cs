@@ -235,7 +235,7 @@ namespace LANNOTRA
         public Int16 GetConfig(ref byte tt, ref byte ff)
         {
             Int16 err = 0;
-            Int16 dt = 0;
+            Int16 wdtEnable = 0;
             byte configV = 0;
             String err_buf = String.Empty;
 #region ENG
@@ -298,19 +298,18 @@ try
                 {
                     ffBit[i] = 0;
                 }
-                byte FastRev = 0;
+                byte fastMode = 0;
                 byte need50Hz = 0;
-                byte cbrr = 0; //engineer
-                byte slewRate = 0;
+                byte byteOrder = 0; //engineer
                 if ((gIO.module.aiCh > 0 && gIO.module.ID.IndexOf("LC") < 0 && gIO.module.ID.IndexOf("iSN") < 0 && gIO.module.ID.IndexOf("DL") < 0
                     && gIO.module.ID.IndexOf("PIR") < 0) && (gIO.module.ID.IndexOf("ZT-2005") < 0))
                 {
                     dbg = new CmdDebug("GetFilterFastMode");
-                    err = Protocol.GetModuleFF(gIO, ref dbg, ref FastRev, ref need50Hz);
+                    err = Protocol.GetModuleFF(gIO, ref dbg, ref fastMode, ref need50Hz);
                     if (err == 0)
                     {
                         ffBit[5] = need50Hz;
-                        ffBit[7] = FastRev;
+                        ffBit[7] = fastMode;
                     }
                 }
                 if (SupportModbusEngineer) //for 6K,87K Modbus Modbule..
@@ -324,10 +323,10 @@ try
                     else
                     {
                         dbg = new CmdDebug("GetModbusDataFormat");
-                        err = Protocol.GetModbusDataFormat(gIO, ref dbg, ref cbrr);
+                        err = Protocol.GetModbusDataFormat(gIO, ref dbg, ref byteOrder);
                         if (err == 0)
                         {
-                            if (cbrr == 0)//big endian
+                            if (byteOrder == 0)//big endian
                             { ffBit[0] = 0; ffBit[1] = 1; }
                             else //little endian
                             { ffBit[0] = 0; ffBit[1] = 0; }
@@ -341,13 +340,13 @@ try
                 }
                 if (gIO.module.ID == "7024" || gIO.module.ID == "7024R")
                 {
-                    byte pulseWidth = 0;
+                    byte slewRate = 0;
                     dbg = new CmdDebug("GetModuleSlewRate");
-                    err = Protocol.GetModuleSlewRate(gIO, ref dbg, ref pulseWidth);
+                    err = Protocol.GetModuleSlewRate(gIO, ref dbg, ref slewRate);
                     if (err == 0)
                     {
                         byte[] rate = new byte[4];
-                        Protocol.toBinary(pulseWidth, 4, rate);
+                        Protocol.toBinary(slewRate, 4, rate);
                         for (int i = 2; i < 6; i++)
                         {
                             ffBit[i] = rate[i - 2];
@@ -358,10 +357,10 @@ try
                 {
                     //read wdt here ffBit[4];
                     dbg = new CmdDebug("GetSoftwareWDT");
-                    err = AIProtocol.GetSoftWDT(gIO, ref dbg, ref dt);
+                    err = AIProtocol.GetSoftWDT(gIO, ref dbg, ref wdtEnable);
                     if (err == 0)
                     {
-                        ffBit[4] = (byte)dt;
+                        ffBit[4] = (byte)wdtEnable;
                     }
                 }
                 ff = 0;
@@ -883,13 +882,13 @@ catch(Exception error)
                     }
                     if (gIO.module.ID == "7024" || gIO.module.ID == "7024R")
                     {
-                        byte pulseWidth = 0;
+                        byte slewRate = 0;
                         for (int i = 2; i < 6; i++)
                         {
-                            pulseWidth = (byte)(pulseWidth + (byte)(ffBit[i] << (i - 2)));
+                            slewRate = (byte)(slewRate + (byte)(ffBit[i] << (i - 2)));
                         }
                         dbg = new CmdDebug("SetFilterFastMode");
-                        err = Protocol.SetModuleSlewRate(gIO, ref dbg, pulseWidth);
+                        err = Protocol.SetModuleSlewRate(gIO, ref dbg, slewRate);
                         if (err == 0)
                         {
                             ReLoad = false;
