@@ -685,7 +685,7 @@ catch(Exception error)
             if(protocolflag)
             {
                 if(this.cboProtocol.SelectedIndex == 2)
-                ct = 3;
+                ct = (byte)protocols.MODBUS_ASCII;
                 else
                 ct = (byte)cboProtocol.SelectedIndex;
             }
@@ -736,10 +736,10 @@ catch(Exception error)
                             {
                                 switch (gIO.useProtocol)
                                 {
-                                    case 0:
+                                    case (int)protocols.DCON:
                                         cboProtocol.SelectedIndex = 0;
                                         break;
-                                    case 1:
+                                    case (int)protocols.MODBUS_RTU:
                                         cboProtocol.SelectedIndex = 1;
                                         break;
                                     case (int)protocols.MODBUS_ASCII :
@@ -1454,7 +1454,7 @@ EventCenter.Raise(error.Message,"Exception at LoadUILanguage");
         private void cboProtocol_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (this.cboProtocol.SelectedIndex > Var.one)
-                gIO.wantSetProtocol = 3; //us is modbus ascii
+                gIO.wantSetProtocol = (short)protocols.MODBUS_ASCII;
             else
                 gIO.wantSetProtocol = (short)this.cboProtocol.SelectedIndex;
             if (gIO.isRemote == true)
@@ -1469,7 +1469,7 @@ EventCenter.Raise(error.Message,"Exception at LoadUILanguage");
 
             if (gIO.isRemote == true)
             {
-                int tmpBaud = 10 - this.cboBaudrate.SelectedIndex;
+                int tmpBaud = Var.ten - this.cboBaudrate.SelectedIndex;
                 cmd = OffLineIO.GetCmd(gIO.slotLocate, "MODULE_CONFIG", ref waitTime);
                 if (waitTime != -1)
                 {
@@ -1526,7 +1526,7 @@ EventCenter.Raise(error.Message,"Exception at LoadUILanguage");
                             break;
                     }
 
-                tmpBaud = 10 - this.cboBaudrate.SelectedIndex;
+                tmpBaud = Var.ten - this.cboBaudrate.SelectedIndex;
                 config = (byte)(tmpBaud + (format << 6));
                 cmd = OffLineIO.GetCmd(gIO.slotLocate, "MODULE_CONFIG", ref waitTime);
                 if (waitTime != -1)
