@@ -878,7 +878,7 @@ catch(Exception error)
                     }
                     if (gIO.module.ID.IndexOf("7080") >= 0)
                     {
-                        SetFreqUpdate(ffBit[2]);
+                        SetFreqGateTime(ffBit[2]);
                     }
                     if (gIO.module.ID == "7024" || gIO.module.ID == "7024R")
                     {
@@ -1212,10 +1212,10 @@ catch(Exception error)
             return false;
 
         }
-        private void SetFreqUpdate(byte t)
+        private void SetFreqGateTime(byte gateTime)
         {
             CmdDebug dbg = new CmdDebug("");
-            Int16 err = CFProtocol.SetFreqGateTime_CF(gIO, ref dbg, t);
+            Int16 err = CFProtocol.SetFreqGateTime_CF(gIO, ref dbg, gateTime);
         }
         public Int16 SetDelayTime(Int16 delayT)
         {
