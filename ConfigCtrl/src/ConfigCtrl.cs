@@ -604,7 +604,7 @@ catch(Exception error)
             bool parityFlag = false;
             CmdDebug dbg = new CmdDebug("Update Module Config");
             byte format = 0;
-            byte loc = 0;
+            byte ff = 0;
             byte ct  = 0;
             Int16 err = 0;
             Int16 err1 = 0;
@@ -621,11 +621,11 @@ catch(Exception error)
                         ReLoad = true;
                 }
             }
-            loc = 0;
+            ff = 0;
             SetFFBit(6, (byte)this.cboChecksum.SelectedIndex);
             for (int i = 0; i < 8; i++)
             {
-                loc = (byte)(loc + (ffBit[i] << i));
+                ff = (byte)(ff + (ffBit[i] << i));
             }
             //step 1: to see which config needed set
             if ((this.cboBaudrate.SelectedIndex != this.baudrateIndex))
@@ -754,12 +754,12 @@ catch(Exception error)
                         if (gIO.module.ID.Substring(0, 1) == "Z" || gIO.module.ID.Substring(0, 3) == "tZT")
                         {
                             baud = 10;
-                            err = Protocol.SetModuleConfig(gIO, ref dbg, addr, tt, (byte)(baud + (format << 6)), loc);
+                            err = Protocol.SetModuleConfig(gIO, ref dbg, addr, tt, (byte)(baud + (format << 6)), ff);
                             ReLoad = true;
                         }
                         else
                         {
-                            err = Protocol.SetModuleConfig(gIO, ref dbg, addr, tt, (byte)(baud + (format << 6)), loc);
+                            err = Protocol.SetModuleConfig(gIO, ref dbg, addr, tt, (byte)(baud + (format << 6)), ff);
                         }
                         if (err != 0)
                         {
@@ -805,7 +805,7 @@ catch(Exception error)
                                     }
                                 }
                                 gIO.TT = tt;
-                                gIO.FF = loc;
+                                gIO.FF = ff;
                             }
                         }
                         else
@@ -835,7 +835,7 @@ catch(Exception error)
                         return err1;
                     }
                     else
-                        GetConfig(ref tt, ref loc);
+                        GetConfig(ref tt, ref ff);
                 }
                 else
                 {
@@ -1022,7 +1022,7 @@ catch(Exception error)
                 {
                     //get config for used, otherwise crash if init as 9816 but set to 7016 by
                     //UI, becae re-init before crashed.
-                    GetConfig(ref tt, ref loc);
+                    GetConfig(ref tt, ref ff);
                     err1 = 0;
                     return err1;
                 }
@@ -1429,10 +1429,10 @@ EventCenter.Raise(error.Message,"Exception at LoadUILanguage");
             if (index < 8)
                 ffBit[index] = Val;
 
-            byte loc = 0;
+            byte ff = 0;
             for (int i = 0; i < 8; i++)
             {
-                loc = (byte)(loc + (ffBit[i] << i));
+                ff = (byte)(ff + (ffBit[i] << i));
             }
 
             int waitTime = -1;
@@ -1445,7 +1445,7 @@ EventCenter.Raise(error.Message,"Exception at LoadUILanguage");
                 if (waitTime != -1)
                 {
                     string tmpBit = cmd.Substring(2, 8);
-                    tmpBit = tmpBit.Substring(0, 6) + loc.ToString("X2");
+                    tmpBit = tmpBit.Substring(0, 6) + ff.ToString("X2");
                     recv = OffLineIO.SetCmd(gIO, gIO.netAddress, gIO.slotLocate, ref waitTime, "25", "MODULE_CONFIG", tmpBit);
                 }
             }
