@@ -605,7 +605,7 @@ catch(Exception error)
             CmdDebug dbg = new CmdDebug("Update Module Config");
             byte format = 0;
             byte ff = 0;
-            byte ct  = 0;
+            byte protocol  = 0;
             Int16 err = 0;
             Int16 err1 = 0;
             byte addr  = (Byte)txtAddress.Value ;
@@ -685,12 +685,12 @@ catch(Exception error)
             if(protocolflag)
             {
                 if(this.cboProtocol.SelectedIndex == 2)
-                ct = (byte)protocols.MODBUS_ASCII;
+                protocol = (byte)protocols.MODBUS_ASCII;
                 else
-                ct = (byte)cboProtocol.SelectedIndex;
+                protocol = (byte)cboProtocol.SelectedIndex;
             }
             else
-                ct = (byte)cboProtocol.SelectedIndex ;
+                protocol = (byte)cboProtocol.SelectedIndex ;
             //end to see which config needed set
             try
             {
@@ -721,13 +721,13 @@ catch(Exception error)
                     {
                         if (gIO.isRemote)
                         {
-                            gIO.wantSetProtocol = ct;
+                            gIO.wantSetProtocol = protocol;
                         }
                         else
                         {
                             dbg = new CmdDebug("SetModuleProtocol");
                             dbg.cmdType = 1;
-                            err = Protocol.SetModuleProtocol(gIO, ref dbg, ct);
+                            err = Protocol.SetModuleProtocol(gIO, ref dbg, protocol);
                             if (err == 0)
                             {
                                 ReLoad = true;
@@ -998,7 +998,7 @@ catch(Exception error)
                         gIO.useTimeout = 1000;
                         System.Threading.Thread.Sleep(2000);
                         gIO.retry = 2;
-                        err = Protocol.SetCommunicationPara(gIO, ref dbg, baud, format, ct);
+                        err = Protocol.SetCommunicationPara(gIO, ref dbg, baud, format, protocol);
                         if (err == 0)
                         {
                             ReLoad = true;
