@@ -515,9 +515,9 @@ catch(Exception error)
             }
             else
                 this.ckZTSoftware.Visible = false;
-            string ID = gIO.module.ID.Substring(0, 3);
-            if (ID == "841" || ID == "881" || ID == "8KE"
-              || ID == "843" || ID == "883" || ID == "iP-")
+            string idPrefix = gIO.module.ID.Substring(0, 3);
+            if (idPrefix == "841" || idPrefix == "881" || idPrefix == "8KE"
+              || idPrefix == "843" || idPrefix == "883" || idPrefix == "iP-")
             {
                 this.lbDelayTime.Visible = false;
                 this.txtDelayTime.Visible = false;
