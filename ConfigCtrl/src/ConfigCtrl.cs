@@ -1258,8 +1258,8 @@ catch(Exception error)
         {
             string name = String.Empty;
             string text = String.Empty;
-            ArrayList name1 = new ArrayList();
-            ArrayList text1 = new ArrayList();
+            ArrayList names = new ArrayList();
+            ArrayList texts = new ArrayList();
             string err_buf = String.Empty;
 #region ENG
 try
@@ -1278,8 +1278,8 @@ try
                     {
                         name = tabCtrl.TabPages[j].Name;
                         text = tabCtrl.TabPages[j].Text;
-                        name1.Add(name);
-                        text1.Add(text);
+                        names.Add(name);
+                        texts.Add(text);
                         foreach (Control ch in tabCtrl.TabPages[j].Controls)
                         {
                             if (ch is ComboBox)
@@ -1294,8 +1294,8 @@ try
                             text = ch.Text;
                             if (text != string.Empty && text !=null)
                             {
-                                name1.Add(name);
-                                text1.Add(text);
+                                names.Add(name);
+                                texts.Add(text);
                             }
                         }
                     }
@@ -1308,11 +1308,11 @@ try
                 text = ctrl.Text;
                 if (text != string.Empty && text != null)
                 {
-                    name1.Add(name);
-                    text1.Add(text);
+                    names.Add(name);
+                    texts.Add(text);
                 }
             }
-            Document.SaveUILanguage(gIO.module.ID, "English", name1, text1, false);
+            Document.SaveUILanguage(gIO.module.ID, "English", names, texts, false);
 }
 catch(Exception error)
 {
@@ -1322,13 +1322,13 @@ EventCenter.Raise(error.Message,"Exception at SaveUILanguage");
         }
         public void LoadUILanguage(Control.ControlCollection parentControls)
         {
-            ArrayList name1 = new ArrayList();
-            ArrayList text1 = new ArrayList();
+            ArrayList names = new ArrayList();
+            ArrayList texts = new ArrayList();
             string err_buf = String.Empty;
 #region ENG
 try
 {
-            if (Document.LoadLanguage(gIO.module.ID, Utility.UseLanguage, ref name1, ref text1))
+            if (Document.LoadLanguage(gIO.module.ID, Utility.UseLanguage, ref names, ref texts))
             {
                 for(int i=0;i<parentControls.Count;i++)
                 {
@@ -1340,11 +1340,11 @@ try
                         TabControl tabCtrl = (TabControl)ctrl;
                         for (int j = 0; j < tabCtrl.TabPages.Count; j++)
                         {
-                            for (int k = 0; k < name1.Count; k++)
+                            for (int k = 0; k < names.Count; k++)
                             {
-                                if (tabCtrl.TabPages[j].Name == (string)name1[k])
+                                if (tabCtrl.TabPages[j].Name == (string)names[k])
                                 {
-                                    tabCtrl.TabPages[j].Text = (string)text1[k];
+                                    tabCtrl.TabPages[j].Text = (string)texts[k];
                                     break;
                                 }
                             }
@@ -1358,11 +1358,11 @@ try
                                     continue;
                                 else if (ch is ListBox)
                                     continue;
-                                for (int k = 0; k < name1.Count; k++)
+                                for (int k = 0; k < names.Count; k++)
                                 {
-                                    if (ch.Name == (string)name1[k])
+                                    if (ch.Name == (string)names[k])
                                     {
-                                        ch.Text = (string)text1[k];
+                                        ch.Text = (string)texts[k];
                                         break;
                                     }
                                 }
@@ -1373,11 +1373,11 @@ try
                     else if (ctrl is ListBox)
                         continue;
 
-                    for (int k = 0; k < name1.Count; k++)
+                    for (int k = 0; k < names.Count; k++)
                     {
-                        if (ctrl.Name == (string)name1[k])
+                        if (ctrl.Name == (string)names[k])
                         {
-                            ctrl.Text = (string)text1[k];
+                            ctrl.Text = (string)texts[k];
                             break;
                         }
                     }
