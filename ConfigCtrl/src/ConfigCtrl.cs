@@ -792,11 +792,11 @@ catch(Exception error)
                                     {
                                         ReLoad = true;
                                     }
-                                    string dmName = string.Empty;
-                                    err1 = Protocol.GetModuleName(gIO, ref dmName);
+                                    string moduleName = string.Empty;
+                                    err1 = Protocol.GetModuleName(gIO, ref moduleName);
                                     if (err1 == 0)
                                     {
-                                        gIO.module.ID = dmName;
+                                        gIO.module.ID = moduleName;
                                         ReLoad = false;
                                     }
                                     else
