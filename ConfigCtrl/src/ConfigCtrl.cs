@@ -1568,8 +1568,7 @@ EventCenter.Raise(error.Message,"Exception at LoadUILanguage");
 
         private void txtPANID_ValueChanged(object sender, EventArgs e)
         {
-            int PANID = Convert.ToInt32(txtPANID.Value);
-            lbPanHex.Text = "[" + PANID.ToString("X4") + "h]";
+            lbPanHex.Text = "[" + Convert.ToInt32(txtPANID.Value).ToString("X4") + "h]";
         }
 
         private void ConfigCtrl_Click(object sender, EventArgs e)
