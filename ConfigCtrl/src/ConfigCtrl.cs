@@ -112,7 +112,7 @@ namespace LANNOTRA
             }
             if (gIO.module.ID.Substring(0, 2) == "ZT")
             {
-                if ((gIO.module.aiCh > 0 || gIO.module.aoCh > 0) && Utility.ToFirmware(gIO.module.Firmware) >= (uint)0xA200)
+                if ((gIO.module.aiCh > 0 || gIO.module.aoCh > 0) && Utility.ToFirmware(gIO.module.Firmware) >= 0xA200)
                 {
                     this.needRFPower = true;
                     this.lbRFPower.Visible = true;
@@ -235,7 +235,7 @@ namespace LANNOTRA
         public Int16 GetConfig(ref byte tt, ref byte ff)
         {
             Int16 err = 0;
-            Int16 dt = 0;
+            Int16 wdtEnable = 0;
             byte configV = 0;
             String err_buf = String.Empty;
 #region ENG
@@ -269,7 +269,7 @@ try
                     useTypeCode = tt;
                     useBaudrate = (byte)(configV & 0x3f);
                     pt = (byte)((configV & 0xC0) >> 6);
-                    Protocol.toBinary((UInt32)ff, 8, ffBit);
+                    Protocol.toBinary(ff, 8, ffBit);
                     useFF = ff;
                     if (gIO.module.ID.IndexOf("LC") >= 0 || gIO.module.ID.IndexOf("DL") >= 0
                         || gIO.module.ID.IndexOf("SC") >= 0 || gIO.module.ID.IndexOf("iSN") >= 0)
@@ -298,19 +298,18 @@ try
                 {
                     ffBit[i] = 0;
                 }
-                byte FastRev = 0;
+                byte fastMode = 0;
                 byte need50Hz = 0;
-                byte cbrr = 0; //engineer
-                byte slewRate = 0;
+                byte byteOrder = 0; //engineer
                 if ((gIO.module.aiCh > 0 && gIO.module.ID.IndexOf("LC") < 0 && gIO.module.ID.IndexOf("iSN") < 0 && gIO.module.ID.IndexOf("DL") < 0
                     && gIO.module.ID.IndexOf("PIR") < 0) && (gIO.module.ID.IndexOf("ZT-2005") < 0))
                 {
                     dbg = new CmdDebug("GetFilterFastMode");
-                    err = Protocol.GetModuleFF(gIO, ref dbg, ref FastRev, ref need50Hz);
+                    err = Protocol.GetModuleFF(gIO, ref dbg, ref fastMode, ref need50Hz);
                     if (err == 0)
                     {
                         ffBit[5] = need50Hz;
-                        ffBit[7] = FastRev;
+                        ffBit[7] = fastMode;
                     }
                 }
                 if (SupportModbusEngineer) //for 6K,87K Modbus Modbule..
@@ -324,10 +323,10 @@ try
                     else
                     {
                         dbg = new CmdDebug("GetModbusDataFormat");
-                        err = Protocol.GetModbusDataFormat(gIO, ref dbg, ref cbrr);
+                        err = Protocol.GetModbusDataFormat(gIO, ref dbg, ref byteOrder);
                         if (err == 0)
                         {
-                            if (cbrr == 0)//big endian
+                            if (byteOrder == 0)//big endian
                             { ffBit[0] = 0; ffBit[1] = 1; }
                             else //little endian
                             { ffBit[0] = 0; ffBit[1] = 0; }
@@ -341,16 +340,16 @@ try
                 }
                 if (gIO.module.ID == "7024" || gIO.module.ID == "7024R")
                 {
-                    byte pulseWidth = 0;
+                    byte slewRate = 0;
                     dbg = new CmdDebug("GetModuleSlewRate");
-                    err = Protocol.GetModuleSlewRate(gIO, ref dbg, ref pulseWidth);
+                    err = Protocol.GetModuleSlewRate(gIO, ref dbg, ref slewRate);
                     if (err == 0)
                     {
                         byte[] rate = new byte[4];
-                        Protocol.toBinary((UInt32)pulseWidth, 4, rate);
+                        Protocol.toBinary(slewRate, 4, rate);
                         for (int i = 2; i < 6; i++)
                         {
-                            ffBit[i] = (byte)(rate[i - 2]);
+                            ffBit[i] = rate[i - 2];
                         }
                     }
                 }
@@ -358,10 +357,10 @@ try
                 {
                     //read wdt here ffBit[4];
                     dbg = new CmdDebug("GetSoftwareWDT");
-                    err = AIProtocol.GetSoftWDT(gIO, ref dbg, ref dt);
+                    err = AIProtocol.GetSoftWDT(gIO, ref dbg, ref wdtEnable);
                     if (err == 0)
                     {
-                        ffBit[4] = (byte)dt;
+                        ffBit[4] = (byte)wdtEnable;
                     }
                 }
                 ff = 0;
@@ -459,7 +458,7 @@ catch(Exception error)
                 this.cboParity.Enabled = false;
             }
 
-            for (int i = (int)Var.ten;  i >= (int)Var.three ; i-- ) 
+            for (int i = Var.ten;  i >= Var.three ; i-- ) 
             {
             this.cboBaudrate.Items.Add(Var.BaudRateSelection[i].ToString());
             }
@@ -485,7 +484,7 @@ catch(Exception error)
 				if(SlotLocate >=0)
 				{
 					txtAddress.Minimum = 0;
-					txtAddress.Value = (Int32)0;
+					txtAddress.Value = 0;
 				}
                 txtAddress.Enabled = false;
 				if(gIO.module.ru87K)
@@ -516,9 +515,9 @@ catch(Exception error)
             }
             else
                 this.ckZTSoftware.Visible = false;
-            string ID = gIO.module.ID.Substring(0, 3);
-            if (ID == "841" || ID == "881" || ID == "8KE"
-              || ID == "843" || ID == "883" || ID == "iP-")
+            string idPrefix = gIO.module.ID.Substring(0, 3);
+            if (idPrefix == "841" || idPrefix == "881" || idPrefix == "8KE"
+              || idPrefix == "843" || idPrefix == "883" || idPrefix == "iP-")
             {
                 this.lbDelayTime.Visible = false;
                 this.txtDelayTime.Visible = false;
@@ -552,7 +551,7 @@ catch(Exception error)
                 if (gIO.useProtocol == (int)protocols.MODBUS_ASCII )
                     this.cboProtocol.SelectedIndex = 2;
                 else
-                    this.cboProtocol.SelectedIndex = (int)gIO.useProtocol;
+                    this.cboProtocol.SelectedIndex = gIO.useProtocol;
             }
             protocolIndex = this.cboProtocol.SelectedIndex;
             if (gIO.useProtocol <= 0)
@@ -562,27 +561,27 @@ catch(Exception error)
                 lbChecksum.Text = lbChecksum.Text + " (INIT*)";
                 lbParity.Text = lbParity.Text + " (INIT*)";
             }
-            this.cboBaudrate.SelectedIndex = ((int) Var.ten - gIO.useBaudrate);
+            this.cboBaudrate.SelectedIndex = (Var.ten - gIO.useBaudrate);
             baudrateIndex = this.cboBaudrate.SelectedIndex;
-            this.cboChecksum.SelectedIndex = (int)gIO.useChecksum;
+            this.cboChecksum.SelectedIndex = gIO.useChecksum;
             checksumIndex = ( gIO.FF & 0x40 ) >> 6;
             if (gIO.useParity == (int)parity.NONE)
             {
                 if (gIO.useStopBit == 1)
-                    this.cboParity.SelectedIndex = (int)Var.none;
+                    this.cboParity.SelectedIndex = Var.none;
                 else
-                    this.cboParity.SelectedIndex = (int)Var.none2;
+                    this.cboParity.SelectedIndex = Var.none2;
             }
             else if (gIO.useParity == (int)parity.EVEN)
             {
-                this.cboParity.SelectedIndex = (int)Var.even ;
+                this.cboParity.SelectedIndex = Var.even ;
             }
             else if (gIO.useParity == (int)parity.ODD)
             {
-                this.cboParity.SelectedIndex = (int)Var.odd;
+                this.cboParity.SelectedIndex = Var.odd;
             }
             else
-                this.cboParity.SelectedIndex = (int)Var.none ;
+                this.cboParity.SelectedIndex = Var.none ;
             parityIndex = this.cboParity.SelectedIndex;
             if (gIO.module.ID.IndexOf("ZT-2005") >= 0)
             {
@@ -600,17 +599,17 @@ catch(Exception error)
             bool ReLoad = false;
             bool baudflag = false;
             bool checksumFlag = false;
-            bool needrest = false;
+            bool needReset = false;
             bool protocolflag = false ;
             bool parityFlag = false;
             CmdDebug dbg = new CmdDebug("Update Module Config");
             byte format = 0;
-            byte loc = 0;
-            byte ct  = 0;
+            byte ff = 0;
+            byte protocol  = 0;
             Int16 err = 0;
             Int16 err1 = 0;
             byte addr  = (Byte)txtAddress.Value ;
-            byte baud = (byte)((int)Var.ten - cboBaudrate.SelectedIndex );
+            byte baud = (byte)(Var.ten - cboBaudrate.SelectedIndex );
 
             if (needRFPower)
             {
@@ -622,11 +621,11 @@ catch(Exception error)
                         ReLoad = true;
                 }
             }
-            loc = 0;
+            ff = 0;
             SetFFBit(6, (byte)this.cboChecksum.SelectedIndex);
             for (int i = 0; i < 8; i++)
             {
-                loc = (byte)(loc + (ffBit[i] << i));
+                ff = (byte)(ff + (ffBit[i] << i));
             }
             //step 1: to see which config needed set
             if ((this.cboBaudrate.SelectedIndex != this.baudrateIndex))
@@ -686,23 +685,21 @@ catch(Exception error)
             if(protocolflag)
             {
                 if(this.cboProtocol.SelectedIndex == 2)
-                ct = 3;
+                protocol = (byte)protocols.MODBUS_ASCII;
                 else
-                ct = (byte)cboProtocol.SelectedIndex;
+                protocol = (byte)cboProtocol.SelectedIndex;
             }
             else
-                ct = (byte)cboProtocol.SelectedIndex ;
+                protocol = (byte)cboProtocol.SelectedIndex ;
             //end to see which config needed set
             try
             {
                 if (useProtocol == (byte)protocols.DCON)
                 {
-                    bool canflag = false;
                     if (gIO.isRemote)
                     {
-                        needrest = true;
-                        canflag = true;
-                        gIO.isINIT = canflag;
+                        needReset = true;
+                        gIO.isINIT = true;
                     }
                     if (gIO.module.support32BitDICounter)
                         Enable32BitDICnt();
@@ -711,12 +708,12 @@ catch(Exception error)
                     if (!(parityFlag || baudflag || checksumFlag))
                     {
                         dbg.cmdType = 11;
-                        needrest = true;
+                        needReset = true;
                     }
                     else
                     {
                         ReLoad = true;
-                        needrest = true;
+                        needReset = true;
                         dbg.cmdType = 1;    //for record log, type 1 is set type 11 is temporary set;
                     }
 
@@ -724,13 +721,13 @@ catch(Exception error)
                     {
                         if (gIO.isRemote)
                         {
-                            gIO.wantSetProtocol = ct;
+                            gIO.wantSetProtocol = protocol;
                         }
                         else
                         {
                             dbg = new CmdDebug("SetModuleProtocol");
                             dbg.cmdType = 1;
-                            err = Protocol.SetModuleProtocol(gIO, ref dbg, ct);
+                            err = Protocol.SetModuleProtocol(gIO, ref dbg, protocol);
                             if (err == 0)
                             {
                                 ReLoad = true;
@@ -739,10 +736,10 @@ catch(Exception error)
                             {
                                 switch (gIO.useProtocol)
                                 {
-                                    case 0:
+                                    case (int)protocols.DCON:
                                         cboProtocol.SelectedIndex = 0;
                                         break;
-                                    case 1:
+                                    case (int)protocols.MODBUS_RTU:
                                         cboProtocol.SelectedIndex = 1;
                                         break;
                                     case (int)protocols.MODBUS_ASCII :
@@ -752,21 +749,21 @@ catch(Exception error)
                             }
                         }
                     }
-                    if (needrest)
+                    if (needReset)
                     {
                         if (gIO.module.ID.Substring(0, 1) == "Z" || gIO.module.ID.Substring(0, 3) == "tZT")
                         {
                             baud = 10;
-                            err = Protocol.SetModuleConfig(gIO, ref dbg, addr, tt, (byte)(baud + (format << 6)), loc);
+                            err = Protocol.SetModuleConfig(gIO, ref dbg, addr, tt, (byte)(baud + (format << 6)), ff);
                             ReLoad = true;
                         }
                         else
                         {
-                            err = Protocol.SetModuleConfig(gIO, ref dbg, addr, tt, (byte)(baud + (format << 6)), loc);
+                            err = Protocol.SetModuleConfig(gIO, ref dbg, addr, tt, (byte)(baud + (format << 6)), ff);
                         }
                         if (err != 0)
                         {
-                            err1 = (short)13;
+                            err1 = 13;
                             return err1;
                         }
                         if (dbg.cmdType == 11)//set temporary only.
@@ -795,11 +792,11 @@ catch(Exception error)
                                     {
                                         ReLoad = true;
                                     }
-                                    string dmName = string.Empty;
-                                    err1 = Protocol.GetModuleName(gIO, ref dmName);
+                                    string moduleName = string.Empty;
+                                    err1 = Protocol.GetModuleName(gIO, ref moduleName);
                                     if (err1 == 0)
                                     {
-                                        gIO.module.ID = dmName;
+                                        gIO.module.ID = moduleName;
                                         ReLoad = false;
                                     }
                                     else
@@ -808,7 +805,7 @@ catch(Exception error)
                                     }
                                 }
                                 gIO.TT = tt;
-                                gIO.FF = loc;
+                                gIO.FF = ff;
                             }
                         }
                         else
@@ -838,7 +835,7 @@ catch(Exception error)
                         return err1;
                     }
                     else
-                        GetConfig(ref tt, ref loc);
+                        GetConfig(ref tt, ref ff);
                 }
                 else
                 {
@@ -881,17 +878,17 @@ catch(Exception error)
                     }
                     if (gIO.module.ID.IndexOf("7080") >= 0)
                     {
-                        SetFreqUpdate(ffBit[2]);
+                        SetFreqGateTime(ffBit[2]);
                     }
                     if (gIO.module.ID == "7024" || gIO.module.ID == "7024R")
                     {
-                        byte pulseWidth = 0;
+                        byte slewRate = 0;
                         for (int i = 2; i < 6; i++)
                         {
-                            pulseWidth = (byte)(pulseWidth + (byte)(ffBit[i] << (i - 2)));
+                            slewRate = (byte)(slewRate + (byte)(ffBit[i] << (i - 2)));
                         }
                         dbg = new CmdDebug("SetFilterFastMode");
-                        err = Protocol.SetModuleSlewRate(gIO, ref dbg, pulseWidth);
+                        err = Protocol.SetModuleSlewRate(gIO, ref dbg, slewRate);
                         if (err == 0)
                         {
                             ReLoad = false;
@@ -989,9 +986,9 @@ catch(Exception error)
                     }
                     if (baudflag || parityFlag || protocolflag)
                     {
-                        needrest = true;
+                        needReset = true;
                     }
-                    if (needrest)
+                    if (needReset)
                     {
                         dbg = new CmdDebug("SetCommunicationPara");
                         if (gIO.module.ID.Substring(0, 1) == "Z" || gIO.module.ID.Substring(0, 3) == "tZT")
@@ -1001,7 +998,7 @@ catch(Exception error)
                         gIO.useTimeout = 1000;
                         System.Threading.Thread.Sleep(2000);
                         gIO.retry = 2;
-                        err = Protocol.SetCommunicationPara(gIO, ref dbg, baud, format, ct);
+                        err = Protocol.SetCommunicationPara(gIO, ref dbg, baud, format, protocol);
                         if (err == 0)
                         {
                             ReLoad = true;
@@ -1025,7 +1022,7 @@ catch(Exception error)
                 {
                     //get config for used, otherwise crash if init as 9816 but set to 7016 by
                     //UI, becae re-init before crashed.
-                    GetConfig(ref tt, ref loc);
+                    GetConfig(ref tt, ref ff);
                     err1 = 0;
                     return err1;
                 }
@@ -1215,10 +1212,10 @@ catch(Exception error)
             return false;
 
         }
-        private void SetFreqUpdate(byte t)
+        private void SetFreqGateTime(byte gateTime)
         {
             CmdDebug dbg = new CmdDebug("");
-            Int16 err = CFProtocol.SetFreqGateTime_CF(gIO, ref dbg, (Int16)t);
+            Int16 err = CFProtocol.SetFreqGateTime_CF(gIO, ref dbg, gateTime);
         }
         public Int16 SetDelayTime(Int16 delayT)
         {
@@ -1261,15 +1258,15 @@ catch(Exception error)
         {
             string name = String.Empty;
             string text = String.Empty;
-            ArrayList name1 = new ArrayList();
-            ArrayList text1 = new ArrayList();
+            ArrayList names = new ArrayList();
+            ArrayList texts = new ArrayList();
             string err_buf = String.Empty;
 #region ENG
 try
 {
             for (int i = 0; i < parentControls.Count; i++)
             {
-                Control ctrl = (Control)parentControls[i];
+                Control ctrl = parentControls[i];
                 if (ctrl is ComboBox)
                     continue;
                 else if (ctrl is TextBox)
@@ -1281,8 +1278,8 @@ try
                     {
                         name = tabCtrl.TabPages[j].Name;
                         text = tabCtrl.TabPages[j].Text;
-                        name1.Add(name);
-                        text1.Add(text);
+                        names.Add(name);
+                        texts.Add(text);
                         foreach (Control ch in tabCtrl.TabPages[j].Controls)
                         {
                             if (ch is ComboBox)
@@ -1293,12 +1290,12 @@ try
                                 continue;
                             else if (ch is ListBox)
                                 continue;
-                            name = ((String)ch.Name).ToString();
+                            name = ch.Name;
                             text = ch.Text;
                             if (text != string.Empty && text !=null)
                             {
-                                name1.Add(name);
-                                text1.Add(text);
+                                names.Add(name);
+                                texts.Add(text);
                             }
                         }
                     }
@@ -1307,15 +1304,15 @@ try
                 else if (ctrl is ListBox)
                     continue;
 
-                name = ((String)ctrl.Name).ToString();
+                name = ctrl.Name;
                 text = ctrl.Text;
                 if (text != string.Empty && text != null)
                 {
-                    name1.Add(name);
-                    text1.Add(text);
+                    names.Add(name);
+                    texts.Add(text);
                 }
             }
-            Document.SaveUILanguage(gIO.module.ID, "English", name1, text1, false);
+            Document.SaveUILanguage(gIO.module.ID, "English", names, texts, false);
 }
 catch(Exception error)
 {
@@ -1325,17 +1322,17 @@ EventCenter.Raise(error.Message,"Exception at SaveUILanguage");
         }
         public void LoadUILanguage(Control.ControlCollection parentControls)
         {
-            ArrayList name1 = new ArrayList();
-            ArrayList text1 = new ArrayList();
+            ArrayList names = new ArrayList();
+            ArrayList texts = new ArrayList();
             string err_buf = String.Empty;
 #region ENG
 try
 {
-            if (Document.LoadLanguage(gIO.module.ID, Utility.UseLanguage, ref name1, ref text1))
+            if (Document.LoadLanguage(gIO.module.ID, Utility.UseLanguage, ref names, ref texts))
             {
                 for(int i=0;i<parentControls.Count;i++)
                 {
-                    Control ctrl = (Control)parentControls[i];
+                    Control ctrl = parentControls[i];
                     if (ctrl is ComboBox)
                         continue;
                     else if (ctrl is TabControl)
@@ -1343,11 +1340,11 @@ try
                         TabControl tabCtrl = (TabControl)ctrl;
                         for (int j = 0; j < tabCtrl.TabPages.Count; j++)
                         {
-                            for (int k = 0; k < name1.Count; k++)
+                            for (int k = 0; k < names.Count; k++)
                             {
-                                if (tabCtrl.TabPages[j].Name == (string)name1[k])
+                                if (tabCtrl.TabPages[j].Name == (string)names[k])
                                 {
-                                    tabCtrl.TabPages[j].Text = (string)text1[k];
+                                    tabCtrl.TabPages[j].Text = (string)texts[k];
                                     break;
                                 }
                             }
@@ -1361,11 +1358,11 @@ try
                                     continue;
                                 else if (ch is ListBox)
                                     continue;
-                                for (int k = 0; k < name1.Count; k++)
+                                for (int k = 0; k < names.Count; k++)
                                 {
-                                    if (ch.Name == (string)name1[k])
+                                    if (ch.Name == (string)names[k])
                                     {
-                                        ch.Text = (string)text1[k];
+                                        ch.Text = (string)texts[k];
                                         break;
                                     }
                                 }
@@ -1376,11 +1373,11 @@ try
                     else if (ctrl is ListBox)
                         continue;
 
-                    for (int k = 0; k < name1.Count; k++)
+                    for (int k = 0; k < names.Count; k++)
                     {
-                        if (ctrl.Name == (string)name1[k])
+                        if (ctrl.Name == (string)names[k])
                         {
-                            ctrl.Text = (string)text1[k];
+                            ctrl.Text = (string)texts[k];
                             break;
                         }
                     }
@@ -1432,10 +1429,10 @@ EventCenter.Raise(error.Message,"Exception at LoadUILanguage");
             if (index < 8)
                 ffBit[index] = Val;
 
-            byte loc = 0;
+            byte ff = 0;
             for (int i = 0; i < 8; i++)
             {
-                loc = (byte)(loc + (ffBit[i] << i));
+                ff = (byte)(ff + (ffBit[i] << i));
             }
 
             int waitTime = -1;
@@ -1448,7 +1445,7 @@ EventCenter.Raise(error.Message,"Exception at LoadUILanguage");
                 if (waitTime != -1)
                 {
                     string tmpBit = cmd.Substring(2, 8);
-                    tmpBit = tmpBit.Substring(0, 6) + loc.ToString("X2");
+                    tmpBit = tmpBit.Substring(0, 6) + ff.ToString("X2");
                     recv = OffLineIO.SetCmd(gIO, gIO.netAddress, gIO.slotLocate, ref waitTime, "25", "MODULE_CONFIG", tmpBit);
                 }
             }
@@ -1456,8 +1453,8 @@ EventCenter.Raise(error.Message,"Exception at LoadUILanguage");
 
         private void cboProtocol_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (this.cboProtocol.SelectedIndex > (Int32)Var.one)
-                gIO.wantSetProtocol = 3; //us is modbus ascii
+            if (this.cboProtocol.SelectedIndex > Var.one)
+                gIO.wantSetProtocol = (short)protocols.MODBUS_ASCII;
             else
                 gIO.wantSetProtocol = (short)this.cboProtocol.SelectedIndex;
             if (gIO.isRemote == true)
@@ -1472,7 +1469,7 @@ EventCenter.Raise(error.Message,"Exception at LoadUILanguage");
 
             if (gIO.isRemote == true)
             {
-                int tmpBaud = 10 - this.cboBaudrate.SelectedIndex;
+                int tmpBaud = Var.ten - this.cboBaudrate.SelectedIndex;
                 cmd = OffLineIO.GetCmd(gIO.slotLocate, "MODULE_CONFIG", ref waitTime);
                 if (waitTime != -1)
                 {
@@ -1485,7 +1482,7 @@ EventCenter.Raise(error.Message,"Exception at LoadUILanguage");
 
         private void cboParity_SelectedIndexChanged(object sender, EventArgs e)
         {
-            byte stopbit = 0, format = 0;
+            byte format = 0, config = 0;
             int tmpBaud = -1;
             int waitTime = -1;
             string cmd = string.Empty;
@@ -1514,28 +1511,28 @@ EventCenter.Raise(error.Message,"Exception at LoadUILanguage");
                 }
 
                 if (useStopBit == 2)
-                    stopbit = 0x01;
+                    format = 0x01;
                 else
                     switch (useParity)
                     {
                         case (byte)parity.NONE:
-                            stopbit = 0x0;
+                            format = 0x0;
                             break;
                         case (byte)parity.ODD:
-                            stopbit = 0x3;
+                            format = 0x3;
                             break;
                         case (byte)parity.EVEN:
-                            stopbit = 0x2;
+                            format = 0x2;
                             break;
                     }
 
-                tmpBaud = 10 - this.cboBaudrate.SelectedIndex;
-                format = (byte)(tmpBaud + (stopbit << 6));
+                tmpBaud = Var.ten - this.cboBaudrate.SelectedIndex;
+                config = (byte)(tmpBaud + (format << 6));
                 cmd = OffLineIO.GetCmd(gIO.slotLocate, "MODULE_CONFIG", ref waitTime);
                 if (waitTime != -1)
                 {
                     string tmpData = cmd.Substring(2, 8);
-                    tmpData = tmpData.Substring(0, 4) + format.ToString("X2") + tmpData.Substring(6, 2);
+                    tmpData = tmpData.Substring(0, 4) + config.ToString("X2") + tmpData.Substring(6, 2);
                     recv = OffLineIO.SetCmd(gIO, gIO.netAddress, gIO.slotLocate, ref waitTime, "25", "MODULE_CONFIG", tmpData);
                 }
             }
@@ -1571,8 +1568,7 @@ EventCenter.Raise(error.Message,"Exception at LoadUILanguage");
 
         private void txtPANID_ValueChanged(object sender, EventArgs e)
         {
-            int PANID = Convert.ToInt32(txtPANID.Value);
-            lbPanHex.Text = "[" + PANID.ToString("X4") + "h]";
+            lbPanHex.Text = "[" + Convert.ToInt32(txtPANID.Value).ToString("X4") + "h]";
         }
 
         private void ConfigCtrl_Click(object sender, EventArgs e)
