@@ -133,7 +133,7 @@ namespace LANNOTRA.Tests
         private static void Read(string ini)
         {
             Environment.SetEnvironmentVariable("PAC_CONTROLLER", ini);
-            Utility.OSPlatform = Platform.GetPlatForm();
+            Utility.OSPlatform = Platform.GetPlatform();
             Utility.PacName = Platform.Controller("name");
             Platform.SlotCount = Platform.GetSlotCount();
         }

@@ -93,7 +93,7 @@ namespace LANNOTRA.Tests
                 Assert.Equal(9, bar.ImageList.Images.Count);
                 Assert.Equal(16, bar.ImageList.Images[8].Width);
                 Assert.Equal(16, main.Icon.Width);
-                Assert.Equal(0, Platform.GetPlatForm());
+                Assert.Equal(0, Platform.GetPlatform());
                 Assert.False(bar.Buttons[5].Enabled);
                 Assert.Equal("2", Dialogs.Field<TextBox>(main, "txtStart").Text);
                 Assert.Equal("40", Dialogs.Field<TextBox>(main, "txtEnd").Text);

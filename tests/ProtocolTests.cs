@@ -100,8 +100,8 @@ namespace LANNOTRA.Tests
         {
             CIO io = Bus.IO(address, baud, protocol);
             CmdDebug dbg = new CmdDebug(string.Empty);
-            SetShort[] sets = { Protocol.SetResponseDelayTime, Protocol.SetRFPower, DIOProtocol.SetDIFIlterTime, DIOProtocol.SetDOReverseFlag, DIOProtocol.EnableDI32BitCnt, DIOProtocol.SetWDTOverWrite, AIProtocol.SetSoftWDT, CFProtocol.SetFreqGateTime_CF };
-            GetShort[] gets = { Protocol.GetResponseDelayTime, Protocol.GetRFPower, DIOProtocol.GetDIFIlterTime, DIOProtocol.GetDOReverseFlag, DIOProtocol.Get32BitEnVal, DIOProtocol.GetWDTOverwrite, AIProtocol.GetSoftWDT, CFProtocol.GetFreqGateTime_CF };
+            SetShort[] sets = { Protocol.SetResponseDelayTime, Protocol.SetRFPower, DIOProtocol.SetDIFilterTime, DIOProtocol.SetDOReverseFlag, DIOProtocol.EnableDI32BitCnt, DIOProtocol.SetWDTOverwrite, AIProtocol.SetSoftWDT, CFProtocol.SetFreqGateTime_CF };
+            GetShort[] gets = { Protocol.GetResponseDelayTime, Protocol.GetRFPower, DIOProtocol.GetDIFilterTime, DIOProtocol.GetDOReverseFlag, DIOProtocol.Get32BitEnVal, DIOProtocol.GetWDTOverwrite, AIProtocol.GetSoftWDT, CFProtocol.GetFreqGateTime_CF };
             for (int i = 0; i < sets.Length; i++)
             {
                 short value = 0;
@@ -111,8 +111,8 @@ namespace LANNOTRA.Tests
             }
             short channel = 0, pan = 0;
             byte order = 0, tt = 0, fast = 0, need50Hz = 0, rate = 0;
-            Assert.Equal(0, Protocol.SetRFNetWork(io, ref dbg, 3, 0x1234));
-            Assert.Equal(0, Protocol.GetRFNetWork(io, ref dbg, ref channel, ref pan));
+            Assert.Equal(0, Protocol.SetRFNetwork(io, ref dbg, 3, 0x1234));
+            Assert.Equal(0, Protocol.GetRFNetwork(io, ref dbg, ref channel, ref pan));
             Assert.Equal(new short[] { 3, 0x1234 }, new short[] { channel, pan });
             Assert.Equal(0, Protocol.SetModbusDataFormat(io, ref dbg, 1));
             Assert.Equal(0, Protocol.GetModbusDataFormat(io, ref dbg, ref order));

@@ -149,7 +149,7 @@ namespace LANNOTRA
             short err = 0;
             short data = 0;
             CmdDebug dbg = new CmdDebug("Get_DI_Filter_Width");
-            err = DIOProtocol.GetDIFIlterTime(gIO, ref dbg, ref data);
+            err = DIOProtocol.GetDIFilterTime(gIO, ref dbg, ref data);
             if (err == 0)
                 this.cboPulseWidth.SelectedIndex = data - 3;
         }
@@ -158,7 +158,7 @@ namespace LANNOTRA
             short err = 0;
             short data = (short)(this.cboPulseWidth.SelectedIndex + 3);
             CmdDebug dbg = new CmdDebug("Set_DI_Filter_Width");
-            err = DIOProtocol.SetDIFIlterTime(gIO, ref dbg, data);
+            err = DIOProtocol.SetDIFilterTime(gIO, ref dbg, data);
             if (err == 0)
                 GetDIFilter();
         }
@@ -198,7 +198,7 @@ namespace LANNOTRA
             short ch = 0;
             short panid = 0;
             CmdDebug dbg = new CmdDebug("GetRF_Network");
-            err = Protocol.GetRFNetWork(gIO, ref dbg, ref ch, ref panid);
+            err = Protocol.GetRFNetwork(gIO, ref dbg, ref ch, ref panid);
             if (err == 0)
             {
                 this.txtRFCh.Value = ch;
@@ -218,7 +218,7 @@ namespace LANNOTRA
             ch = (short)this.txtRFCh.Value;
             if (panid != preZTPan || ch != preZTCh )
             {
-                err = Protocol.SetRFNetWork(gIO, ref dbg, ch, panid);
+                err = Protocol.SetRFNetwork(gIO, ref dbg, ch, panid);
                 if (err == 0)
                     return true;
                 else

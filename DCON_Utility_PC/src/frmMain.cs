@@ -83,7 +83,7 @@ namespace DCON_Utility_PC
             System.Reflection.AssemblyName name = asm.GetName();
             assemName = name.Name;
             assemVer = name.Version.ToString();
-            LANNOTRA.Registry.FixReigstry(this.assemName);
+            LANNOTRA.Registry.FixRegistry(this.assemName);
             InitializeComponent();
             LANNOTRA.Utility.Init();
             VerStr = "DCON Utility Pro V " + assemVer;
@@ -109,7 +109,7 @@ namespace DCON_Utility_PC
             activated = true;
             Cursor.Current = savedCursor;
             this.statusBar.Text = "";
-            LANNOTRA.Platform.MiniMize(handle);
+            LANNOTRA.Platform.Minimize(handle);
             Application.DoEvents();
         }
 
@@ -720,7 +720,7 @@ namespace DCON_Utility_PC
             // With OSPlatform 3 and port 1, a backplane search runs. It uses the board search when
             // PacName contains "IBPC4081", the remote-unit search on COM1 when there are no slots,
             // and otherwise the slot search.
-            if (LANNOTRA.Utility.OSPlatform == LANNOTRA.Var.OSNumberltem.i6829)
+            if (LANNOTRA.Utility.OSPlatform == LANNOTRA.Var.OSNumberItem.i6829)
             {
 
 
@@ -967,7 +967,7 @@ namespace DCON_Utility_PC
                 // Buttons[5] is tlBackplaneConfig, based on the AddRange order in
                 // InitializeComponent. Reordering the toolbar changes which button gets disabled
                 // here.
-                if (LANNOTRA.Platform.GetPlatForm() == 0)
+                if (LANNOTRA.Platform.GetPlatform() == 0)
                 {								
                     this.searchBar.Buttons[5].Enabled = false;
                     this.Text = VerStr;
@@ -995,7 +995,7 @@ namespace DCON_Utility_PC
         {
             try
             {
-                if (LANNOTRA.Utility.OSPlatform == LANNOTRA.Var.OSNumberltem.ic7188)
+                if (LANNOTRA.Utility.OSPlatform == LANNOTRA.Var.OSNumberItem.ic7188)
                 {
                     if (LANNOTRA.Utility.sOption.portNumber == 0)
                     {
@@ -1010,7 +1010,7 @@ namespace DCON_Utility_PC
                         port = LANNOTRA.Utility.sOption.portNumber;
                     }
                 }
-                else if (LANNOTRA.Utility.OSPlatform == LANNOTRA.Var.OSNumberltem.i7188Xpe)
+                else if (LANNOTRA.Utility.OSPlatform == LANNOTRA.Var.OSNumberItem.i7188Xpe)
                 {
                     if (LANNOTRA.Utility.sOption.portNumber == 1)
                     {
@@ -1025,7 +1025,7 @@ namespace DCON_Utility_PC
                         port = LANNOTRA.Utility.sOption.portNumber;
                     }
                 }
-                else if (LANNOTRA.Utility.OSPlatform == LANNOTRA.Var.OSNumberltem.i6829)
+                else if (LANNOTRA.Utility.OSPlatform == LANNOTRA.Var.OSNumberItem.i6829)
                 {
                     if (LANNOTRA.Utility.sOption.portNumber == 1)
                     {

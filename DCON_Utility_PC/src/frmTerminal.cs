@@ -675,17 +675,17 @@ namespace DCON_Utility_PC
             cboParity.SelectedIndex = 0;
             // The backplane port and slot numbering depend on the platform. On i6829 there is no
             // backplane port when no slots are reported.
-            if (LANNOTRA.Utility.OSPlatform == LANNOTRA.Var.OSNumberltem.ic7188)
+            if (LANNOTRA.Utility.OSPlatform == LANNOTRA.Var.OSNumberItem.ic7188)
             {
                 slotOffset = 0;
                 backplaneCOM = "COM0";
             }
-            else if (LANNOTRA.Utility.OSPlatform == LANNOTRA.Var.OSNumberltem.i7188Xpe)
+            else if (LANNOTRA.Utility.OSPlatform == LANNOTRA.Var.OSNumberItem.i7188Xpe)
             {
                 slotOffset = 1;
                 backplaneCOM = "COM1";
             }
-            else if (LANNOTRA.Utility.OSPlatform == LANNOTRA.Var.OSNumberltem.i6829)
+            else if (LANNOTRA.Utility.OSPlatform == LANNOTRA.Var.OSNumberItem.i6829)
             {
                 slotOffset = 1;
                 if (LANNOTRA.Platform.GetSlotCount() > 0)
@@ -889,17 +889,17 @@ namespace DCON_Utility_PC
                 cboBaudrate.SelectedIndex = 0;
                 cboChecksum.SelectedIndex = 0;
                 string slot0ComPort = string.Empty;
-                if (LANNOTRA.Utility.OSPlatform == LANNOTRA.Var.OSNumberltem.ic7188)
+                if (LANNOTRA.Utility.OSPlatform == LANNOTRA.Var.OSNumberItem.ic7188)
                 {
                     slotOffset = 0;
                     slot0ComPort = "COM0";
                 }
-                else if (LANNOTRA.Utility.OSPlatform == LANNOTRA.Var.OSNumberltem.i7188Xpe)
+                else if (LANNOTRA.Utility.OSPlatform == LANNOTRA.Var.OSNumberItem.i7188Xpe)
                 {
                     slot0ComPort = "COM1";
                     slotOffset = 1;
                 }
-                else if (LANNOTRA.Utility.OSPlatform == LANNOTRA.Var.OSNumberltem.i6829)
+                else if (LANNOTRA.Utility.OSPlatform == LANNOTRA.Var.OSNumberItem.i6829)
                 {
                     slot0ComPort = "COM1";
                     slotOffset = 1;
@@ -1060,7 +1060,7 @@ namespace DCON_Utility_PC
             List<string> ioName = new List<string>();
             if (cboModel.SelectedIndex == 0) ioName = LANNOTRA.IOList.Load87KList();
             else if (cboModel.SelectedIndex == 1) ioName = LANNOTRA.IOList.Load7KList();
-            else if (cboModel.SelectedIndex == 2) ioName = LANNOTRA.IOList.LoadtMList();
+            else if (cboModel.SelectedIndex == 2) ioName = LANNOTRA.IOList.LoadTMList();
             else if (cboModel.SelectedIndex == 3) ioName = LANNOTRA.IOList.LoadZTList();
             else if (cboModel.SelectedIndex == 4) ioName = LANNOTRA.IOList.LoadBAList();
             else if (cboModel.SelectedIndex == 5) ioName = LANNOTRA.IOList.LoadOthers();

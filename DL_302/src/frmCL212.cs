@@ -1471,7 +1471,7 @@ namespace LANNOTRA
 
         #endregion
 
-        private bool timerActived = false;
+        private bool timerStarted = false;
         private byte useTT = 0;
         private byte useFF = 0;
         private bool hasWDT = false;
@@ -3109,12 +3109,12 @@ namespace LANNOTRA
 
         private void timer1_Tick(object sender, EventArgs e)
         {
-            if (!timerActived)
+            if (!timerStarted)
             {
                 runFlag = true;
                 timer1.Enabled = false;
                 RunMonitor();
-                timerActived = true;
+                timerStarted = true;
             }
 
         }
@@ -3135,7 +3135,7 @@ namespace LANNOTRA
             runFlag = false;
             activated = false;
             frmActivated = false;
-            timerActived = false;
+            timerStarted = false;
             timer1.Enabled = false;
             if (Utility.LogProtocol)
             {

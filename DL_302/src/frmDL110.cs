@@ -13,7 +13,7 @@ namespace LANNOTRA
     public class frmDL110 : Form
     {
         #region Var
-        private bool timerActived = false;
+        private bool timerStarted = false;
 	    private ConfigCtrl ioConfig;
         private WDTCtrl wdt;
         protected CIO gIO;
@@ -374,12 +374,12 @@ namespace LANNOTRA
 
         private void timer1_Tick(object sender, EventArgs e)
         {
-            if (timerActived == false)
+            if (timerStarted == false)
             {
                 runFlag = true;
                 this.timer1.Enabled = false;
                 RunMonitor();
-                timerActived = true;
+                timerStarted = true;
             }
         }
 
@@ -473,7 +473,7 @@ namespace LANNOTRA
             runFlag = false;
             activated = false;
             frmActivated = false;
-            timerActived = false;
+            timerStarted = false;
             this.timer1.Enabled = false;
 
             if (Utility.LogProtocol == true)

@@ -61,7 +61,7 @@ namespace LANNOTRA
             return Protocol.GetNumber(io, ref dbg, "~WO", 0x0123, ref enable);
         }
 
-        public static short SetWDTOverWrite(CIO io, ref CmdDebug dbg, short enable)
+        public static short SetWDTOverwrite(CIO io, ref CmdDebug dbg, short enable)
         {
             return Protocol.SetSetting(io, ref dbg, "~WO", 0x0123, "1", enable);
         }
@@ -75,12 +75,12 @@ namespace LANNOTRA
             return err;
         }
 
-        public static short GetDIFIlterTime(CIO io, ref CmdDebug dbg, ref short ms)
+        public static short GetDIFilterTime(CIO io, ref CmdDebug dbg, ref short ms)
         {
             return Protocol.GetNumber(io, ref dbg, "~FT", 0x010C, ref ms);
         }
 
-        public static short SetDIFIlterTime(CIO io, ref CmdDebug dbg, short ms)
+        public static short SetDIFilterTime(CIO io, ref CmdDebug dbg, short ms)
         {
             return Protocol.SetSetting(io, ref dbg, "~FT", 0x010C, "2", ms);
         }

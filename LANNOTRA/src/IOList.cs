@@ -42,7 +42,7 @@ namespace LANNOTRA
             return Series("7");
         }
 
-        public static List<string> LoadtMList()
+        public static List<string> LoadTMList()
         {
             return Series("tM");
         }

@@ -33,7 +33,7 @@ namespace LANNOTRA
             return value == string.Empty ? 0 : Convert.ToInt32(value);
         }
 
-        public static int GetPlatForm()
+        public static int GetPlatform()
         {
             return Number("kind");
         }
@@ -46,19 +46,19 @@ namespace LANNOTRA
         // The backplane port: COM0 on an ic7188, else COM1.
         public static short BackplanePort()
         {
-            return (short)(GetPlatForm() == Var.OSNumberltem.ic7188 ? 0 : 1);
+            return (short)(GetPlatform() == Var.OSNumberItem.ic7188 ? 0 : 1);
         }
 
         // Points the backplane port at one slot's module; the stand-in reads the slot from a file
         // beside the port.
         public static void ChangeToSlot(byte slot)
         {
-            if (GetPlatForm() != 0)
+            if (GetPlatform() != 0)
                 File.WriteAllText(IOAPI.PortName(BackplanePort()) + ".slot", slot.ToString());
         }
 
         // A PAC controller minimizes its shell here; the PC leaves its windows as they are.
-        public static void MiniMize(IntPtr handle)
+        public static void Minimize(IntPtr handle)
         {
         }
     }

@@ -455,7 +455,7 @@ namespace LANNOTRA
             return SetSetting(io, ref dbg, "~RP", 0x0107, "2", power);
         }
 
-        public static short GetRFNetWork(CIO io, ref CmdDebug dbg, ref short channel, ref short panID)
+        public static short GetRFNetwork(CIO io, ref CmdDebug dbg, ref short channel, ref short panID)
         {
             int[] v = new int[2];
             short err = GetSetting(io, ref dbg, "~RN", 0x0108, "14", v);
@@ -467,7 +467,7 @@ namespace LANNOTRA
             return err;
         }
 
-        public static short SetRFNetWork(CIO io, ref CmdDebug dbg, short channel, short panID)
+        public static short SetRFNetwork(CIO io, ref CmdDebug dbg, short channel, short panID)
         {
             return SetSetting(io, ref dbg, "~RN", 0x0108, "14", channel, panID);
         }

@@ -11,7 +11,7 @@ namespace LANNOTRA
             get { return Microsoft.Win32.Registry.CurrentUser; }
         }
 
-        public static void FixReigstry(string appName)
+        public static void FixRegistry(string appName)
         {
             RegistryKey key = CurrentUser.CreateSubKey(keyPath);
             SetDefault(key, "Application", appName);

@@ -15,7 +15,7 @@ namespace LANNOTRA
         public static bool LogProtocol = false;
         public static string UseLanguage = "English";
         public static short DebugMode = 0;
-        public static int OSPlatform = Platform.GetPlatForm();
+        public static int OSPlatform = Platform.GetPlatform();
         public static string PacName = Platform.Controller("name");
         // The port of the running search; -1 once CloseCom has closed it.
         private static short searchPort = -1;
@@ -260,7 +260,7 @@ namespace LANNOTRA
         public static void SearchBackPlane()
         {
             short port = Platform.BackplanePort();
-            int first = Platform.GetPlatForm() == Var.OSNumberltem.ic7188 ? 0 : 1;
+            int first = Platform.GetPlatform() == Var.OSNumberItem.ic7188 ? 0 : 1;
             if (!OpenBackplane(port))
                 return;
             for (int slot = first; slot < first + Platform.GetSlotCount(); slot++)

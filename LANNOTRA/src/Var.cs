@@ -39,7 +39,7 @@ namespace LANNOTRA
             sb2 = 2
         }
 
-        public class OSNumberltem
+        public class OSNumberItem
         {
             public const int ic7188 = 1;
             public const int i7188Xpe = 2;

@@ -38,7 +38,7 @@ namespace LANNOTRA
             for (int j = Var.ten; j >= Var.three; j--)
                 cboBaudrate.Items.Add(Var.BaudRateSelection[j].ToString());
             cboBaudrate.SelectedIndex = Var.ten - 6;
-            List<string>[] lists = { IOList.Load87KList(), IOList.Load7KList(), IOList.LoadtMList(), IOList.LoadZTList(), IOList.LoadBAList(), IOList.LoadOthers() };
+            List<string>[] lists = { IOList.Load87KList(), IOList.Load7KList(), IOList.LoadTMList(), IOList.LoadZTList(), IOList.LoadBAList(), IOList.LoadOthers() };
             foreach (List<string> list in lists)
                 foreach (string id in list)
                     cboID.Items.Add(id);

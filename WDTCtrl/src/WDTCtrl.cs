@@ -435,7 +435,7 @@ namespace LANNOTRA
             short wRetVal = 0;
             CmdDebug cmd = new CmdDebug("SetWDTOverwrite");
 
-            wRetVal = DIOProtocol.SetWDTOverWrite(gIO, ref cmd, status);
+            wRetVal = DIOProtocol.SetWDTOverwrite(gIO, ref cmd, status);
         }
     }
 }
