@@ -125,7 +125,7 @@ namespace LANNOTRA.Tests
             Action<Form> read = delegate(Form f)
             {
                 TextBox light = Dialogs.Find<TextBox>(f, "txtAIAmbient");
-                Dialogs.Find<TabControl>(f, "tabAI").SelectedTab = (TabPage)light.Parent.Parent;
+                Dialogs.Find<TabControl>(f, "tabMain").SelectedTab = (TabPage)light.Parent.Parent;
                 seen.Add(f.GetType().Name + " " + Dialogs.Find<TextBox>(f, "txtAIHumid").Text + " " + Dialogs.Find<TextBox>(f, "txtAITemp").Text + " " + Dialogs.Find<TextBox>(f, "txtAIDew").Text + " " + (light.Visible ? light.Text : "none"));
                 Dialogs.Press(f, "btnExit");
             };

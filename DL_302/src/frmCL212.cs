@@ -9,7 +9,7 @@ namespace LANNOTRA
     public partial class frmCL212 : System.Windows.Forms.Form
     {
         private System.Windows.Forms.TabPage tbDO;
-        private System.Windows.Forms.TabControl tabAI;
+        private System.Windows.Forms.TabControl tabMain;
         private System.Windows.Forms.TabPage tbConfiguration;
         private System.Windows.Forms.Button btnSetting;
         private System.Windows.Forms.TabPage tbWDT;
@@ -172,7 +172,7 @@ namespace LANNOTRA
             this.rdo_DO = new System.Windows.Forms.RadioButton();
             this.btnSafeValue = new System.Windows.Forms.Button();
             this.btnPowerOn = new System.Windows.Forms.Button();
-            this.tabAI = new System.Windows.Forms.TabControl();
+            this.tabMain = new System.Windows.Forms.TabControl();
             this.tbConfiguration = new System.Windows.Forms.TabPage();
             this.btnSetting = new System.Windows.Forms.Button();
             this.tbAI = new System.Windows.Forms.TabPage();
@@ -293,7 +293,7 @@ namespace LANNOTRA
             this.timer1 = new System.Windows.Forms.Timer();
             this.tbDO.SuspendLayout();
             this.panelDO.SuspendLayout();
-            this.tabAI.SuspendLayout();
+            this.tabMain.SuspendLayout();
             this.tbConfiguration.SuspendLayout();
             this.tbAI.SuspendLayout();
             this.panelStep.SuspendLayout();
@@ -383,22 +383,22 @@ namespace LANNOTRA
             this.btnPowerOn.Text = "Set Power On";
             this.btnPowerOn.Click += new System.EventHandler(this.btnPowerOn_Click);
             // 
-            // tabAI
+            // tabMain
             // 
-            this.tabAI.Controls.Add(this.tbConfiguration);
-            this.tabAI.Controls.Add(this.tbAI);
-            this.tabAI.Controls.Add(this.tbAlarm);
-            this.tabAI.Controls.Add(this.tbDO);
-            this.tabAI.Controls.Add(this.tbWDT);
-            this.tabAI.Controls.Add(this.tbLogger);
-            this.tabAI.Controls.Add(this.tbSystem);
-            this.tabAI.Controls.Add(this.tbEvent);
-            this.tabAI.Controls.Add(this.tbAbout);
-            this.tabAI.Location = new System.Drawing.Point(3, 3);
-            this.tabAI.Name = "tabAI";
-            this.tabAI.SelectedIndex = 0;
-            this.tabAI.Size = new System.Drawing.Size(792, 384);
-            this.tabAI.TabIndex = 132;
+            this.tabMain.Controls.Add(this.tbConfiguration);
+            this.tabMain.Controls.Add(this.tbAI);
+            this.tabMain.Controls.Add(this.tbAlarm);
+            this.tabMain.Controls.Add(this.tbDO);
+            this.tabMain.Controls.Add(this.tbWDT);
+            this.tabMain.Controls.Add(this.tbLogger);
+            this.tabMain.Controls.Add(this.tbSystem);
+            this.tabMain.Controls.Add(this.tbEvent);
+            this.tabMain.Controls.Add(this.tbAbout);
+            this.tabMain.Location = new System.Drawing.Point(3, 3);
+            this.tabMain.Name = "tabMain";
+            this.tabMain.SelectedIndex = 0;
+            this.tabMain.Size = new System.Drawing.Size(792, 384);
+            this.tabMain.TabIndex = 132;
             // 
             // tbConfiguration
             // 
@@ -1443,7 +1443,7 @@ namespace LANNOTRA
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
             this.AutoScroll = true;
             this.ClientSize = new System.Drawing.Size(798, 451);
-            this.Controls.Add(this.tabAI);
+            this.Controls.Add(this.tabMain);
             this.Controls.Add(this.btnExit);
             this.Controls.Add(this.statusBar);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
@@ -1456,7 +1456,7 @@ namespace LANNOTRA
             this.Closing += new System.ComponentModel.CancelEventHandler(this.frmCL212_Closing);
             this.tbDO.ResumeLayout(false);
             this.panelDO.ResumeLayout(false);
-            this.tabAI.ResumeLayout(false);
+            this.tabMain.ResumeLayout(false);
             this.tbConfiguration.ResumeLayout(false);
             this.tbAI.ResumeLayout(false);
             this.panelStep.ResumeLayout(false);
@@ -1589,17 +1589,17 @@ namespace LANNOTRA
             }
             supportModuleTypeCode = false;
             ioConfig = new ConfigCtrl(gIO, OfflineFlag, supportParity, supportDelay, supportModbusEngineer, supportModuleTypeCode);
-            tabAI.TabPages[0].Controls.Add(ioConfig);
+            tabMain.TabPages[0].Controls.Add(ioConfig);
 
             wdt = new WDTCtrl(gIO, OfflineFlag);
             int m = 0;
-            foreach (TabPage t in tabAI.TabPages)
+            foreach (TabPage t in tabMain.TabPages)
             {
                 if (t.Name == "tbWDT")
                     break;
                 m++;
             }
-            tabAI.TabPages[m].Controls.Add(wdt);
+            tabMain.TabPages[m].Controls.Add(wdt);
             wdt.Top = 0;
             log = new logCtrl(gIO, OfflineFlag);
             this.tbLogger.Controls.Add(log);
@@ -1607,13 +1607,13 @@ namespace LANNOTRA
             if (gIO.ifDebug == 0)
             {
                 int i = 0;
-                foreach (TabPage t in tabAI.TabPages)
+                foreach (TabPage t in tabMain.TabPages)
                 {
                     if (t.Name == "tbEvent")
                         break;
                     i++;
                 }
-                tabAI.TabPages.RemoveAt(i);
+                tabMain.TabPages.RemoveAt(i);
             }
         }
         private void OnProtocolChanged(int protocol)

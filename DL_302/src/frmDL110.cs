@@ -45,7 +45,7 @@ namespace LANNOTRA
         private System.Windows.Forms.Label label11;
         private System.Windows.Forms.Button btnLux_Up_Offset;
         private System.Windows.Forms.Button btnLux_Down_Offset;
-        private System.Windows.Forms.TabControl tabAI;
+        private System.Windows.Forms.TabControl tabMain;
         private TabPage tbConfiguration;
         private Button btnSetting;
         private TabPage tbAI;
@@ -134,7 +134,7 @@ namespace LANNOTRA
             supportModuleTypeCode = false;
 
             ioConfig = new ConfigCtrl(gIO, OfflineFlag,supportParity,supportDelay, supportModbusEngineer, supportModuleTypeCode);
-            tabAI.TabPages[0].Controls.Add(ioConfig);
+            tabMain.TabPages[0].Controls.Add(ioConfig);
 
             log = new logCtrl(gIO, OfflineFlag);
             tbLogger.Controls.Add(log);
@@ -142,13 +142,13 @@ namespace LANNOTRA
             if (this.gIO.ifDebug == 0)
             {
                 iPageIndex = 0;
-                foreach (TabPage t in this.tabAI.TabPages)
+                foreach (TabPage t in this.tabMain.TabPages)
                 {
                     if (t.Name == "tbEvent")
                         break;
                     iPageIndex++;
                 }
-                tabAI.TabPages.RemoveAt(iPageIndex);
+                tabMain.TabPages.RemoveAt(iPageIndex);
             }
         } 
 
@@ -724,7 +724,7 @@ namespace LANNOTRA
           this.label11 = new System.Windows.Forms.Label();
           this.btnLux_Up_Offset = new System.Windows.Forms.Button();
           this.btnLux_Down_Offset = new System.Windows.Forms.Button();
-          this.tabAI = new System.Windows.Forms.TabControl();
+          this.tabMain = new System.Windows.Forms.TabControl();
           this.tbConfiguration = new System.Windows.Forms.TabPage();
           this.btnSetting = new System.Windows.Forms.Button();
           this.tbAI = new System.Windows.Forms.TabPage();
@@ -763,7 +763,7 @@ namespace LANNOTRA
           this.label1 = new System.Windows.Forms.Label();
           this.rdoLux1 = new System.Windows.Forms.RadioButton();
           this.rdoLux10 = new System.Windows.Forms.RadioButton();
-          this.tabAI.SuspendLayout();
+          this.tabMain.SuspendLayout();
           this.tbConfiguration.SuspendLayout();
           this.tbAI.SuspendLayout();
           this.tbEvent.SuspendLayout();
@@ -830,16 +830,16 @@ namespace LANNOTRA
           this.btnLux_Down_Offset.Tag = "1";
           this.btnLux_Down_Offset.Text = "-";
           this.btnLux_Down_Offset.Click += new System.EventHandler(this.btnLux_Down_Offset_Click);
-          this.tabAI.Controls.Add(this.tbConfiguration);
-          this.tabAI.Controls.Add(this.tbAI);
-          this.tabAI.Controls.Add(this.tbLogger);
-          this.tabAI.Controls.Add(this.tbEvent);
-          this.tabAI.Controls.Add(this.tbAbout);
-          this.tabAI.Location = new System.Drawing.Point(3, 2);
-          this.tabAI.Name = "tabAI";
-          this.tabAI.SelectedIndex = 0;
-          this.tabAI.Size = new System.Drawing.Size(792, 364);
-          this.tabAI.TabIndex = 134;
+          this.tabMain.Controls.Add(this.tbConfiguration);
+          this.tabMain.Controls.Add(this.tbAI);
+          this.tabMain.Controls.Add(this.tbLogger);
+          this.tabMain.Controls.Add(this.tbEvent);
+          this.tabMain.Controls.Add(this.tbAbout);
+          this.tabMain.Location = new System.Drawing.Point(3, 2);
+          this.tabMain.Name = "tabMain";
+          this.tabMain.SelectedIndex = 0;
+          this.tabMain.Size = new System.Drawing.Size(792, 364);
+          this.tabMain.TabIndex = 134;
           this.tbConfiguration.Controls.Add(this.btnSetting);
           this.tbConfiguration.Location = new System.Drawing.Point(4, 25);
           this.tbConfiguration.Name = "tbConfiguration";
@@ -1056,14 +1056,14 @@ namespace LANNOTRA
           this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
           this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
           this.ClientSize = new System.Drawing.Size(800, 466);
-          this.Controls.Add(this.tabAI);
+          this.Controls.Add(this.tabMain);
           this.Controls.Add(this.statusBar);
           this.Controls.Add(this.btnExit);
           this.Name = "frmDL110";
           this.Load += new System.EventHandler(this.frmDL110_Load);
           this.Activated += new System.EventHandler(this.frmDL110_Activated);
           this.Closing += new System.ComponentModel.CancelEventHandler(this.frmDL110_Closing);
-          this.tabAI.ResumeLayout(false);
+          this.tabMain.ResumeLayout(false);
           this.tbConfiguration.ResumeLayout(false);
           this.tbAI.ResumeLayout(false);
           this.tbEvent.ResumeLayout(false);
