@@ -22,8 +22,8 @@ namespace LANNOTRA.Tests
             Platform.ChangeToSlot(slot);
             CIO io = new CIO();
             io.netAddress = 0;
-            io.useBaudrate = Var.ten;
-            Assert.Equal(0, IOAPI.uart_Open(io.usePort, Var.BaudRateSelection[Var.ten], 8, 0, 1));
+            io.useBaudrate = Var.maxBaudCode;
+            Assert.Equal(0, IOAPI.uart_Open(io.usePort, Var.BaudRateSelection[Var.maxBaudCode], 8, 0, 1));
             return io;
         }
 
@@ -118,7 +118,7 @@ namespace LANNOTRA.Tests
                 File.Copy(Path.Combine(dir, "S2_87024.ini"), Path.Combine(dir, "S1_87024.ini"));
                 File.Copy(Path.Combine(dir, "S2_87024.ini"), Path.Combine(dir, "S3_87024.ini"));
                 CmdDebug set = new CmdDebug("SetModuleConfig");
-                Assert.Equal(0, Protocol.SetModuleConfig(Slot(2), ref set, 0, 0x30, Var.ten, 0));
+                Assert.Equal(0, Protocol.SetModuleConfig(Slot(2), ref set, 0, 0x30, Var.maxBaudCode, 0));
                 Dialogs.Press(f, "btnRestore");
                 foreach (ListViewItem row in lstSlot.Items)
                     rows.Add(row.Text + " " + row.SubItems[1].Text + " " + row.SubItems[2].Text);

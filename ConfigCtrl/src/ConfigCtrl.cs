@@ -66,9 +66,7 @@ namespace LANNOTRA
 
         public ConfigCtrl(CIO io, bool ifOffline, bool parityFlag, bool delayFlag, bool modFlag, bool hasTypeCode)
         {
-            // ----- 加入此段 -------
-            System.Reflection.Assembly assm = System.Reflection.Assembly.GetExecutingAssembly();
-            System.Reflection.AssemblyName an = assm.GetName();
+            System.Reflection.AssemblyName an = System.Reflection.Assembly.GetExecutingAssembly().GetName();
             assemName = an.Name;
             assemVer = an.Version.ToString();
             protoVer = Protocol.GetVersion();
@@ -458,7 +456,7 @@ catch(Exception error)
                 this.cboParity.Enabled = false;
             }
 
-            for (int i = Var.ten;  i >= Var.three ; i-- ) 
+            for (int i = Var.maxBaudCode;  i >= Var.minBaudCode ; i-- ) 
             {
             this.cboBaudrate.Items.Add(Var.BaudRateSelection[i].ToString());
             }
@@ -561,7 +559,7 @@ catch(Exception error)
                 lbChecksum.Text = lbChecksum.Text + " (INIT*)";
                 lbParity.Text = lbParity.Text + " (INIT*)";
             }
-            this.cboBaudrate.SelectedIndex = (Var.ten - gIO.useBaudrate);
+            this.cboBaudrate.SelectedIndex = (Var.maxBaudCode - gIO.useBaudrate);
             baudrateIndex = this.cboBaudrate.SelectedIndex;
             this.cboChecksum.SelectedIndex = gIO.useChecksum;
             checksumIndex = ( gIO.FF & 0x40 ) >> 6;
@@ -609,7 +607,7 @@ catch(Exception error)
             Int16 err = 0;
             Int16 err1 = 0;
             byte addr  = (Byte)txtAddress.Value ;
-            byte baud = (byte)(Var.ten - cboBaudrate.SelectedIndex );
+            byte baud = (byte)(Var.maxBaudCode - cboBaudrate.SelectedIndex );
 
             if (needRFPower)
             {
@@ -1469,7 +1467,7 @@ EventCenter.Raise(error.Message,"Exception at LoadUILanguage");
 
             if (gIO.isRemote == true)
             {
-                int tmpBaud = Var.ten - this.cboBaudrate.SelectedIndex;
+                int tmpBaud = Var.maxBaudCode - this.cboBaudrate.SelectedIndex;
                 cmd = OffLineIO.GetCmd(gIO.slotLocate, "MODULE_CONFIG", ref waitTime);
                 if (waitTime != -1)
                 {
@@ -1526,7 +1524,7 @@ EventCenter.Raise(error.Message,"Exception at LoadUILanguage");
                             break;
                     }
 
-                tmpBaud = Var.ten - this.cboBaudrate.SelectedIndex;
+                tmpBaud = Var.maxBaudCode - this.cboBaudrate.SelectedIndex;
                 config = (byte)(tmpBaud + (format << 6));
                 cmd = OffLineIO.GetCmd(gIO.slotLocate, "MODULE_CONFIG", ref waitTime);
                 if (waitTime != -1)

@@ -265,7 +265,7 @@ namespace LANNOTRA
                 return;
             for (int slot = first; slot < first + Platform.GetSlotCount(); slot++)
             {
-                CIO io = NewIO(port, 0, Var.ten, 0, 0, sOption.useTimeout, 0);
+                CIO io = NewIO(port, 0, Var.maxBaudCode, 0, 0, sOption.useTimeout, 0);
                 io.slotLocate = (short)slot;
                 EventCenter.Searching(io);
                 Platform.ChangeToSlot((byte)slot);
@@ -279,14 +279,14 @@ namespace LANNOTRA
         {
             if (!OpenBackplane(1))
                 return;
-            CIO io = NewIO(1, 1, Var.ten, 0, 0, sOption.useTimeout, 1);
+            CIO io = NewIO(1, 1, Var.maxBaudCode, 0, 0, sOption.useTimeout, 1);
             if (Identify(io))
                 EventCenter.FindIO(io);
         }
 
         private static bool OpenBackplane(short port)
         {
-            if (IOAPI.uart_Open(port, Var.BaudRateSelection[Var.ten], 8, 0, 1) == 0)
+            if (IOAPI.uart_Open(port, Var.BaudRateSelection[Var.maxBaudCode], 8, 0, 1) == 0)
                 return true;
             EventCenter.Raise("Open " + IOAPI.PortName(port) + " failed", "Search");
             return false;

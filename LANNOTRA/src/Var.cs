@@ -19,8 +19,8 @@ namespace LANNOTRA
     public class Var
     {
         public const int one = 1;
-        public const int three = 3;
-        public const int ten = 10;
+        public const int minBaudCode = 3;
+        public const int maxBaudCode = 10;
         public const int none = 0;
         public const int none2 = 1;
         public const int even = 2;

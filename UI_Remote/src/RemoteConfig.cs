@@ -35,9 +35,9 @@ namespace LANNOTRA
             foreach (string port in IOAPI.GetPortList())
                 cboComport.Items.Add(port);
             cboComport.SelectedIndex = Math.Max(0, cboComport.Items.IndexOf("COM" + Utility.sOption.portNumber.ToString()));
-            for (int j = Var.ten; j >= Var.three; j--)
+            for (int j = Var.maxBaudCode; j >= Var.minBaudCode; j--)
                 cboBaudrate.Items.Add(Var.BaudRateSelection[j].ToString());
-            cboBaudrate.SelectedIndex = Var.ten - 6;
+            cboBaudrate.SelectedIndex = Var.maxBaudCode - 6;
             List<string>[] lists = { IOList.Load87KList(), IOList.Load7KList(), IOList.LoadTMList(), IOList.LoadZTList(), IOList.LoadBAList(), IOList.LoadOthers() };
             foreach (List<string> list in lists)
                 foreach (string id in list)
@@ -232,7 +232,7 @@ namespace LANNOTRA
                 return;
             IOAPI.uart_Close(io.usePort);
             io.usePort = Convert.ToInt16(cboComport.Text.Substring(3));
-            io.useBaudrate = Var.ten - cboBaudrate.SelectedIndex;
+            io.useBaudrate = Var.maxBaudCode - cboBaudrate.SelectedIndex;
             io.netAddress = (short)txtAddress.Value;
             io.useProtocol = 0;
             io.module.ID = cboID.Text;
