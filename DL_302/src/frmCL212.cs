@@ -2331,9 +2331,7 @@ namespace LANNOTRA
 
         private void GetAIAlarmON()
         {
-            short status = 0;
             short ret = 0;
-            short dioStatus = 0;
             short almStatus = 0;
             short doStatus = 0;
             byte[] highAlarms=new byte[AICh];
@@ -2496,7 +2494,6 @@ namespace LANNOTRA
         {
             bool changed = false;
             short ret = 0;
-            short status = 0;
 
             CmdDebug debugCmd = new CmdDebug("SetBuzzerInterval");
 
@@ -2518,8 +2515,6 @@ namespace LANNOTRA
         private void LoadSystem()
         {
             short ret = 0;
-            short status = 0;
-            short openBaseLineFlag = 0;
             short buzzerInterval = 0;
 
             CmdDebug debugCmd = new CmdDebug("GetBuzzerInterval");

@@ -333,7 +333,6 @@ namespace LANNOTRA
         {
             ushort wdtCnt = 0;
             short wRetVal = 0;
-            short bUpdate = 0;
             bool bStatus;   //True is WDT Timeout
             string[] slValue = new string[2];
             CmdDebug cmd = new CmdDebug("GetWDTStatus");
